@@ -7,10 +7,9 @@ namespace Brividor.ExtendedElleliaControls {
   /// Button that opens a drop-down list of items right below itself when clicked.
   /// </summary>
   public class DropdownButton : Button {
-    private ToolStripDropDown dropDown = new ToolStripDropDown();
+    private ToolStripDropDown dropDown = new ToolStripDropDownMenu();
 
     public DropdownButton() {
-      dropDown.LayoutStyle = ToolStripLayoutStyle.VerticalStackWithOverflow;
       ImageAlign = ContentAlignment.MiddleLeft;
       TextImageRelation = TextImageRelation.ImageBeforeText;
     }

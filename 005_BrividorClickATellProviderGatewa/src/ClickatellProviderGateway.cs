@@ -29,11 +29,13 @@ namespace Brividor.ClickATellProviderGateway {
 
         private static int testID = 0;
 
+        private string apiAddress = Environment.GetEnvironmentVariable("CLICKATELL_API_URL") ?? @"https://api.clickatell.com/http/";
+
         public ClickATellProviderGateway() {
             thisDirectory = System.Reflection.Assembly.GetExecutingAssembly().Location;
-            thisDirectory = thisDirectory.Remove(thisDirectory.LastIndexOf('\\'));
+            thisDirectory = Path.GetDirectoryName(thisDirectory);
 
-            appDataDirectory = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\ClickaTell";
+            appDataDirectory = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ClickaTell");
             System.IO.Directory.CreateDirectory(appDataDirectory);
 
             options.Credentials.Add("from", "DocOffice");
@@ -96,7 +98,7 @@ namespace Brividor.ClickATellProviderGateway {
                 deliveryMinutes = (int)(deliveryTime - DateTime.Now).TotalMinutes;
 
             string query = GenerateHttpRequestContent(message, destination, deliveryMinutes, msgID);
-            SmsRequestResult result = SendPostRequest(@"https://api.clickatell.com/http/sendmsg", query);
+            SmsRequestResult result = SendPostRequest(apiAddress + @"sendmsg", query);
 
             if (SmsSent != null)
                 SmsSent(result);
@@ -128,7 +130,7 @@ namespace Brividor.ClickATellProviderGateway {
                 Array.Copy(destinations, order * 300, buffer, 0, size);
 
                 string query = GenerateHttpRequestContent(message, buffer, deliveryMinutes);
-                result = SendPostRequest(@"https://api.clickatell.com/http/sendmsg", query);
+                result = SendPostRequest(apiAddress + @"sendmsg", query);
 
                 if (SmsSent != null)
                     SmsSent(result);
@@ -141,21 +143,21 @@ namespace Brividor.ClickATellProviderGateway {
 
         public SmsRequestResult QueryBalance() {
             LogMe("Getting balance");
-            string query = @"https://api.clickatell.com/http/getbalance?" + GetAuthenticationPart();
+            string query = apiAddress + @"getbalance?" + GetAuthenticationPart();
             SmsRequestResult result = SendGetRequest(query);
             return result;
         }
 
         public override SmsRequestResult CancelScheduledMessage(string msgID) {
             LogMe("Deleting message, id: " + msgID);
-            string query = @"https://api.clickatell.com/http/delmsg?" + GetAuthenticationPart() + "&climsgid=" + msgID;
+            string query = apiAddress + @"delmsg?" + GetAuthenticationPart() + "&climsgid=" + msgID;
             SmsRequestResult result = SendGetRequest(query);
             return result;
         }
 
         public override SmsRequestResult QueryMessageStatus(string msgID) {
             LogMe("Querying message status: " + msgID);
-            string query = @"https://api.clickatell.com/http/querymsg?" + GetAuthenticationPart() + "&climsgid=" + msgID;
+            string query = apiAddress + @"querymsg?" + GetAuthenticationPart() + "&climsgid=" + msgID;
             SmsRequestResult result = SendGetRequest(query);
             return result;
         }
@@ -438,7 +440,7 @@ namespace Brividor.ClickATellProviderGateway {
 
         public override bool SaveOptions(string optionalFileName) {
             if (optionalFileName == null)
-                optionalFileName = appDataDirectory + @"\ClickATell.dat";
+                optionalFileName = Path.Combine(appDataDirectory, "ClickATell.dat");
 
             FileStream fs = null;
             try {
@@ -456,7 +458,7 @@ namespace Brividor.ClickATellProviderGateway {
 
         public override bool LoadOptions(string optionalFileName) {
             if (optionalFileName == null)
-                optionalFileName = appDataDirectory + @"\ClickATell.dat";
+                optionalFileName = Path.Combine(appDataDirectory, "ClickATell.dat");
 
             FileStream fs = null;
             try {

@@ -1,0 +1,166 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml.Serialization;
+using Brividor.VelriTra;
+using Brividor.VelriTra.Drawing;
+using Brividor.VelriTra.FileSystem;
+using Brividor.VelriTra.Serialization;
+using Xunit;
+
+namespace DoctorsOffice.Tests.Libraries
+{
+    public class VelriTraTests
+    {
+        static string NewFolder()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "velritra-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(path);
+            return path;
+        }
+
+        // V4
+        [Fact]
+        public void GZipRoundTrip()
+        {
+            byte[] data = Encoding.UTF8.GetBytes(new string('a', 5000) + "fine");
+            byte[] packed = GZipHelper.GzipCompress(data);
+            Assert.True(packed.Length < data.Length);
+            Assert.Equal(data, GZipHelper.GZipDecompress(packed));
+            Assert.Equal(data, GZipHelper.GZipDecompress(packed, 7, 3));
+
+            string file = Path.Combine(NewFolder(), "data.gz");
+            Assert.True(GZipHelper.GzipCompressToFile(data, file));
+            Assert.Equal(data, GZipHelper.GZipDecompress(File.ReadAllBytes(file)));
+        }
+
+        // V4
+        [Fact]
+        public void PackFolderAndUnpackItElsewhere()
+        {
+            string source = NewFolder();
+            Directory.CreateDirectory(Path.Combine(source, "sub"));
+            File.WriteAllText(Path.Combine(source, "a.txt"), "first");
+            File.WriteAllBytes(Path.Combine(source, "sub", "b.bin"), new byte[] { 1, 2, 3 });
+
+            string target = NewFolder();
+            Assert.True(GZipHelper.UnpackFolder(GZipHelper.PackFolder(source), target));
+            Assert.Equal("first", File.ReadAllText(Path.Combine(target, "a.txt")));
+            Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(target, "sub", "b.bin")));
+        }
+
+        [Fact]
+        public void UnpackFolderRefusesAPathOutsideItsTarget()
+        {
+            var table = new MemoryStream();
+            var writer = new BinaryWriter(table);
+            writer.Write(1);
+            writer.Write("../escaped.txt");
+            writer.Write(2);
+            writer.Flush();
+            var packed = new List<byte>(BitConverter.GetBytes((int)table.Length));
+            packed.AddRange(table.ToArray());
+            packed.AddRange(new byte[] { 65, 66 });
+
+            string target = Path.Combine(NewFolder(), "inner");
+            Directory.CreateDirectory(target);
+            Assert.False(GZipHelper.UnpackFolder(packed.ToArray(), target));
+            Assert.False(File.Exists(Path.Combine(target, "..", "escaped.txt")));
+        }
+
+        // V7
+        [Fact]
+        public void DictionaryAndColumnsStateSurviveSerialization()
+        {
+            var dictionary = new SerializableDictionary<string, int> { { "uno", 1 }, { "due", 2 } };
+            var serializer = new XmlSerializer(typeof(SerializableDictionary<string, int>));
+            var text = new StringWriter();
+            serializer.Serialize(text, dictionary);
+            var back = (SerializableDictionary<string, int>)serializer.Deserialize(new StringReader(text.ToString()));
+            Assert.Equal(2, back["due"]);
+            Assert.Equal(2, back.Count);
+            var empty = (SerializableDictionary<string, int>)serializer.Deserialize(new StringReader("<dictionary/>"));
+            Assert.Empty(empty);
+
+            var state = new ColumnsState { Order = new List<int> { 2, 0, 1 }, Widths = new List<int> { 80, 120, 40 } };
+            var stream = new MemoryStream();
+            new BinaryFormatter().Serialize(stream, state);
+            stream.Position = 0;
+            var stateBack = (ColumnsState)new BinaryFormatter().Deserialize(stream);
+            Assert.Equal(state.Order, stateBack.Order);
+            Assert.Equal(state.Widths, stateBack.Widths);
+        }
+
+        // V7: the shell folders and key state come through the native stand-in
+        [Fact]
+        public void CommonFoldersAndKeyboardState()
+        {
+            Assert.True(Directory.Exists(CommonFolders.CommonDesktopForAllUsers));
+            Assert.StartsWith(CommonFolders.CommonStartMenuForAllUsers, CommonFolders.CommonStartMenuProgramsForAllUsers);
+            Assert.False(KeyboardHelper.IsKeyPressed(Keys.ShiftKey));
+        }
+
+        // V7
+        [Fact]
+        public void ClockAndBrushes()
+        {
+            using (var bitmap = new Bitmap(100, 100))
+            using (var g = Graphics.FromImage(bitmap))
+            {
+                g.Clear(Color.Blue);
+                PaintHelper.PaintAnalogClock(new TimeSpan(3, 0, 0), new RectangleF(0, 0, 100, 100), g);
+                Assert.Equal(Color.White.ToArgb(), bitmap.GetPixel(30, 50).ToArgb());
+                Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(70, 50).ToArgb());
+                Assert.Equal(Color.Blue.ToArgb(), bitmap.GetPixel(1, 1).ToArgb());
+            }
+            Color light = Color.FromArgb(128, 200, 200, 200);
+            Color darker = BrushesHelper.CreateSecondaryColour(light);
+            Assert.True(darker.GetBrightness() < light.GetBrightness());
+            Assert.Equal(128, darker.A);
+            Assert.True(BrushesHelper.CreateSecondaryColour(Color.Black).GetBrightness() > 0);
+            Assert.IsType<SolidBrush>(BrushesHelper.CreateBrush(null, Color.Red, Color.Blue));
+        }
+    }
+
+    [Collection("UI")]
+    public class VelriTraWindowTests
+    {
+        // V1
+        [Fact]
+        public void SplashShowsStatusAndCloses()
+        {
+            FieldInfo current = typeof(SplashScreen).GetField("staticSplashScreen", BindingFlags.NonPublic | BindingFlags.Static);
+            SplashScreen.StartSplashScreen(true, false, false, false);
+            SplashScreen.StatusText = "Caricamento";
+            SplashScreen.Progress = 500;
+            Thread.Sleep(500);
+            var splash = (SplashScreen)current.GetValue(null);
+            Assert.NotNull(splash);
+            var label = (Label)typeof(SplashScreen).GetField("statusLabel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(splash);
+            Assert.Equal("Caricamento", label.Text);
+            SplashScreen.CloseForm(true);
+            Assert.Null(current.GetValue(null));
+            Assert.True(splash.IsDisposed);
+        }
+
+        // V6
+        [Fact]
+        public void TextInputDialogReturnsTheTypedText()
+        {
+            using (var dialog = new SimpleTextInputDialog("Titolo", "Sottotitolo"))
+            {
+                dialog.TextInput = "Rossi";
+                dialog.Shown += (s, e) => dialog.AcceptButton.PerformClick();
+                Assert.Equal(DialogResult.OK, dialog.ShowDialog());
+                Assert.Equal("Titolo", dialog.Text);
+                Assert.Equal("Rossi", dialog.TextInput);
+            }
+        }
+    }
+}
