@@ -546,7 +546,7 @@ namespace Brividor.VisitCustomFormsLibrary
                     // An "IS NULL" pattern also matches empty strings; "IS NOT NULL" is added as
                     // it stands.
                     if (searchPatternString[i] != "IS NULL")
-                        queryString += c.ColumnName + " " + searchPatternString[i] + " AND ";
+                        queryString += c.ColumnName + " " + searchPatternString[i].Replace(" AND ", " AND " + c.ColumnName + " ") + " AND ";
                     else
                         queryString += "(" + c.ColumnName + " IS NULL OR " + c.ColumnName + "='') AND ";
                 }

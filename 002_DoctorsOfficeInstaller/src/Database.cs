@@ -6,6 +6,7 @@ using System.Management;
 using System.Diagnostics;
 using System.Reflection;
 using Brividor.VelriTra;
+using DatabaseManager;
 
 namespace DoctorsOfficeInstaller
 {
@@ -22,7 +23,7 @@ namespace DoctorsOfficeInstaller
     internal static class DatabaseHelper
     {
         public static string temporaryDirectory = Path.GetTempPath();
-        private static string baseRegistryKey = @"HKEY_LOCAL_MACHINE\SOFTWARE\IxveLor\DoctorsOffice";
+        internal static string baseRegistryKey = @"HKEY_LOCAL_MACHINE\SOFTWARE\ExampleVendor\DoctorsOffice";
         public static string SqlInstanceName { get; set; }
         public static string installerDirectory;
         /// <summary>

@@ -5,7 +5,6 @@ using System.Management;
 using System.Net;
 using System.Xml;
 using DoctorsOfficeInstaller.Properties;
-using CynoDex.Utils;
 
 namespace DoctorsOfficeInstaller
 {
@@ -94,7 +93,7 @@ namespace DoctorsOfficeInstaller
       {
         String loc = dirs[i];
 
-        String destLoc = destination + @"\" + loc.Substring(loc.LastIndexOf('\\') + 1);
+        String destLoc = destination + @"\" + Path.GetFileName(loc);
 
         try
         {

@@ -4,8 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Threading;
 using System.Globalization;
-using CynoDex.Utils;
-using VelriTra;
+using Brividor.VelriTra;
 using System.Security;
 using System.Security.Permissions;
 using DoctorsOfficeInstaller.Properties;
@@ -142,7 +141,7 @@ namespace DoctorsOfficeInstaller
       Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
       // SetValue creates the key if it is absent. Writing under HKEY_LOCAL_MACHINE needs
       // administrative rights; if it throws, the installer is never started.
-      Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\ZalvazoDordalin\DoctorsOffice", "StartLanguage", "English");
+      Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\ExampleVendor\DoctorsOffice", "StartLanguage", "English");
       this.StartInstaller();
     }
 
@@ -150,7 +149,7 @@ namespace DoctorsOfficeInstaller
     {
       Thread.CurrentThread.CurrentUICulture = new CultureInfo("it");
       Thread.CurrentThread.CurrentCulture = new CultureInfo("it-IT");
-      Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\ZalvazoDordalin\DoctorsOffice", "StartLanguage", "Italiano");
+      Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\ExampleVendor\DoctorsOffice", "StartLanguage", "Italiano");
       this.StartInstaller();
     }
 

@@ -4,7 +4,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Threading;
 using System.Windows.Forms;
-using Brividor.DoctorsOffice.Prestations;
+using Brividor.Prestations;
 using Microsoft.Reporting.WinForms;
 
 namespace Brividor.DoctorsOffice.StatisticsAndReports

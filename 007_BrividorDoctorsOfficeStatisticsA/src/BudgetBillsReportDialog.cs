@@ -6,11 +6,10 @@ using System.Data.SqlClient;
 using System.Drawing;
 using System.Windows.Forms;
 using Microsoft.Reporting.WinForms;
-using ExtendedSabControlsLibrary;
+using Brividor.ExtendedElleliaControls;
 using Brividor.VelriTra;
 using Brividor.DoctorsOffice;
 using Brividor.DoctorsOffice.StatisticsAndReports;
-using Brividor.DoctorsOffice.Billing;
 
 namespace Brividor.DoctorsOffice.StatisticsAndReports
 {

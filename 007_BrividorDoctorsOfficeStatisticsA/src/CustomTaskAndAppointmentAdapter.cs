@@ -21,10 +21,10 @@ internal class CustomTaskAndAppointmentAdapter : MedicalCabinetDataSetTableAdapt
                             "  LEFT JOIN Categories C ON C.ID = Prestations.Category " +
                             "  INNER JOIN Doctors D ON D.DoctorIndex = Appointments.DoctorIndex " +
                             "WHERE " + dateFilter;
-        // Index 0 reads the shared tables. Any other index renames every "Appointments" in the
+        // Index 0 and 1 read the unsuffixed tables. Any other index renames every "Appointments" in the
         // text, including PrestationsInAppointments and anything in dateFilter, so doctor 3 reads
         // Appointments_3 and PrestationsInAppointments_3.
-        if (selectedDoctorIndex != 0) {
+        if (selectedDoctorIndex > 1) {
             commandText = commandText.Replace("Appointments", "Appointments_" + selectedDoctorIndex);
         }
         // Appended after the rename. DateAndTime contains no "Appointments", so it stays as is.

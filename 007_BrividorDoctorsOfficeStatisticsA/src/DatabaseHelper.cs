@@ -64,7 +64,7 @@ namespace Brividor.DoctorsOffice.StatisticsAndReports
                             {
                                 DoctorIndex = (int)reader["DoctorIndex"],
                                 Name = reader["LoginName"].ToString(),
-                                UserType = (Brividor.UserType)(int)reader["UserType"]
+                                UserType = (UserType)(int)reader["UserType"]
                             };
                             users.Add(user);
                         }

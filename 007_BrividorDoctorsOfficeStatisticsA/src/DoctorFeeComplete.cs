@@ -1,6 +1,6 @@
 using System;
-using VelriTra;
-using PrestationsClassLibrary;
+using Brividor.VelriTra;
+using Brividor.Prestations;
 
 namespace Brividor.DoctorsOffice.StatisticsAndReports
 {

@@ -11,7 +11,6 @@ using Brividor.DoctorsOffice;
 using Brividor.DoctorsOffice.StatisticsAndReports;
 using Brividor.DoctorsOffice.StatisticsAndReports.Properties;
 using System.Data.SqlClient;
-using Brividor.DoctorsOffice.Billing;
 
 namespace Brividor.DoctorsOffice.StatisticsAndReports
 {

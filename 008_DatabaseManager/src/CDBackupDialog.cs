@@ -184,7 +184,7 @@ namespace DatabaseManager
             // Index just past the last backslash, so relative paths keep the backup folder's own
             // name as their top entry; if the path has no backslash, LastIndexOf gives -1 and the
             // whole path is kept.
-            int index = backupFilesDirectory.LastIndexOf('\\') + 1;
+            int index = backupFilesDirectory.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1;
             // Reset before the loop; only a file that does not fit sets it again, and BurnComplete
             // reads it to pick between the next-disc and complete messages.
             needMoreCds = false;

@@ -260,7 +260,7 @@ namespace DatabaseManager
 			// Creation stops if the folder is still missing or already holds MedicalCabinet.mdf.
 			// This check runs after UncompressDirectory, so it sees the folder's state after that
 			// call.
-			if ((System.IO.Directory.Exists(folder)==false)||(System.IO.File.Exists(folder+"\\MedicalCabinet.mdf")==true))
+			if ((System.IO.Directory.Exists(folder)==false)||(System.IO.File.Exists(System.IO.Path.Combine(folder,"MedicalCabinet.mdf"))==true))
 			{
 				MessageBox.Show(Properties.Resources.String26,Properties.Resources.String27);
 				return;
@@ -462,9 +462,11 @@ GO
 
 				createStringDBClone=System.Text.RegularExpressions.Regex.Replace(createStringDBClone,@"\[°SecondDoctorLogin°\]","["+logins[i*2].Replace("]","]]")+"]");
 				createStringDBClone=System.Text.RegularExpressions.Regex.Replace(createStringDBClone,@"°SecondDoctorLogin°",logins[i*2].Replace("'","''"));
+				createStringDBClone=System.Text.RegularExpressions.Regex.Replace(createStringDBClone,@"°D_Password°","default");
 	
 				createStringDBClone=System.Text.RegularExpressions.Regex.Replace(createStringDBClone,@"\[°SecondSecretaryLogin°\]","["+logins[i*2+1].Replace("]","]]")+"]");
 				createStringDBClone=System.Text.RegularExpressions.Regex.Replace(createStringDBClone,@"°SecondSecretaryLogin°",logins[i*2+1].Replace("'","''"));
+				createStringDBClone=System.Text.RegularExpressions.Regex.Replace(createStringDBClone,@"°S_Password°","default");
 				
 				createStringDBClone=System.Text.RegularExpressions.Regex.Replace(createStringDBClone,@"°MedicalCabinetMediaPath°",currentMediaDirectory.Replace("'","''"));
 
@@ -542,7 +544,7 @@ INSERT INTO Doctors (DoctorIndex, Title, Surname, [Name]) VALUES({0}, '{1}', '{2
 					// Default media folders are "<db folder>\Media-1", "Media-2", and so on, one
 					// per row. Choosing a new database folder overwrites any folder picked by
 					// hand.
-					item.SubItems[1].Text=fbd.SelectedPath+@"\Media-"+(item.Index+1).ToString();
+					item.SubItems[1].Text=System.IO.Path.Combine(fbd.SelectedPath,"Media-"+(item.Index+1).ToString());
 				}
 			}
 			fbd.Dispose();

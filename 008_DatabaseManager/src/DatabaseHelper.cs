@@ -1684,13 +1684,13 @@ SELECT TableName FROM InstalledCustomForms WHERE DoctorIndex = " + doctorIndex, 
             // Ensure backup path exists
             try
             {
-                dirDocOfficeBackup = backupPath + @"\DocOffice Backup";
+                dirDocOfficeBackup = Path.Combine(backupPath, "DocOffice Backup");
                 // Each run writes the database and settings into a new folder named from the
                 // timestamp, for example DocOffice Backup\2024-03-05_14-30-00. The cleanup below
                 // relies on this name pattern.
-                dirDocOfficeBackupMedia = String.Format(@"{0}\{1:yyyy-MM-dd_HH-mm-ss}", dirDocOfficeBackup, now);
+                dirDocOfficeBackupMedia = Path.Combine(dirDocOfficeBackup, String.Format("{0:yyyy-MM-dd_HH-mm-ss}", now));
                 // Delete last media directory
-                string mediaBackupDirectory = dirDocOfficeBackup + @"\Media";
+                string mediaBackupDirectory = Path.Combine(dirDocOfficeBackup, "Media");
                 try
                 {
                     // Only the latest media copy is kept. Media_1, Media_2 and so on are built
@@ -1797,7 +1797,7 @@ SELECT TableName FROM InstalledCustomForms WHERE DoctorIndex = " + doctorIndex, 
                 Directory.CreateDirectory(backupDirectory);
             Helpers.SetFolderPermissions(backupDirectory);
 
-            bakFile = backupDirectory + @"\DB.Backup";
+            bakFile = Path.Combine(backupDirectory, "DB.Backup");
             
             // Backpup the DB
             
@@ -1824,7 +1824,7 @@ SELECT TableName FROM InstalledCustomForms WHERE DoctorIndex = " + doctorIndex, 
 
                 #region Backup options
 
-                string settingsDirectory = backupDirectory + @"\Settings";
+                string settingsDirectory = Path.Combine(backupDirectory, "Settings");
                 if (!Directory.Exists(settingsDirectory))
                     Directory.CreateDirectory(settingsDirectory);
                 command = new SqlCommand("SELECT ID, SharedOptions, DoctorIndex, MediaPath FROM Users", conn);
@@ -1922,7 +1922,7 @@ SELECT TableName FROM InstalledCustomForms WHERE DoctorIndex = " + doctorIndex, 
                             {
                                 // Only top-level files are copied. Subfolders of a doctor's media
                                 // directory are not included, and existing copies are overwritten.
-                                File.Copy(file, destinationDirectory + file.Substring(file.LastIndexOf('\\')), true);
+                                File.Copy(file, Path.Combine(destinationDirectory, Path.GetFileName(file)), true);
                             }
                          }
                     }
@@ -2136,21 +2136,4 @@ SELECT TableName FROM InstalledCustomForms WHERE DoctorIndex = " + doctorIndex, 
         #endregion
     }
 
-    #region Custom classes
-
-    #region SqlServerStatus
-
-    /// <summary>
-    /// These are the results of CheckServerStatus.
-    /// </summary>
-    internal enum SqlServerStatus
-    {
-        NotFound = 0,
-        FoundAndIncorrectPassword = 1,
-        Ok = 2,
-        Unknown = 3
-    }
-
-    #endregion
-    #endregion
 }

@@ -6,7 +6,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Data.SqlClient;
 using System.Linq;
-using Brividor;
+using VelriTra = Brividor.VelriTra;
 
 namespace DatabaseManager
 {
@@ -85,7 +85,7 @@ namespace DatabaseManager
             // per-name queries below are the slow part.
             VelriTra.SplashScreen.StatusText = "Attendere prego, lettura in corso. Può richiedere alcuni minuti";
             VelriTra.SplashScreen.AutoAdvanceProgress = 1;
-            VelriTra.SplashScreen.Position = VelriTra.SplashScreen.PositionPresets.Centered;
+            VelriTra.SplashScreen.Position = VelriTra.SplashScreen.PositionPresets.CenterScreen;
             VelriTra.SplashScreen.StartSplashScreen(true, true, true, true);
 
             dr.Close();
@@ -383,7 +383,7 @@ namespace DatabaseManager
 
             VelriTra.SplashScreen.StatusText = "Attendere prego. I Pazienti stanno venendo uniti. Ciò può richiedere qualche minuto se si ha selezionato diversi Pazienti.";
             VelriTra.SplashScreen.AutoAdvanceProgress = 1;
-            VelriTra.SplashScreen.Position = VelriTra.SplashScreen.PositionPresets.Centered;
+            VelriTra.SplashScreen.Position = VelriTra.SplashScreen.PositionPresets.CenterScreen;
             VelriTra.SplashScreen.StartSplashScreen(true, true, true, true);
 
             foreach (ListViewItem item in listView1.Items)

@@ -8,12 +8,12 @@ namespace DatabaseManager
     public static class LogHelper
     {
         static FileStream logStream = null;
-        static string scheduleBackupLog = @"LogFiles\DatabaseManager\Backup_Automatici.txt";
+        static string scheduleBackupLog = Path.Combine("LogFiles", "DatabaseManager", "Backup_Automatici.txt");
 
         static LogHelper()
         {
             string dir = @"LogFiles\DatabaseManager";
-            Directory.CreateDirectory(dir);
+            Directory.CreateDirectory(dir.Replace('\\', Path.DirectorySeparatorChar));
             // The directory is relative to the working directory. The file name carries the start
             // time to the minute, so two starts in the same minute get the same name and
             // File.Create truncates the earlier log.

@@ -10,7 +10,7 @@ using System.Security.Permissions;
 using System.Security.Policy;
 using System.Runtime.Remoting;
 using Microsoft.Win32;
-using VelriTra;
+using Brividor.VelriTra;
 
 namespace DatabaseManager {
     static class Program {

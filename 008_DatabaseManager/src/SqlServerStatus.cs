@@ -6,7 +6,6 @@ using Microsoft.SqlServer.Management.Common;
 using System.Management;
 using System.Security.AccessControl;
 using System.Security.Principal;
-using Brividor.VelriTra.Networking;
 using Microsoft.Win32;
 
 namespace DatabaseManager

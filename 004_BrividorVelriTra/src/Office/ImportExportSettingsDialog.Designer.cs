@@ -75,7 +75,6 @@ namespace Brividor.VelriTra.Office
             this.csvRadioButton.Name = "csvRadioButton";
             this.csvRadioButton.TabIndex = 4;
             this.csvRadioButton.Text = "CSV file";
-            this.csvRadioButton.CheckedChanged += new System.EventHandler(this.csvRadioButton_CheckedChanged);
             // 
             // separatorLabel
             // 

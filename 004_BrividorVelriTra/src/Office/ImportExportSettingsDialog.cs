@@ -55,10 +55,5 @@ namespace Brividor.VelriTra.Office
                 separatorTextBox.Text = options.Separator;
             }
         }
-
-        private void csvRadioButton_CheckedChanged(object sender, System.EventArgs e)
-        {
-            separatorTextBox.Enabled = csvRadioButton.Checked;
-        }
     }
 }

@@ -3127,7 +3127,7 @@ namespace Brividor.VelriTra.Office
                 {
                     // Parse failures and missing properties both fall through to 0, so the item is
                     // recorded in the without-ID list.
-                    id = int.Parse(outlookAppointment.UserProperties["DoctorsOfficeAppointmentID"].Value.ToString());
+                    id = int.Parse(outlookAppointment.UserProperties["SabAppointmentID"].Value.ToString());
                 }
                 catch
                 {
@@ -3179,7 +3179,7 @@ namespace Brividor.VelriTra.Office
                 {
                     // Any failure here counts as "no ID": a missing user property, a null value,
                     // or text that is not an integer. The item is then treated as unlinked.
-                    id = int.Parse(outlookContact.UserProperties["DoctorsOfficeClientID"].Value.ToString());
+                    id = int.Parse(outlookContact.UserProperties["SabContactID"].Value.ToString());
                 }
                 catch
                 {

@@ -1,0 +1,18 @@
+GO
+GRANT SELECT, INSERT, UPDATE, DELETE ON [dbo].[Appointments_tableIndex] TO [DoctorRole_roleIndex]
+GRANT SELECT, INSERT, UPDATE, DELETE ON [dbo].[PrestationsInAppointments_tableIndex] TO [DoctorRole_roleIndex]
+GRANT SELECT, INSERT, UPDATE, DELETE ON [dbo].[Bills_tableIndex] TO [DoctorRole_roleIndex]
+GRANT SELECT, INSERT, UPDATE, DELETE ON [dbo].[BillItems_tableIndex] TO [DoctorRole_roleIndex]
+GRANT SELECT, INSERT, UPDATE, DELETE ON [dbo].[Prestations_tableIndex] TO [DoctorRole_roleIndex]
+GRANT SELECT, INSERT, UPDATE, DELETE ON [dbo].[DiscountedPrices_tableIndex] TO [DoctorRole_roleIndex]
+GRANT SELECT, INSERT, UPDATE, DELETE ON [dbo].[Locations_tableIndex] TO [DoctorRole_roleIndex]
+GRANT SELECT, INSERT, UPDATE, DELETE ON [dbo].[ScheduleCustomColours_tableIndex] TO [DoctorRole_roleIndex]
+GRANT SELECT, INSERT, UPDATE, DELETE ON [dbo].[Appointments_tableIndex] TO [SecretaryRole_roleIndex]
+GRANT SELECT, INSERT, UPDATE, DELETE ON [dbo].[PrestationsInAppointments_tableIndex] TO [SecretaryRole_roleIndex]
+GRANT SELECT, INSERT, UPDATE, DELETE ON [dbo].[Bills_tableIndex] TO [SecretaryRole_roleIndex]
+GRANT SELECT, INSERT, UPDATE, DELETE ON [dbo].[BillItems_tableIndex] TO [SecretaryRole_roleIndex]
+GRANT SELECT, INSERT, UPDATE, DELETE ON [dbo].[Prestations_tableIndex] TO [SecretaryRole_roleIndex]
+GRANT SELECT, INSERT, UPDATE, DELETE ON [dbo].[DiscountedPrices_tableIndex] TO [SecretaryRole_roleIndex]
+GRANT SELECT, INSERT, UPDATE, DELETE ON [dbo].[Locations_tableIndex] TO [SecretaryRole_roleIndex]
+GRANT SELECT, INSERT, UPDATE, DELETE ON [dbo].[ScheduleCustomColours_tableIndex] TO [SecretaryRole_roleIndex]
+GO

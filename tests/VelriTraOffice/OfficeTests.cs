@@ -1,0 +1,254 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Brividor.VelriTra.Office;
+using Brividor.VelriTra.Sql;
+using Xunit;
+using Outlook = Microsoft.Office.Interop.Outlook;
+
+namespace DoctorsOffice.Tests.VelriTraOffice
+{
+    // The caller's data for the sync: two patients, an appointment each.
+    class Provider : OutlookSyncDataProvider
+    {
+        public List<GenericAppointment> A = new List<GenericAppointment>();
+        public List<GenericContact> C = new List<GenericContact>();
+        int next = 1;
+        public Provider()
+        {
+            C.Add(new GenericContact { ID = next++, Surname = "Rossi", Name = "Mario", MobilePhone = "333 1" });
+            C.Add(new GenericContact { ID = next++, Surname = "Bianchi", Name = "Anna" });
+            foreach (var c in C)
+            {
+                var a = new GenericAppointment { ID = next++, DateTime = DateTime.Today.AddDays(c.ID).AddHours(9), DurationMinutes = 30, Subject = "Visita" };
+                a.ContactIDs.Add(c.ID);
+                A.Add(a);
+            }
+        }
+        public override int CreateAppointment(GenericAppointment a) { a.ID = next++; A.Add(a); return a.ID; }
+        public override bool ModifyAppointment(GenericAppointment a) => true;
+        public override bool DeleteAppointment(int id) => A.RemoveAll(a => a.ID == id) > 0;
+        public override int CreateContact(GenericContact c) { c.ID = next++; C.Add(c); return c.ID; }
+        public override bool ModifyContact(GenericContact c) => true;
+        public override bool DeleteContact(int id) => C.RemoveAll(c => c.ID == id) > 0;
+        public override List<GenericAppointment> GetAllAppointments() => throw new NotSupportedException();
+        public override List<GenericAppointment> GetAppointmentsInRange(DateTime f, DateTime t) => A.FindAll(a => a.DateTime >= f && a.DateTime <= t);
+        public override int FillAppointmentList(List<GenericAppointment> l) => throw new NotSupportedException();
+        public override List<GenericContact> GetAllContacts() => C.ToList();
+        public override List<GenericContact> GetContactsForAppointments(List<GenericAppointment> l) => C.FindAll(c => l.Any(a => a.ContactIDs.Contains(c.ID)));
+        public override int FillContactList(List<GenericContact> l) => throw new NotSupportedException();
+        public override GenericContact GetContactByID(int id) => C.Find(c => c.ID == id);
+    }
+
+    [Collection("UI")]
+    public class OfficeWindowTests
+    {
+        readonly string Folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "velritra-office-" + Guid.NewGuid().ToString("N"))).FullName;
+
+        public OfficeWindowTests()
+        {
+            Environment.SetEnvironmentVariable("OUTLOOK_STORE", Path.Combine(Folder, "outlook.xml"));
+            Environment.SetEnvironmentVariable("EXCEL_STORE", Path.Combine(Folder, "excel.xml"));
+        }
+
+        // What the user does when a window shows: the answer runs once, on the UI thread.
+        static void When(Func<Form, bool> match, Action<Form> answer)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && match(f));
+                if (form == null) return;
+                timer.Dispose();
+                answer(form);
+            };
+            timer.Start();
+        }
+        static T Find<T>(Control parent, Func<T, bool> match) where T : Control
+        {
+            foreach (Control c in parent.Controls)
+            {
+                if (c is T && match((T)c)) return (T)c;
+                T inner = Find(c, match);
+                if (inner != null) return inner;
+            }
+            return null;
+        }
+        static void Click(Form f, string text) { Find<Button>(f, b => b.Text.Replace("&", "") == text).PerformClick(); }
+        // The CSV save dialog (Mono's): the file name typed, then Save.
+        static void SaveAs(string path)
+        {
+            When(d => d.Text == "File CSV in cui esportare", d =>
+            {
+                Find<ComboBox>(d, c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                Click(d, "Save");
+            });
+        }
+
+        // Opens OutlookSyncForm, clicks one direction's sync and answers its summary; returns what it proposed.
+        static List<string> Sync(Provider provider, bool fromOutlook, DialogResult answer = DialogResult.OK)
+        {
+            var proposed = new List<string>();
+            var options = new OutlookSyncOptions { dbOuHowDelete = TriState.Yes, ouDBContactsToSync = TriState.Yes, ouDBHowDelete = TriState.No };
+            using (var form = new OutlookSyncForm(provider) { Options = options })
+            {
+                form.Shown += (s, e) =>
+                {
+                    ((RadioButton)form.Controls.Find(fromOutlook ? "ouDoRadioButton" : "doOuRadioButton", true)[0]).Checked = true;
+                    When(f => f is OutlookRecapDialog, f =>
+                    {
+                        proposed.AddRange(Find<ListView>(f, l => true).Items.Cast<ListViewItem>().Select(i => i.Text + " " + i.SubItems[1].Text));
+                        f.DialogResult = answer;
+                    });
+                    ((Button)form.Controls.Find(fromOutlook ? "outlookToDoSyncButton" : "dbToOutlookSyncButton", true)[0]).PerformClick();
+                    form.Close();
+                };
+                form.ShowDialog();
+            }
+            return proposed;
+        }
+
+        static Outlook.MAPIFolder OutlookFolder(Outlook.OlDefaultFolders f) { return new Outlook.ApplicationClass().Session.GetDefaultFolder(f); }
+        static List<Outlook._AppointmentItem> Appointments() { return OutlookFolder(Outlook.OlDefaultFolders.olFolderCalendar).Items.Cast<Outlook._AppointmentItem>().ToList(); }
+        static List<Outlook._ContactItem> Contacts() { return OutlookFolder(Outlook.OlDefaultFolders.olFolderContacts).Items.Cast<Outlook._ContactItem>().ToList(); }
+
+        // V2: database to Outlook, then again after a change
+        [Fact]
+        public void SecondSyncProposesModificationsAndDeletesNotNewItems()
+        {
+            var provider = new Provider();
+            Assert.Equal(new[] { "Create Contact", "Create Contact", "Create Appointment", "Create Appointment" }, Sync(provider, false));
+            var first = Appointments().Single(a => a.Start == provider.A[0].DateTime);
+            Assert.Equal("Rossi Mario - Visita", first.Subject);
+            Assert.Equal("Rossi", ((Outlook._ContactItem)first.Links.Cast<Outlook.Link>().Single().Item).LastName);
+
+            provider.A[0].Subject = "Visita ed ECG";
+            provider.C[1].MobilePhone = "347 2";
+            provider.A.RemoveAt(1);
+            Assert.Equal(new[] { "Modify Contact", "Modify Appointment", "Delete Appointment" }, Sync(provider, false));
+            Assert.Equal("Rossi Mario - Visita ed ECG", Appointments().Single().Subject);
+            Assert.Equal("347 2", Contacts().Single(c => c.LastName == "Bianchi").MobileTelephoneNumber);
+            Assert.Empty(Sync(provider, false));
+        }
+
+        // V2: Outlook to database
+        [Fact]
+        public void SyncFromOutlookBringsAnOutlookContactIntoTheProvider()
+        {
+            var provider = new Provider();
+            Sync(provider, false);
+            var made = (Outlook._ContactItem)OutlookFolder(Outlook.OlDefaultFolders.olFolderContacts).Items.Add(Outlook.OlItemType.olContactItem);
+            made.LastName = "Neri";
+            made.FirstName = "Giulia";
+            made.Save();
+
+            Assert.Equal(new[] { "Create Contact" }, Sync(provider, true, DialogResult.Cancel));
+            Assert.Equal(2, provider.C.Count);
+            Assert.Equal(new[] { "Create Contact" }, Sync(provider, true));
+            GenericContact neri = provider.C.Single(c => c.Surname == "Neri");
+            Assert.Equal("Giulia", neri.Name);
+            Assert.Equal((double)neri.ID, Contacts().Single(c => c.LastName == "Neri").UserProperties["SabContactID"].Value);
+            Assert.Empty(Sync(provider, true));
+        }
+
+        static readonly object[,] Grid = { { "Rossi", "Mario", null }, { "Bianchi", "Anna\r\nMaria", "347" } };
+        static readonly string[] Columns = { "Cognome", "Nome", "Cellulare" };
+
+        // V3: Excel
+        [Fact]
+        public void ExcelGetsTheCellsWithABoldHeader()
+        {
+            var options = new ImportExportOptions(3);
+            options.Columns[1].useMe = false;
+            When(f => f is ImportExportSettingsDialog, f => Click(f, "Export"));
+            ExcelExporter.Export(Grid, Columns, options);
+            var cells = XDocument.Load(Environment.GetEnvironmentVariable("EXCEL_STORE")).Descendants("Cell").ToList();
+            Assert.Equal(new[] { "A1 Cognome True", "B1 Cellulare True", "A2 Rossi False", "A3 Bianchi False", "B3 347 False" },
+                cells.Select(c => c.Attribute("Ref").Value + " " + c.Value + " " + (c.Attribute("Bold") != null)));
+            Assert.All(cells, c => Assert.Equal("@", c.Attribute("NumberFormat").Value));
+            Assert.Equal("AB", Helpers.GetExcelColumnString(28));
+        }
+
+        // V3: CSV, upper case and a chosen order of columns
+        [Fact]
+        public void CsvHoldsTheChosenColumnsInUpperCase()
+        {
+            string path = Path.Combine(Folder, "out.csv");
+            var options = new ImportExportOptions(3) { Mode = ImportExportMode.CSV, ConvertToUppercase = true, Separator = ";" };
+            options.Columns.Reverse();
+            options.Columns[1].useMe = false;
+            When(f => f is ImportExportSettingsDialog, f => { SaveAs(path); Click(f, "Export"); });
+            ExcelExporter.Export(Grid, Columns, options);
+            Assert.Equal("CELLULARE;COGNOME\r\n;ROSSI\r\n347;BIANCHI\r\n", File.ReadAllText(path));
+
+            File.Delete(path);
+            When(f => f is ImportExportSettingsDialog, f => Click(f, "Annulla"));
+            Assert.Same(options, ExcelExporter.Export(Grid, Columns, options));
+            Assert.False(File.Exists(path));
+            // A newline inside a cell becomes a space, so each row stays one line.
+            SaveAs(path);
+            ExcelExporter.ExportInCSV(Grid);
+            Assert.Equal(new[] { "Rossi,Mario,", "Bianchi,Anna Maria,347" }, File.ReadAllLines(path));
+        }
+    }
+
+    // V5: extended properties on the SQL Server stand-in
+    public class PropertiesHelperTests : IDisposable
+    {
+        readonly Process server;
+        readonly string connectionString;
+
+        public PropertiesHelperTests()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SqlServer.exe");
+            string data = Path.Combine(Path.GetTempPath(), "velritra-sql-" + port);
+            server = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --port {1} --data \"{2}\" --registry no --browser-port {3} --instance VT{1}", exe, port, data, port + 1)) { UseShellExecute = false });
+            connectionString = "Data Source=127.0.0.1," + port + ";User ID=sa;Password=sa;Pooling=false;Initial Catalog=";
+            for (int i = 0; ; i++)
+                try { Run("master", "CREATE DATABASE Studio"); break; }
+                catch (SqlException) { if (i > 50) throw; Thread.Sleep(200); }
+            Run("Studio", "CREATE TABLE Patients (ID int PRIMARY KEY, Surname nvarchar(50))");
+        }
+
+        void Run(string database, string sql)
+        {
+            using (var c = new SqlConnection(connectionString + database))
+            {
+                c.Open();
+                new SqlCommand(sql, c).ExecuteNonQuery();
+            }
+        }
+
+        public void Dispose() { server.Kill(); }
+
+        [Fact]
+        public void VersionAndTablePropertiesAreWrittenAndReadBack()
+        {
+            using (var connection = new SqlConnection(connectionString + "Studio"))
+            {
+                Assert.Null(PropertiesHelper.GetDatabaseVersion(connection));
+                Assert.True(PropertiesHelper.SetDatabaseVersion(new Version(1, 2, 3, 4), connection));
+                Assert.True(PropertiesHelper.SetDatabaseVersion(new Version(1, 3, 0, 0), connection));
+                Assert.Equal(new Version(1, 3, 0, 0), PropertiesHelper.GetDatabaseVersion(connection));
+
+                Assert.True(PropertiesHelper.SetTableProperty("Owner", "Rossi", "Patients", connection));
+                Assert.True(PropertiesHelper.SetColumnProperty("Caption", "Cognome", "Patients", "Surname", connection));
+                Assert.Equal("Rossi", PropertiesHelper.GetTableProperty("Owner", "Patients", connection));
+                Assert.Equal("Cognome", PropertiesHelper.GetColumnProperty("Caption", "Patients", "Surname", connection));
+                Assert.Equal(System.Data.ConnectionState.Closed, connection.State);
+            }
+        }
+    }
+}
