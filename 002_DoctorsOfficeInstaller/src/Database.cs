@@ -485,8 +485,8 @@ namespace DoctorsOfficeInstaller
         /// </summary>
         internal static object ExecuteQuery(string query, string connectionString, bool executeScalar)
         {
-            string connectionInfoAssemblyFile = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\Microsoft.SqlServer.ConnectionInfo.dll";
-            string smoAssemblyFile = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\Microsoft.SqlServer.Smo.dll";
+            string connectionInfoAssemblyFile = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Microsoft.SqlServer.ConnectionInfo.dll");
+            string smoAssemblyFile = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Microsoft.SqlServer.Smo.dll");
 
             System.Reflection.Assembly connectionInfoAssembly = System.Reflection.Assembly.LoadFile(connectionInfoAssemblyFile);
             System.Reflection.Assembly smoAssembly = System.Reflection.Assembly.LoadFile(smoAssemblyFile);

@@ -362,7 +362,7 @@ sp_detach_db 'MedicalCabinet'
 			// the loop below.
 			createStringDB+=string.Format(@"
 GO
-INSERT INTO Doctors (DoctorIndex, Title, Surname, [Name]) VALUES({0}, '{1}', '{2}', '{3}')",1,DatabaseHelper.EscapeSQLString(name),DatabaseHelper.EscapeSQLString(surname),DatabaseHelper.EscapeSQLString(title));
+INSERT INTO Doctors (DoctorIndex, Title, Surname, [Name]) VALUES({0}, '{1}', '{2}', '{3}')",1,DatabaseHelper.EscapeSQLString(title),DatabaseHelper.EscapeSQLString(surname),DatabaseHelper.EscapeSQLString(name));
 
 
 			try
@@ -505,7 +505,7 @@ GO
 
 				createStringDBClone+=string.Format(@"
 GO
-INSERT INTO Doctors (DoctorIndex, Title, Surname, [Name]) VALUES({0}, '{1}', '{2}', '{3}')",currentDoctorIndex,DatabaseHelper.EscapeSQLString(name),DatabaseHelper.EscapeSQLString(surname),DatabaseHelper.EscapeSQLString(title));
+INSERT INTO Doctors (DoctorIndex, Title, Surname, [Name]) VALUES({0}, '{1}', '{2}', '{3}')",currentDoctorIndex,DatabaseHelper.EscapeSQLString(title),DatabaseHelper.EscapeSQLString(surname),DatabaseHelper.EscapeSQLString(name));
 
 
 				try

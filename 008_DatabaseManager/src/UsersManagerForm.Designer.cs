@@ -329,9 +329,7 @@ namespace DatabaseManager
             resources.ApplyResources (this.doctorsTabPage, "doctorsTabPage");
             this.doctorsTabPage.Controls.Add (this.groupBox7);
             this.doctorsTabPage.Controls.Add (this.groupBox4);
-            this.errorProvider1.SetError (this.doctorsTabPage, resources.GetString ("doctorsTabPage.Error"));
-            this.errorProvider1.SetIconAlignment (this.doctorsTabPage, ( ( System.Windows.Forms.ErrorIconAlignment ) ( resources.GetObject ("doctorsTabPage.IconAlignment") ) ));
-            this.errorProvider1.SetIconPadding (this.doctorsTabPage, ( ( int ) ( resources.GetObject ("doctorsTabPage.IconPadding") ) ));
+            // Mono's ErrorProvider cannot put its icon window in a TabControl: the tab pages get no (empty) error.
             this.doctorsTabPage.Name = "doctorsTabPage";
             this.doctorsTabPage.UseVisualStyleBackColor = true;
             // 
@@ -519,9 +517,7 @@ namespace DatabaseManager
             this.usersTabPage.Controls.Add (this.passwordGroupBox);
             this.usersTabPage.Controls.Add (this.groupBox1);
             this.usersTabPage.Controls.Add (this.panel1);
-            this.errorProvider1.SetError (this.usersTabPage, resources.GetString ("usersTabPage.Error"));
-            this.errorProvider1.SetIconAlignment (this.usersTabPage, ( ( System.Windows.Forms.ErrorIconAlignment ) ( resources.GetObject ("usersTabPage.IconAlignment") ) ));
-            this.errorProvider1.SetIconPadding (this.usersTabPage, ( ( int ) ( resources.GetObject ("usersTabPage.IconPadding") ) ));
+            // Mono's ErrorProvider cannot put its icon window in a TabControl: the tab pages get no (empty) error.
             this.usersTabPage.Name = "usersTabPage";
             this.usersTabPage.UseVisualStyleBackColor = true;
             // 

@@ -316,10 +316,12 @@ namespace SqlServerStandIn
             w.Write(0u);
         }
 
-        /// <summary>Ends the answer: the last DONE loses its "more" bit (or a final DONE is added).</summary>
+        /// <summary>Ends the answer: the last DONE loses its "more" bit (or a final DONE is added when
+        /// there is none, or when tokens such as a USE's ENVCHANGE follow the last one).</summary>
         public byte[] Finish(byte doneToken = 0xFD, ushort status = 0)
         {
-            if (lastDone < 0) Done(status, 0, 0, doneToken);
+            w.Flush();
+            if (lastDone < 0 || ms.Position > lastDone + 13) Done(status, 0, 0, doneToken);
             w.Flush();
             byte[] all = ms.ToArray();
             all[lastDone + 1] &= 0xFE;

@@ -1,0 +1,141 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using Xunit;
+
+namespace DoctorsOffice.Tests.DatabaseManager
+{
+    /// <summary>
+    /// What the installer leaves for the database manager: the suite's registry values (two doctors) and
+    /// an install folder with the clients' DoctorsOffice.exe.config; runs DatabaseManager.exe as a user does.
+    /// </summary>
+    static class Dm
+    {
+        public const string Key = @"HKEY_LOCAL_MACHINE\SOFTWARE\ExampleVendor\DoctorsOffice";
+
+        static Dm()
+        {
+            // Mono's SqlClient signs in with Windows authentication through GSSAPI: gss-ntlmssp takes the
+            // local user's NTLM credentials from this file.
+            if (String.IsNullOrEmpty(Environment.GetEnvironmentVariable("NTLM_USER_FILE")))
+            {
+                string file = Path.Combine(Path.GetTempPath(), "dm-ntlm-user");
+                File.WriteAllText(file, Environment.MachineName + ":" + Environment.UserName + ":secret\n");
+                Environment.SetEnvironmentVariable("NTLM_USER_FILE", file);
+            }
+            // The database manager finds the server as an installed one: SQLEXPRESS on port 2301, with the
+            // registry values it leaves. Started here unless one already listens there.
+            try { new System.Net.Sockets.TcpClient("127.0.0.1", 2301).Close(); }
+            catch (System.Net.Sockets.SocketException)
+            {
+                string data = NewFolder("sql");
+                Process server = Process.Start(new ProcessStartInfo("mono", String.Format("\"{0}\" --port 2301 --instance SQLEXPRESS --data \"{1}\" --sa-password {2}",
+                    Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SqlServer.exe"), data, DatabaseCreationTests.SaPassword)) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
+                server.BeginOutputReadLine();
+                server.BeginErrorReadLine();
+                AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { server.Kill(); } catch { } };
+                for (int i = 0; i < 50; i++)
+                    try { new System.Net.Sockets.TcpClient("127.0.0.1", 2301).Close(); break; }
+                    catch (System.Net.Sockets.SocketException) { Thread.Sleep(200); }
+            }
+        }
+
+        public static string NewFolder(string name)
+        {
+            string path = Path.Combine(Path.GetTempPath(), "dm-" + name + "-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            Directory.CreateDirectory(path);
+            return path;
+        }
+
+        /// <summary>Install folder with a client config pointing at this computer; registry set for two doctors.</summary>
+        public static string Install(string dataSource = @"127.0.0.1,2301\SQLEXPRESS")
+        {
+            string dir = NewFolder("app");
+            File.WriteAllText(Path.Combine(dir, "DoctorsOffice.exe.config"),
+                "<?xml version=\"1.0\" encoding=\"utf-8\"?>\r\n<configuration>\r\n  <connectionStrings>\r\n" +
+                "    <add name=\"MedicalCabinet\" connectionString=\"Data Source=" + dataSource + ";Initial Catalog=MedicalCabinet;Integrated Security=True\" />\r\n" +
+                "  </connectionStrings>\r\n</configuration>\r\n");
+            Registry.SetValue(Key, "IsServer", 1, RegistryValueKind.DWord);
+            Registry.SetValue(Key, "DoctorCount", 2, RegistryValueKind.DWord);
+            Registry.SetValue(Key, "InstallationDirectory", dir);
+            Registry.SetValue(Key + @"\1", "DoctorLogin", "Mario Rossi Dott.");
+            Registry.SetValue(Key + @"\1", "SecretaryLogin", "Segretaria Rossi");
+            Registry.SetValue(Key + @"\2", "DoctorLogin", "Anna Bianchi Dott.ssa");
+            Registry.SetValue(Key + @"\2", "SecretaryLogin", "Segretaria Bianchi");
+            Flush();
+            return dir;
+        }
+
+        /// <summary>Mono keeps registry writes in memory for a while: write them out for the programs started next.</summary>
+        public static void Flush()
+        {
+            foreach (string sub in new[] { "", @"\1", @"\2" })
+                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\ExampleVendor\DoctorsOffice" + sub, true))
+                    key.Flush();
+        }
+
+        public static string Exe
+        {
+            get { return typeof(global::DatabaseManager.DatabaseHelper).Assembly.Location; }
+        }
+
+        /// <summary>Runs DatabaseManager.exe with the arguments, in workDir, under Mono; returns its exit code.</summary>
+        public static int Run(string workDir, string pathPrefix, params string[] args)
+        {
+            ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Exe + "\" " + String.Join(" ", Array.ConvertAll(args, a => "\"" + a + "\"")));
+            psi.UseShellExecute = false;
+            psi.WorkingDirectory = workDir;
+            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            if (pathPrefix != null)
+                psi.EnvironmentVariables["PATH"] = pathPrefix + ":" + Environment.GetEnvironmentVariable("PATH");
+            using (Process p = Process.Start(psi))
+            {
+                if (!p.WaitForExit(120000))
+                {
+                    p.Kill();
+                    throw new TimeoutException("DatabaseManager.exe " + String.Join(" ", args) + " did not end (a message box waiting?)");
+                }
+                return p.ExitCode;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Answers the message boxes and dialogs a UI test opens: each new top window other than the
+    /// one under test is closed with the given result, and its text is kept.
+    /// </summary>
+    sealed class DialogAnswerer : IDisposable
+    {
+        readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+        public readonly System.Collections.Generic.List<string> Seen = new System.Collections.Generic.List<string>();
+
+        public DialogAnswerer(Form main, DialogResult answer)
+        {
+            timer.Interval = 200;
+            timer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    if (f == main || !f.Visible || !f.Modal)
+                        continue;
+                    string text = f.Text;
+                    foreach (Control c in f.Controls)
+                        text += " | " + c.Text;
+                    Seen.Add(text);
+                    f.DialogResult = answer;
+                    break;
+                }
+            };
+            timer.Start();
+        }
+
+        public void Dispose()
+        {
+            timer.Stop();
+            timer.Dispose();
+        }
+    }
+}

@@ -1,0 +1,136 @@
+using System;
+using System.Data.SqlClient;
+using System.Reflection;
+using System.Windows.Forms;
+using DatabaseManager;
+using Microsoft.Win32;
+using Xunit;
+
+namespace DoctorsOffice.Tests.DatabaseManager
+{
+    /// <summary>Needs the SQL Server stand-in running (see DatabaseCreationTests).</summary>
+    [Collection("UI")]
+    public class UsersAndDuplicatesTests
+    {
+        static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+        }
+
+        static void Select(ComboBox combo, string name)
+        {
+            foreach (object o in combo.Items)
+                if (o.ToString() == name)
+                    combo.SelectedItem = o;
+            Assert.Equal(name, combo.SelectedItem.ToString());
+        }
+
+        static bool CanLogIn(string login, string password)
+        {
+            try
+            {
+                using (SqlConnection conn = new SqlConnection(@"Data Source=localhost\SQLEXPRESS;uid=" + login + ";pwd=" + password + ";Initial Catalog=MedicalCabinet;Pooling=false;ConnectRetryCount=0"))
+                    conn.Open();
+                return true;
+            }
+            catch (SqlException ex)
+            {
+                Assert.Equal(18456, ex.Number);
+                return false;
+            }
+        }
+
+        // D7: rename a login, then change its password, through the users manager.
+        [Fact]
+        public void RenamesALoginAndChangesItsPassword()
+        {
+            DatabaseCreationTests.CreateDatabase();
+            // Logins outlive the database: one left by an earlier run on the same server would be kept as it is.
+            DatabaseCreationTests.Scalar("IF EXISTS (SELECT * FROM sys.server_principals WHERE name = N'Segreteria Studio Bianchi') DROP LOGIN [Segreteria Studio Bianchi]");
+            using (UsersManagerForm form = new UsersManagerForm())
+            using (DialogAnswerer answerer = new DialogAnswerer(form, DialogResult.OK))
+            {
+                form.Show();
+                Field<RadioButton>(form, "usersRadioButton").Checked = true;
+                ComboBox users = Field<ComboBox>(form, "userComboBox");
+                Select(users, "Segretaria Bianchi");
+                Field<TextBox>(form, "nameTextBox").Text = "Segreteria Studio Bianchi";
+                Field<TextBox>(form, "pwTextBox").Text = Field<TextBox>(form, "pwTextBox2").Text = "prima1";
+                Field<Button>(form, "doItButton").PerformClick();
+
+                Assert.Equal("Segreteria Studio Bianchi", DatabaseCreationTests.Scalar("SELECT LoginName FROM Users WHERE DoctorIndex = 2 AND UserType = 0"));
+                Assert.Equal("Segreteria Studio Bianchi", Registry.GetValue(Dm.Key + @"\2", "SecretaryLogin", null));
+                Assert.True(CanLogIn("Segreteria Studio Bianchi", "prima1"));
+                Assert.False(CanLogIn("Segretaria Bianchi", "default"));
+
+                Field<RadioButton>(form, "changePwRadioButton").Checked = true;
+                Select(users, "Segreteria Studio Bianchi");
+                Field<TextBox>(form, "pwTextBox").Text = Field<TextBox>(form, "pwTextBox2").Text = "seconda2";
+                Field<Button>(form, "doItButton").PerformClick();
+                Assert.True(CanLogIn("Segreteria Studio Bianchi", "seconda2"));
+                Assert.False(CanLogIn("Segreteria Studio Bianchi", "prima1"));
+                form.Close();
+            }
+        }
+
+        // D7: permissions and role of one user.
+        [Fact]
+        public void SetsPermissionsAndRole()
+        {
+            DatabaseCreationTests.CreateDatabase();
+            using (UsersManagerForm form = new UsersManagerForm())
+            using (DialogAnswerer answerer = new DialogAnswerer(form, DialogResult.OK))
+            {
+                form.Show();
+                Field<RadioButton>(form, "usersRadioButton").Checked = true;
+                Field<RadioButton>(form, "permissionsRadioButton").Checked = true;
+                Select(Field<ComboBox>(form, "userComboBox"), "Segretaria Rossi");
+                CheckedListBox permissions = Field<CheckedListBox>(form, "permissionsCheckedListBox");
+                Assert.False(permissions.GetItemChecked(0));
+                permissions.SetItemChecked(0, true);
+                permissions.SetItemChecked(9, true);
+                Field<Button>(form, "doItButton").PerformClick();
+                form.Close();
+            }
+            Assert.Equal(true, DatabaseCreationTests.Scalar("SELECT VisitsPermission FROM Users WHERE LoginName = N'Segretaria Rossi'"));
+            Assert.Equal(true, DatabaseCreationTests.Scalar("SELECT DatabaseLogPermission FROM Users WHERE LoginName = N'Segretaria Rossi'"));
+            // A user with the visits permission moves from the secretary role to the doctor role.
+            Assert.Equal(1, Convert.ToInt32(DatabaseCreationTests.Scalar(
+                "SELECT COUNT(*) FROM sys.database_role_members rm JOIN sys.database_principals r ON r.principal_id = rm.role_principal_id " +
+                "JOIN sys.database_principals m ON m.principal_id = rm.member_principal_id WHERE r.name = N'DoctorRole_1' AND m.name = N'Segretaria Rossi'")));
+        }
+
+        // D8: two patients with the same name become one, keeping the chosen fields and the second one's appointments.
+        [Fact]
+        public void MergesDuplicatePatients()
+        {
+            DatabaseCreationTests.CreateDatabase();
+            int first = Convert.ToInt32(DatabaseCreationTests.Scalar("INSERT INTO Clients (Surname, Name, PhoneNumber, City, BirthDate) VALUES (N'Neri', N'Carla', N'0101', N'Genova', '19700301'); SELECT SCOPE_IDENTITY()"));
+            int second = Convert.ToInt32(DatabaseCreationTests.Scalar("INSERT INTO Clients (Surname, Name, PhoneNumber, BirthDate) VALUES (N'Neri', N'Carla', N'0202', '19700301'); SELECT SCOPE_IDENTITY()"));
+            DatabaseCreationTests.Scalar("INSERT INTO Appointments_2 (ClientID, DateAndTime, DurationMinutes) VALUES (" + second + ", '20260105 10:00', 30)");
+            DatabaseCreationTests.Scalar("INSERT INTO ContactLinks (FirstContactID, SecondContactID) VALUES (" + second + ", " + first + ")");
+
+            using (DuplicatePatientsFinderDialog dialog = new DuplicatePatientsFinderDialog())
+            using (DialogAnswerer answerer = new DialogAnswerer(dialog, DialogResult.Yes))
+            {
+                dialog.Show();
+                Field<ToolStripButton>(dialog, "toolStripButton1").PerformClick();
+                ListView list = Field<ListView>(dialog, "listView1");
+                Assert.Single(list.Items);
+                list.Items[0].Checked = true;
+                list.Items[0].Selected = true;
+                Application.DoEvents();
+                // Switch 7 is the phone: keep the second patient's.
+                PatientInfoMergeSwitch phone = Field<System.Collections.Generic.List<PatientInfoMergeSwitch>>(dialog, "switches")[7];
+                Field<RadioButton>(phone, "secondRadioButton").Checked = true;
+                Field<ToolStripButton>(dialog, "toolStripButton2").PerformClick();
+                dialog.Close();
+            }
+            Assert.Equal(1, Convert.ToInt32(DatabaseCreationTests.Scalar("SELECT COUNT(*) FROM Clients WHERE Surname = N'Neri'")));
+            Assert.Equal("0202", DatabaseCreationTests.Scalar("SELECT PhoneNumber FROM Clients WHERE ClientID = " + first));
+            Assert.Equal("Genova", DatabaseCreationTests.Scalar("SELECT City FROM Clients WHERE ClientID = " + first));
+            Assert.Equal(first, Convert.ToInt32(DatabaseCreationTests.Scalar("SELECT ClientID FROM Appointments_2")));
+            Assert.Equal(first, Convert.ToInt32(DatabaseCreationTests.Scalar("SELECT FirstContactID FROM ContactLinks")));
+        }
+    }
+}

@@ -1,0 +1,124 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using DoctorsOfficeInstaller;
+using Microsoft.Win32;
+using Timer = System.Windows.Forms.Timer;
+
+namespace DoctorsOffice.Tests.Installer {
+
+    // The feedback service stand-in on a free loopback port, with the installer's setting pointed at it; the SQL Server
+    // stand-in with an instance of its own, started by the first test that needs it.
+    public class InstallerFixture : IDisposable {
+        public const string Instance = "INSTALLERTEST", SaPassword = "Sa-Secret1", LatestVersion = "3.1.0";
+        public readonly SurveyService.SurveyServer Survey;
+        private Process sqlServer;
+
+        public InstallerFixture() {
+            Survey = new SurveyService.SurveyServer(FreePort(), Path.Combine(Path.GetTempPath(), "survey-tests-" + Guid.NewGuid().ToString("N")), LatestVersion);
+            Survey.Start();
+            Type settings = typeof(InstallerForm).Assembly.GetType("DoctorsOfficeInstaller.Properties.Settings");
+            ((ApplicationSettingsBase)settings.GetProperty("Default").GetValue(null))["DoctorsOfficeInstaller_it_doctorsoffice_www_SurveyService"] = Survey.ServiceUrl;
+        }
+
+        private static int FreePort() {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
+        public void StartSqlServer() {
+            if (sqlServer != null)
+                return;
+            int port = FreePort();
+            sqlServer = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --port {1} --instance {2} --data \"{3}\" --sa-password {4}",
+                Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SqlServer.exe"), port, Instance, Path.Combine(Path.GetTempPath(), "installer-sql-" + port), SaPassword)) { UseShellExecute = false });
+            for (int i = 0; i < 100 && !sqlServer.HasExited; i++)
+                try {
+                    using (new TcpClient("127.0.0.1", port)) return;
+                } catch (SocketException) {
+                    Thread.Sleep(100);
+                }
+        }
+
+        public static T Find<T>(Control parent, string name) where T : Control {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+
+        public static void Click(Form form, string button) {
+            Find<Button>(form, button).PerformClick();
+        }
+
+        // Runs answer on the first visible window of that type as soon as it opens (modal: its loop runs the timer).
+        public static Timer WhenOpens(string typeName, Action<Form> answer) {
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) => {
+                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == typeName && f.Visible);
+                if (form == null)
+                    return;
+                timer.Stop();
+                answer(form);
+            };
+            timer.Start();
+            return timer;
+        }
+
+        // The text of a MessageBox (Mono's MessageBoxForm).
+        public static string MessageText(Form box) {
+            return (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+        }
+
+        // Runs body with the web proxy (http_proxy for the installer) at the stand-in or the one given.
+        public void ThroughProxy(string proxy, Action body) {
+            IWebProxy before = WebRequest.DefaultWebProxy;
+            WebRequest.DefaultWebProxy = new WebProxy(proxy ?? Survey.ProxyUrl);
+            try {
+                body();
+            } finally {
+                WebRequest.DefaultWebProxy = before;
+            }
+        }
+
+        public void Dispose() {
+            Survey.Stop();
+            if (sqlServer != null && !sqlServer.HasExited)
+                sqlServer.Kill();
+        }
+    }
+
+    // Empties the suite's registry key for a test that writes it, and puts it back as it was afterwards.
+    public sealed class RegistryKept : IDisposable {
+        public const string Key = @"HKEY_LOCAL_MACHINE\SOFTWARE\ExampleVendor\DoctorsOffice";
+        private readonly Dictionary<string, Dictionary<string, object>> kept = new Dictionary<string, Dictionary<string, object>>();
+
+        public RegistryKept() {
+            foreach (string sub in new[] { "", @"\1", @"\2" })
+                using (RegistryKey key = Registry.LocalMachine.CreateSubKey(Key.Substring(19) + sub)) {
+                    kept[sub] = key.GetValueNames().ToDictionary(n => n, n => key.GetValue(n));
+                    foreach (string name in kept[sub].Keys)
+                        key.DeleteValue(name);
+                }
+        }
+
+        public void Dispose() {
+            foreach (var sub in kept)
+                using (RegistryKey key = Registry.LocalMachine.CreateSubKey(Key.Substring(19) + sub.Key)) {
+                    foreach (string name in key.GetValueNames().Where(n => !sub.Value.ContainsKey(n)))
+                        key.DeleteValue(name);
+                    foreach (var value in sub.Value)
+                        key.SetValue(value.Key, value.Value);
+                }
+        }
+    }
+
+}
