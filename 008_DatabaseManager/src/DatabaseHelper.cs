@@ -1575,9 +1575,8 @@ GO
             command.Parameters.Add("@Name", SqlDbType.VarChar).Value = doctor.name;
             command.Parameters.Add("@Profession", SqlDbType.VarChar).Value = doctor.profession;
             command.Parameters.Add("@BirthPlace", SqlDbType.VarChar).Value = doctor.birthPlace;
-            // An unset birthDate is DateTime.MinValue, which is outside the SQL datetime range and
-            // makes the update fail.
-            command.Parameters.Add("@BirthDate", SqlDbType.DateTime).Value = doctor.birthDate;
+            // An unset birthDate is DateTime.MinValue, outside the SQL datetime range: it is stored as NULL.
+            command.Parameters.Add("@BirthDate", SqlDbType.DateTime).Value = doctor.birthDate == DateTime.MinValue ? (object)DBNull.Value : doctor.birthDate;
             command.Parameters.Add("@TaxIDNumber", SqlDbType.VarChar).Value = doctor.taxID1;
             command.Parameters.Add("@TaxIDNumber2", SqlDbType.VarChar).Value = doctor.taxID2;
             command.Parameters.Add("@AddressStreet", SqlDbType.VarChar).Value = doctor.addressStreet;
