@@ -794,6 +794,8 @@ namespace DatabaseManager
         private void docComboBox_SelectedIndexChanged (object sender, EventArgs e)
             {
             Doctor doc = ( Doctor ) docComboBox.SelectedItem;
+            if ( doc == null ) // Mono raises this with no selection while editDoctorButton_Click removes the item
+                return;
             SetDoctorDetails (doc);
             // This has to follow SetDoctorDetails, because RebuildDocAutoUsers turns the check box
             // on. Moving to another doctor therefore always leaves automatic renaming off until

@@ -41,5 +41,26 @@ namespace DoctorsOffice.Tests.DatabaseManager
             Assert.False(opts.scheduleMedia);
             Assert.True(opts.scheduleEncrypt);
         }
+
+        // D1: "erase a doctor's data" runs DatabaseHelper.EraseAllDoctorData on the chosen doctor only.
+        [Fact]
+        public void MainWindowErasesOneDoctorsAppointments()
+        {
+            DatabaseCreationTests.CreateDatabase();
+            DatabaseCreationTests.Scalar("INSERT INTO Appointments (ClientID, DateAndTime, DurationMinutes) VALUES (1, '20260105 09:00', 30)");
+            DatabaseCreationTests.Scalar("INSERT INTO Appointments_2 (ClientID, DateAndTime, DurationMinutes) VALUES (1, '20260105 10:00', 30)");
+            using (DatabaseManagerForm form = new DatabaseManagerForm())
+            using (DialogAnswerer answerer = new DialogAnswerer(form, DialogResult.OK))
+            {
+                form.Show();
+                Field<NumericUpDown>(form, "eraseDoctorUpDown").Value = 2;
+                Field<CheckBox>(form, "eraseVisitsCheckBox").Checked = true;
+                Field<Button>(form, "eraseButton").PerformClick();
+                Assert.Equal(2, answerer.Seen.Count);
+                form.Close();
+            }
+            Assert.Equal(0, Convert.ToInt32(DatabaseCreationTests.Scalar("SELECT COUNT(*) FROM Appointments_2")));
+            Assert.Equal(1, Convert.ToInt32(DatabaseCreationTests.Scalar("SELECT COUNT(*) FROM Appointments")));
+        }
     }
 }

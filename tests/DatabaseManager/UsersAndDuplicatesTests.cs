@@ -1,5 +1,6 @@
 using System;
 using System.Data.SqlClient;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using DatabaseManager;
@@ -12,9 +13,9 @@ namespace DoctorsOffice.Tests.DatabaseManager
     [Collection("UI")]
     public class UsersAndDuplicatesTests
     {
-        static T Field<T>(object o, string name)
+        static T Field<T>(object o, string name, Type type = null)
         {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+            return (T)(type ?? o.GetType()).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
         }
 
         static void Select(ComboBox combo, string name)
@@ -38,6 +39,41 @@ namespace DoctorsOffice.Tests.DatabaseManager
                 Assert.Equal(18456, ex.Number);
                 return false;
             }
+        }
+
+        static object Doctor2(string column)
+        {
+            return DatabaseCreationTests.Scalar("SELECT " + column + " FROM Doctors WHERE DoctorIndex = 2");
+        }
+
+        // Modal dialogs: fill handles the ones it knows, the rest get OK.
+        static Timer Drive(Form main, Func<Form, bool> fill)
+        {
+            Timer timer = new Timer { Interval = 200 };
+            var done = new System.Collections.Generic.HashSet<Form>();
+            timer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                    if (f != main && f.Visible && f.Modal && done.Add(f))
+                    {
+                        if (!fill(f))
+                            f.DialogResult = DialogResult.OK;
+                        break;
+                    }
+            };
+            timer.Start();
+            return timer;
+        }
+
+        // Mono's file dialog is a form: type the file name, press Open/Save.
+        static bool TypeFileName(Form f, string file)
+        {
+            FileDialog fd = f.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) as FileDialog;
+            if (fd == null)
+                return false;
+            Field<ComboBox>(fd, "fileNameComboBox", typeof(FileDialog)).Text = file;
+            Field<Button>(fd, "openSaveButton", typeof(FileDialog)).PerformClick();
+            return true;
         }
 
         // D7: rename a login, then change its password, through the users manager.
@@ -131,6 +167,67 @@ namespace DoctorsOffice.Tests.DatabaseManager
             Assert.Equal("Genova", DatabaseCreationTests.Scalar("SELECT City FROM Clients WHERE ClientID = " + first));
             Assert.Equal(first, Convert.ToInt32(DatabaseCreationTests.Scalar("SELECT ClientID FROM Appointments_2")));
             Assert.Equal(first, Convert.ToInt32(DatabaseCreationTests.Scalar("SELECT FirstContactID FROM ContactLinks")));
+        }
+
+        // D7: details edited in DoctorDetailsDialog reach the Doctors row.
+        [Fact]
+        public void EditsADoctorsDetails()
+        {
+            DatabaseCreationTests.CreateDatabase();
+            using (UsersManagerForm form = new UsersManagerForm())
+            using (Drive(form, f =>
+            {
+                if (!(f is DoctorDetailsDialog))
+                    return false;
+                Field<TextBox>(f, "professionTextBox").Text = "Cardiologo";
+                Field<DateTimePicker>(f, "birthDatePicker").Value = new DateTime(1961, 4, 12);
+                Field<TextBox>(f, "cityTextBox").Text = "Pavia";
+                Field<Button>(f, "okButton").PerformClick();
+                return true;
+            }))
+            {
+                form.Show();
+                Field<RadioButton>(form, "doctorsRadioButton").Checked = true;
+                Field<ComboBox>(form, "docComboBox").SelectedIndex = 1;
+                Field<Button>(form, "editDoctorButton").PerformClick();
+                Field<Button>(form, "doItButton").PerformClick();
+                form.Close();
+            }
+            Assert.Equal("Cardiologo", Doctor2("Profession"));
+            Assert.Equal(new DateTime(1961, 4, 12), Doctor2("BirthDate"));
+            Assert.Equal("Pavia", Doctor2("AddressCity"));
+        }
+
+        // D7: doctors exported, one renamed in the file, imported with their logins.
+        [Fact]
+        public void ExportsAndImportsTheDoctors()
+        {
+            DatabaseCreationTests.CreateDatabase();
+            foreach (string login in new[] { "Segretaria Verdi", "Anna Verdi Dott.ssa" })
+                DatabaseCreationTests.Scalar("IF EXISTS (SELECT * FROM sys.server_principals WHERE name = N'" + login + "') DROP LOGIN [" + login + "]");
+            string file = Path.Combine(Dm.NewFolder("csv"), "medici.txt");
+            using (UsersManagerForm form = new UsersManagerForm())
+            using (Drive(form, f =>
+            {
+                if (!(f is ChangePasswordDialog))
+                    return TypeFileName(f, file);
+                Field<TextBox>(f, "pwTextBox1").Text = Field<TextBox>(f, "pwTextBox2").Text = "nuova1";
+                Field<Button>(f, "okButton").PerformClick();
+                return true;
+            }))
+            {
+                form.Show();
+                Field<ToolStripMenuItem>(form, "exportDoctorsAndUsersListToolStripMenuItem").PerformClick();
+                Assert.Contains("2,Dott.ssa,Bianchi,Anna,Segretaria Bianchi,Anna Bianchi Dott.ssa", File.ReadAllText(file));
+                File.WriteAllText(file, File.ReadAllText(file).Replace("Bianchi", "Verdi"));
+                Field<ToolStripMenuItem>(form, "importDoctorsAndUsersListToolStripMenuItem").PerformClick();
+                form.Close();
+            }
+            Assert.Equal("Verdi", Doctor2("Surname"));
+            Assert.Equal("Segretaria Verdi", DatabaseCreationTests.Scalar("SELECT LoginName FROM Users WHERE DoctorIndex = 2 AND UserType = 0"));
+            Assert.Equal("Anna Verdi Dott.ssa", Registry.GetValue(Dm.Key + @"\2", "DoctorLogin", null));
+            Assert.True(CanLogIn("Segretaria Verdi", "nuova1"));
+            Assert.False(CanLogIn("Segretaria Bianchi", "default"));
         }
     }
 }
