@@ -1,21 +1,16 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using DatabaseManager;
 using Xunit;
+using static DoctorsOffice.Tests.DatabaseManager.Dm;
 
 namespace DoctorsOffice.Tests.DatabaseManager
 {
     [Collection("UI")]
     public class CDBackupTests
     {
-        static T Field<T>(object form, string name)
-        {
-            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-        }
-
         // D9: the dialog burns the database backups (not the media) on the disc, showing progress and completion.
         [Fact]
         public void BurnsTheBackupsOnTheDisc()

@@ -38,13 +38,12 @@ namespace DoctorsOffice.Tests.DatabaseManager
             using (DatabaseCreationForm form = new DatabaseCreationForm())
             {
                 form.Show();
-                BindingFlags nb = BindingFlags.NonPublic | BindingFlags.Instance;
-                ((TextBox)typeof(DatabaseCreationForm).GetField("localDatabaseDirectoryTextBox", nb).GetValue(form)).Text = folder;
-                ListView media = (ListView)typeof(DatabaseCreationForm).GetField("mediaDirectoriesListView", nb).GetValue(form);
+                Dm.Field<TextBox>(form, "localDatabaseDirectoryTextBox").Text = folder;
+                ListView media = Dm.Field<ListView>(form, "mediaDirectoriesListView");
                 foreach (ListViewItem item in media.Items)
                     item.SubItems[1].Text = Path.Combine(folder, "Media-" + (item.Index + 1));
                 using (DialogAnswerer answerer = new DialogAnswerer(form, DialogResult.OK))
-                    typeof(DatabaseCreationForm).GetMethod("button1_Click", nb).Invoke(form, new object[] { null, EventArgs.Empty });
+                    typeof(DatabaseCreationForm).GetMethod("button1_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
                 form.Close();
             }
             return folder;

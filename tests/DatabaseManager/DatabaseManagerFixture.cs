@@ -43,6 +43,12 @@ namespace DoctorsOffice.Tests.DatabaseManager
             }
         }
 
+        /// <summary>A private field of a window, as the tests reach its controls; type names the declaring class when it is a base.</summary>
+        public static T Field<T>(object o, string name, Type type = null)
+        {
+            return (T)(type ?? o.GetType()).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(o);
+        }
+
         public static string NewFolder(string name)
         {
             string path = Path.Combine(Path.GetTempPath(), "dm-" + name + "-" + Guid.NewGuid().ToString("N").Substring(0, 8));

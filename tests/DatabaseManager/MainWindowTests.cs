@@ -1,19 +1,14 @@
 using System;
-using System.Reflection;
 using System.Windows.Forms;
 using DatabaseManager;
 using Xunit;
+using static DoctorsOffice.Tests.DatabaseManager.Dm;
 
 namespace DoctorsOffice.Tests.DatabaseManager
 {
     [Collection("UI")]
     public class MainWindowTests
     {
-        static T Field<T>(object form, string name)
-        {
-            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-        }
-
         // D1: the main window saves the scheduled-backup options that -ScheduledBackup loads.
         [Fact]
         public void MainWindowSavesTheScheduledBackupOptions()

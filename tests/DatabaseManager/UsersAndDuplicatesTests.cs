@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using DatabaseManager;
 using Microsoft.Win32;
 using Xunit;
+using static DoctorsOffice.Tests.DatabaseManager.Dm;
 
 namespace DoctorsOffice.Tests.DatabaseManager
 {
@@ -13,11 +14,6 @@ namespace DoctorsOffice.Tests.DatabaseManager
     [Collection("UI")]
     public class UsersAndDuplicatesTests
     {
-        static T Field<T>(object o, string name, Type type = null)
-        {
-            return (T)(type ?? o.GetType()).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
-
         static void Select(ComboBox combo, string name)
         {
             foreach (object o in combo.Items)

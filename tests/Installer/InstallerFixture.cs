@@ -23,24 +23,16 @@ namespace DoctorsOffice.Tests.Installer {
         private Process sqlServer;
 
         public InstallerFixture() {
-            Survey = new SurveyService.SurveyServer(FreePort(), Path.Combine(Path.GetTempPath(), "survey-tests-" + Guid.NewGuid().ToString("N")), LatestVersion);
+            Survey = new SurveyService.SurveyServer(DoctorsOffice.Tests.SqlServer.StandInFixture.FreePort(), Path.Combine(Path.GetTempPath(), "survey-tests-" + Guid.NewGuid().ToString("N")), LatestVersion);
             Survey.Start();
             Type settings = typeof(InstallerForm).Assembly.GetType("DoctorsOfficeInstaller.Properties.Settings");
             ((ApplicationSettingsBase)settings.GetProperty("Default").GetValue(null))["DoctorsOfficeInstaller_it_doctorsoffice_www_SurveyService"] = Survey.ServiceUrl;
         }
 
-        private static int FreePort() {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            return port;
-        }
-
         public void StartSqlServer() {
             if (sqlServer != null)
                 return;
-            int port = FreePort();
+            int port = DoctorsOffice.Tests.SqlServer.StandInFixture.FreePort();
             sqlServer = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --port {1} --instance {2} --data \"{3}\" --sa-password {4}",
                 Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SqlServer.exe"), port, Instance, Path.Combine(Path.GetTempPath(), "installer-sql-" + port), SaPassword)) { UseShellExecute = false });
             for (int i = 0; i < 100 && !sqlServer.HasExited; i++)

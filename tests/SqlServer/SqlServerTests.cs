@@ -17,12 +17,19 @@ namespace DoctorsOffice.Tests.SqlServer
         public readonly string Data, Instance, Sa;
         readonly Process server;
 
-        public StandInFixture()
+        /// <summary>A TCP port on loopback that nothing listens on.</summary>
+        public static int FreePort()
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
-            Port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
+            return port;
+        }
+
+        public StandInFixture()
+        {
+            Port = FreePort();
             Data = Path.Combine(Path.GetTempPath(), "sqlserver-tests-" + Port);
             Instance = "ST" + Port;
             string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SqlServer.exe");

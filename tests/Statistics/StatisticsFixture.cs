@@ -32,11 +32,7 @@ namespace DoctorsOffice.Tests.Statistics
         static int FreePort(bool udp)
         {
             if (udp) using (UdpClient u = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0))) return ((IPEndPoint)u.Client.LocalEndPoint).Port;
-            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int p = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return p;
+            return DoctorsOffice.Tests.SqlServer.StandInFixture.FreePort();
         }
 
         public StatisticsFixture()

@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using Brividor.VelriTra.Office;
@@ -201,42 +197,20 @@ namespace DoctorsOffice.Tests.VelriTraOffice
     }
 
     // V5: extended properties on the SQL Server stand-in
-    public class PropertiesHelperTests : IDisposable
+    public class PropertiesHelperTests : IClassFixture<DoctorsOffice.Tests.SqlServer.StandInFixture>
     {
-        readonly Process server;
         readonly string connectionString;
 
-        public PropertiesHelperTests()
+        public PropertiesHelperTests(DoctorsOffice.Tests.SqlServer.StandInFixture server)
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SqlServer.exe");
-            string data = Path.Combine(Path.GetTempPath(), "velritra-sql-" + port);
-            server = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --port {1} --data \"{2}\" --registry no --browser-port {3} --instance VT{1}", exe, port, data, port + 1)) { UseShellExecute = false });
-            connectionString = "Data Source=127.0.0.1," + port + ";User ID=sa;Password=sa;Pooling=false;Initial Catalog=";
-            for (int i = 0; ; i++)
-                try { Run("master", "CREATE DATABASE Studio"); break; }
-                catch (SqlException) { if (i > 50) throw; Thread.Sleep(200); }
-            Run("Studio", "CREATE TABLE Patients (ID int PRIMARY KEY, Surname nvarchar(50))");
+            server.Exec("Cabinet", "CREATE TABLE Patients (ID int PRIMARY KEY, Surname nvarchar(50))");
+            connectionString = server.Cs("Cabinet");
         }
-
-        void Run(string database, string sql)
-        {
-            using (var c = new SqlConnection(connectionString + database))
-            {
-                c.Open();
-                new SqlCommand(sql, c).ExecuteNonQuery();
-            }
-        }
-
-        public void Dispose() { server.Kill(); }
 
         [Fact]
         public void VersionAndTablePropertiesAreWrittenAndReadBack()
         {
-            using (var connection = new SqlConnection(connectionString + "Studio"))
+            using (var connection = new SqlConnection(connectionString))
             {
                 Assert.Null(PropertiesHelper.GetDatabaseVersion(connection));
                 Assert.True(PropertiesHelper.SetDatabaseVersion(new Version(1, 2, 3, 4), connection));
