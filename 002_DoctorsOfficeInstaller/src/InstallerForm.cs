@@ -35,8 +35,8 @@ namespace DoctorsOfficeInstaller
       eulaTextBox.Text = Resources.EULA;
       instanceTextBox.Text = DatabaseHelper.SqlInstanceName;
       portNumericUpDown.Value = DatabaseHelper.GetSqlServerPortFromRegistry();
-      installDirectoryTextBox.Text = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + @"\Doctor's Office";
-      databaseDirectoryTextBox.Text = installDirectoryTextBox.Text + @"\Database";
+      installDirectoryTextBox.Text = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles), "Doctor's Office");
+      databaseDirectoryTextBox.Text = Path.Combine(installDirectoryTextBox.Text, "Database");
       if (Directory.Exists(filesDirectory))
       {
         foreach (string component in Directory.GetDirectories(filesDirectory))
@@ -339,7 +339,7 @@ namespace DoctorsOfficeInstaller
       }
 
       string createStringDB = Resources.DatabaseCreation;
-      string mediaDirectory = folder + @"\Media-1";
+      string mediaDirectory = Path.Combine(folder, "Media-1");
       Directory.CreateDirectory(mediaDirectory);
 
       createStringDB = Regex.Replace(createStringDB, @"\[°FirstDoctorLogin°\]", "[" + logins[0].Replace("]", "]]") + "]");
@@ -372,7 +372,7 @@ namespace DoctorsOfficeInstaller
       for (int i = 1; i < doctorCount; i++)
       {
         string currentDoctorIndex = (i + 1).ToString();
-        mediaDirectory = folder + @"\Media-" + currentDoctorIndex;
+        mediaDirectory = Path.Combine(folder, "Media-" + currentDoctorIndex);
         Directory.CreateDirectory(mediaDirectory);
 
         // Locations and custom colours are shared by all doctors, as in a new DatabaseManager setup.
