@@ -62,7 +62,7 @@ namespace SqlServerStandIn
         }
 
         /// <summary>The values an installed instance leaves under HKLM that the suite reads.</summary>
-        static void WriteRegistry()
+        public static void WriteRegistry()
         {
             try
             {

@@ -8,7 +8,7 @@ using Xunit;
 namespace DoctorsOffice.Tests.DatabaseManager
 {
     /// <summary>Needs the SQL Server stand-in running (see DatabaseCreationTests).</summary>
-    [Collection("UI")]
+    [Collection("DatabaseManager")]
     public class BackupTests
     {
         static bool Holds(string file, string text)

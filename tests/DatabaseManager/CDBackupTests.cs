@@ -8,7 +8,7 @@ using static DoctorsOffice.Tests.DatabaseManager.Dm;
 
 namespace DoctorsOffice.Tests.DatabaseManager
 {
-    [Collection("UI")]
+    [Collection("DatabaseManager")]
     public class CDBackupTests
     {
         // D9: the dialog burns the database backups (not the media) on the disc, showing progress and completion.

@@ -33,7 +33,4 @@ namespace DoctorsOffice.Tests.DatabaseManager
             Assert.Equal(new[] { "stop MSSQL$" + instance, "start MSSQL$" + instance }, File.ReadAllLines(calls));
         }
     }
-
-    [CollectionDefinition("DatabaseManager", DisableParallelization = true)]
-    public class DatabaseManagerCollection { }
 }

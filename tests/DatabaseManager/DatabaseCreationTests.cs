@@ -10,7 +10,7 @@ using Xunit;
 namespace DoctorsOffice.Tests.DatabaseManager
 {
     /// <summary>Needs the SQL Server stand-in running (instance SQLEXPRESS, sa password "sa" unless SA_PASSWORD says).</summary>
-    [Collection("UI")]
+    [Collection("DatabaseManager")]
     public class DatabaseCreationTests
     {
         public static string SaPassword

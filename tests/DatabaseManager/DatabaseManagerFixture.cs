@@ -26,21 +26,6 @@ namespace DoctorsOffice.Tests.DatabaseManager
                 File.WriteAllText(file, Environment.MachineName + ":" + Environment.UserName + ":secret\n");
                 Environment.SetEnvironmentVariable("NTLM_USER_FILE", file);
             }
-            // The database manager finds the server as an installed one: SQLEXPRESS on port 2301, with the
-            // registry values it leaves. Started here unless one already listens there.
-            try { new System.Net.Sockets.TcpClient("127.0.0.1", 2301).Close(); }
-            catch (System.Net.Sockets.SocketException)
-            {
-                string data = NewFolder("sql");
-                Process server = Process.Start(new ProcessStartInfo("mono", String.Format("\"{0}\" --port 2301 --instance SQLEXPRESS --data \"{1}\" --sa-password {2}",
-                    Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SqlServer.exe"), data, DatabaseCreationTests.SaPassword)) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
-                server.BeginOutputReadLine();
-                server.BeginErrorReadLine();
-                AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { server.Kill(); } catch { } };
-                for (int i = 0; i < 50; i++)
-                    try { new System.Net.Sockets.TcpClient("127.0.0.1", 2301).Close(); break; }
-                    catch (System.Net.Sockets.SocketException) { Thread.Sleep(200); }
-            }
         }
 
         /// <summary>A private field of a window, as the tests reach its controls; type names the declaring class when it is a base.</summary>
@@ -108,6 +93,37 @@ namespace DoctorsOffice.Tests.DatabaseManager
             }
         }
     }
+
+    /// <summary>
+    /// The database manager finds the server as an installed one: SQLEXPRESS on port 2301, with the registry values it
+    /// leaves. Started for the tests of the DatabaseManager collection unless one already listens there, and stopped after them.
+    /// </summary>
+    public sealed class DatabaseManagerServer : IDisposable
+    {
+        readonly Process server;
+
+        public DatabaseManagerServer()
+        {
+            try { new System.Net.Sockets.TcpClient("127.0.0.1", 2301).Close(); return; }
+            catch (System.Net.Sockets.SocketException) { }
+            server = Process.Start(new ProcessStartInfo("mono", String.Format("\"{0}\" --port 2301 --instance SQLEXPRESS --data \"{1}\" --sa-password {2}",
+                Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SqlServer.exe"), Dm.NewFolder("sql"), DatabaseCreationTests.SaPassword)) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
+            server.BeginOutputReadLine();
+            server.BeginErrorReadLine();
+            for (int i = 0; i < 50; i++)
+                try { new System.Net.Sockets.TcpClient("127.0.0.1", 2301).Close(); break; }
+                catch (System.Net.Sockets.SocketException) { Thread.Sleep(200); }
+        }
+
+        public void Dispose()
+        {
+            if (server != null && !server.HasExited)
+                server.Kill();
+        }
+    }
+
+    [CollectionDefinition("DatabaseManager", DisableParallelization = true)]
+    public class DatabaseManagerCollection : ICollectionFixture<DatabaseManagerServer> { }
 
     /// <summary>
     /// Answers the message boxes and dialogs a UI test opens: each new top window other than the

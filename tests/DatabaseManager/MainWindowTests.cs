@@ -6,7 +6,7 @@ using static DoctorsOffice.Tests.DatabaseManager.Dm;
 
 namespace DoctorsOffice.Tests.DatabaseManager
 {
-    [Collection("UI")]
+    [Collection("DatabaseManager")]
     public class MainWindowTests
     {
         // D1: the main window saves the scheduled-backup options that -ScheduledBackup loads.

@@ -11,7 +11,7 @@ using static DoctorsOffice.Tests.DatabaseManager.Dm;
 namespace DoctorsOffice.Tests.DatabaseManager
 {
     /// <summary>Needs the SQL Server stand-in running (see DatabaseCreationTests).</summary>
-    [Collection("UI")]
+    [Collection("DatabaseManager")]
     public class UsersAndDuplicatesTests
     {
         static void Select(ComboBox combo, string name)

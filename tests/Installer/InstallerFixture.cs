@@ -33,8 +33,13 @@ namespace DoctorsOffice.Tests.Installer {
             if (sqlServer != null)
                 return;
             int port = DoctorsOffice.Tests.SqlServer.StandInFixture.FreePort();
-            sqlServer = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --port {1} --instance {2} --data \"{3}\" --sa-password {4}",
-                Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SqlServer.exe"), port, Instance, Path.Combine(Path.GetTempPath(), "installer-sql-" + port), SaPassword)) { UseShellExecute = false });
+            string data = Path.Combine(Path.GetTempPath(), "installer-sql-" + port);
+            sqlServer = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --port {1} --instance {2} --data \"{3}\" --registry no --sa-password {4}",
+                Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SqlServer.exe"), port, Instance, data, SaPassword)) { UseShellExecute = false });
+            // The instance's registry values (mixed login mode, port) are written in this process, where the wizard
+            // reads them: Mono keeps a registry key it has loaded and does not see another process's later writes.
+            SqlServerStandIn.Program.Settings = new SqlServerStandIn.Settings { Port = port, Instance = Instance, DataFolder = data };
+            SqlServerStandIn.Program.WriteRegistry();
             for (int i = 0; i < 100 && !sqlServer.HasExited; i++)
                 try {
                     using (new TcpClient("127.0.0.1", port)) return;
@@ -52,12 +57,21 @@ namespace DoctorsOffice.Tests.Installer {
         }
 
         // Runs answer on the first visible window of that type as soon as it opens (modal: its loop runs the timer).
+        // When it has not opened after 30 s, another modal window still open then is closed instead, so that a test
+        // waiting for the wrong window fails rather than hangs.
         public static Timer WhenOpens(string typeName, Action<Form> answer) {
             Timer timer = new Timer { Interval = 100 };
+            DateTime deadline = DateTime.Now.AddSeconds(30);
             timer.Tick += (s, e) => {
                 Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == typeName && f.Visible);
-                if (form == null)
+                if (form == null) {
+                    if (DateTime.Now < deadline)
+                        return;
+                    timer.Stop();
+                    foreach (Form other in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToArray())
+                        other.Close();
                     return;
+                }
                 timer.Stop();
                 answer(form);
             };
