@@ -18,6 +18,7 @@ namespace DoctorsOfficeInstaller
     private void InitializeComponent()
     {
       this.components = new System.ComponentModel.Container();
+      System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(InstallerForm));
       this.tabControl = new System.Windows.Forms.TabControl();
       this.introTabPage = new System.Windows.Forms.TabPage();
       this.licenseTabPage = new System.Windows.Forms.TabPage();
@@ -101,14 +102,14 @@ namespace DoctorsOfficeInstaller
       this.introTabPage.Controls.Add(this.introLabel);
       this.introTabPage.Controls.Add(this.versionLabel);
       this.introTabPage.Name = "introTabPage";
-      this.introTabPage.Text = "Intro";
+      resources.ApplyResources(this.introTabPage, "introTabPage");
       // 
       // licenseTabPage
       // 
       this.licenseTabPage.Controls.Add(this.eulaTextBox);
       this.licenseTabPage.Controls.Add(this.acceptCheckBox);
       this.licenseTabPage.Name = "licenseTabPage";
-      this.licenseTabPage.Text = "License";
+      resources.ApplyResources(this.licenseTabPage, "licenseTabPage");
       // 
       // serverTabPage
       // 
@@ -122,7 +123,7 @@ namespace DoctorsOfficeInstaller
       this.serverTabPage.Controls.Add(this.databaseDirectoryTextBox);
       this.serverTabPage.Controls.Add(this.unicodeCheckBox);
       this.serverTabPage.Name = "serverTabPage";
-      this.serverTabPage.Text = "Server";
+      resources.ApplyResources(this.serverTabPage, "serverTabPage");
       // 
       // componentsTabPage
       // 
@@ -131,7 +132,7 @@ namespace DoctorsOfficeInstaller
       this.componentsTabPage.Controls.Add(this.installDirectoryBrowseButton);
       this.componentsTabPage.Controls.Add(this.componentsCheckedListBox);
       this.componentsTabPage.Name = "componentsTabPage";
-      this.componentsTabPage.Text = "Components";
+      resources.ApplyResources(this.componentsTabPage, "componentsTabPage");
       // 
       // doctorsTabPage
       // 
@@ -148,14 +149,14 @@ namespace DoctorsOfficeInstaller
       this.doctorsTabPage.Controls.Add(this.doctorLoginTextBox4);
       this.doctorsTabPage.Controls.Add(this.secretaryLoginTextBox4);
       this.doctorsTabPage.Name = "doctorsTabPage";
-      this.doctorsTabPage.Text = "Doctors";
+      resources.ApplyResources(this.doctorsTabPage, "doctorsTabPage");
       // 
       // mainInstallTabPage
       // 
       this.mainInstallTabPage.Controls.Add(this.installButton);
       this.mainInstallTabPage.Controls.Add(this.statusListBox);
       this.mainInstallTabPage.Name = "mainInstallTabPage";
-      this.mainInstallTabPage.Text = "Install";
+      resources.ApplyResources(this.mainInstallTabPage, "mainInstallTabPage");
       // 
       // miscTabPage
       // 
@@ -165,13 +166,13 @@ namespace DoctorsOfficeInstaller
       this.miscTabPage.Controls.Add(this.commentTextBox);
       this.miscTabPage.Controls.Add(this.sendLogCheckBox);
       this.miscTabPage.Name = "miscTabPage";
-      this.miscTabPage.Text = "Misc";
+      resources.ApplyResources(this.miscTabPage, "miscTabPage");
       // 
       // endTabPage
       // 
       this.endTabPage.Controls.Add(this.endLabel);
       this.endTabPage.Name = "endTabPage";
-      this.endTabPage.Text = "End";
+      resources.ApplyResources(this.endTabPage, "endTabPage");
       // 
       // introLabel
       // 
@@ -179,7 +180,7 @@ namespace DoctorsOfficeInstaller
       this.introLabel.Name = "introLabel";
       this.introLabel.Size = new System.Drawing.Size(560, 60);
       this.introLabel.TabIndex = 0;
-      this.introLabel.Text = "Benvenuti nell'installazione di Doctor's Office.\r\nWelcome to the installation of Doctor's Office.";
+      resources.ApplyResources(this.introLabel, "introLabel");
       // 
       // versionLabel
       // 
@@ -204,7 +205,7 @@ namespace DoctorsOfficeInstaller
       this.acceptCheckBox.Name = "acceptCheckBox";
       this.acceptCheckBox.Size = new System.Drawing.Size(560, 24);
       this.acceptCheckBox.TabIndex = 3;
-      this.acceptCheckBox.Text = "Accetto / I accept";
+      resources.ApplyResources(this.acceptCheckBox, "acceptCheckBox");
       this.acceptCheckBox.CheckedChanged += new System.EventHandler(this.acceptCheckBox_CheckedChanged);
       // 
       // serverCheckBox
@@ -214,7 +215,7 @@ namespace DoctorsOfficeInstaller
       this.serverCheckBox.Size = new System.Drawing.Size(560, 24);
       this.serverCheckBox.TabIndex = 4;
       this.serverCheckBox.Checked = true;
-      this.serverCheckBox.Text = "Server: the database is kept on this computer";
+      resources.ApplyResources(this.serverCheckBox, "serverCheckBox");
       // 
       // instanceLabel
       // 
@@ -222,7 +223,7 @@ namespace DoctorsOfficeInstaller
       this.instanceLabel.Name = "instanceLabel";
       this.instanceLabel.Size = new System.Drawing.Size(200, 20);
       this.instanceLabel.TabIndex = 5;
-      this.instanceLabel.Text = "SQL Server instance";
+      resources.ApplyResources(this.instanceLabel, "instanceLabel");
       // 
       // instanceTextBox
       // 
@@ -237,7 +238,7 @@ namespace DoctorsOfficeInstaller
       this.portLabel.Name = "portLabel";
       this.portLabel.Size = new System.Drawing.Size(200, 20);
       this.portLabel.TabIndex = 7;
-      this.portLabel.Text = "TCP port";
+      resources.ApplyResources(this.portLabel, "portLabel");
       // 
       // portNumericUpDown
       // 
@@ -256,7 +257,7 @@ namespace DoctorsOfficeInstaller
       this.firewallCheckBox.Size = new System.Drawing.Size(560, 24);
       this.firewallCheckBox.TabIndex = 9;
       this.firewallCheckBox.Checked = true;
-      this.firewallCheckBox.Text = "Open the Windows firewall for SQL Server";
+      resources.ApplyResources(this.firewallCheckBox, "firewallCheckBox");
       // 
       // databaseDirectoryLabel
       // 
@@ -264,7 +265,7 @@ namespace DoctorsOfficeInstaller
       this.databaseDirectoryLabel.Name = "databaseDirectoryLabel";
       this.databaseDirectoryLabel.Size = new System.Drawing.Size(200, 20);
       this.databaseDirectoryLabel.TabIndex = 10;
-      this.databaseDirectoryLabel.Text = "Database folder";
+      resources.ApplyResources(this.databaseDirectoryLabel, "databaseDirectoryLabel");
       // 
       // databaseDirectoryTextBox
       // 
@@ -279,7 +280,7 @@ namespace DoctorsOfficeInstaller
       this.unicodeCheckBox.Name = "unicodeCheckBox";
       this.unicodeCheckBox.Size = new System.Drawing.Size(560, 24);
       this.unicodeCheckBox.TabIndex = 12;
-      this.unicodeCheckBox.Text = "Unicode text fields";
+      resources.ApplyResources(this.unicodeCheckBox, "unicodeCheckBox");
       // 
       // installDirectoryLabel
       // 
@@ -287,7 +288,7 @@ namespace DoctorsOfficeInstaller
       this.installDirectoryLabel.Name = "installDirectoryLabel";
       this.installDirectoryLabel.Size = new System.Drawing.Size(200, 20);
       this.installDirectoryLabel.TabIndex = 13;
-      this.installDirectoryLabel.Text = "Installation folder";
+      resources.ApplyResources(this.installDirectoryLabel, "installDirectoryLabel");
       // 
       // installDirectoryTextBox
       // 
@@ -319,7 +320,7 @@ namespace DoctorsOfficeInstaller
       this.doctorCountLabel.Name = "doctorCountLabel";
       this.doctorCountLabel.Size = new System.Drawing.Size(200, 20);
       this.doctorCountLabel.TabIndex = 17;
-      this.doctorCountLabel.Text = "Doctors";
+      resources.ApplyResources(this.doctorCountLabel, "doctorCountLabel");
       // 
       // doctorCountNumericUpDown
       // 
@@ -338,7 +339,7 @@ namespace DoctorsOfficeInstaller
       this.doctorLoginLabel.Name = "doctorLoginLabel";
       this.doctorLoginLabel.Size = new System.Drawing.Size(200, 20);
       this.doctorLoginLabel.TabIndex = 19;
-      this.doctorLoginLabel.Text = "Doctor login";
+      resources.ApplyResources(this.doctorLoginLabel, "doctorLoginLabel");
       // 
       // secretaryLoginLabel
       // 
@@ -346,7 +347,7 @@ namespace DoctorsOfficeInstaller
       this.secretaryLoginLabel.Name = "secretaryLoginLabel";
       this.secretaryLoginLabel.Size = new System.Drawing.Size(200, 20);
       this.secretaryLoginLabel.TabIndex = 20;
-      this.secretaryLoginLabel.Text = "Secretary login";
+      resources.ApplyResources(this.secretaryLoginLabel, "secretaryLoginLabel");
       // 
       // doctorLoginTextBox1
       // 
@@ -410,7 +411,7 @@ namespace DoctorsOfficeInstaller
       this.installButton.Name = "installButton";
       this.installButton.Size = new System.Drawing.Size(150, 28);
       this.installButton.TabIndex = 29;
-      this.installButton.Text = "Installa / Install";
+      resources.ApplyResources(this.installButton, "installButton");
       this.installButton.Click += new System.EventHandler(this.installButton_Click);
       // 
       // statusListBox
@@ -426,7 +427,7 @@ namespace DoctorsOfficeInstaller
       this.howLabel.Name = "howLabel";
       this.howLabel.Size = new System.Drawing.Size(560, 20);
       this.howLabel.TabIndex = 31;
-      this.howLabel.Text = "How did you find us?";
+      resources.ApplyResources(this.howLabel, "howLabel");
       // 
       // howComboBox
       // 
@@ -435,10 +436,10 @@ namespace DoctorsOfficeInstaller
       this.howComboBox.Size = new System.Drawing.Size(300, 21);
       this.howComboBox.TabIndex = 32;
       this.howComboBox.Items.AddRange(new object[] {
-            "Internet search",
-            "A colleague",
-            "A magazine",
-            "Other"});
+            resources.GetString("howComboBox.Items"),
+            resources.GetString("howComboBox.Items1"),
+            resources.GetString("howComboBox.Items2"),
+            resources.GetString("howComboBox.Items3")});
       // 
       // commentLabel
       // 
@@ -446,7 +447,7 @@ namespace DoctorsOfficeInstaller
       this.commentLabel.Name = "commentLabel";
       this.commentLabel.Size = new System.Drawing.Size(560, 20);
       this.commentLabel.TabIndex = 33;
-      this.commentLabel.Text = "Comments";
+      resources.ApplyResources(this.commentLabel, "commentLabel");
       // 
       // commentTextBox
       // 
@@ -462,7 +463,7 @@ namespace DoctorsOfficeInstaller
       this.sendLogCheckBox.Name = "sendLogCheckBox";
       this.sendLogCheckBox.Size = new System.Drawing.Size(560, 24);
       this.sendLogCheckBox.TabIndex = 35;
-      this.sendLogCheckBox.Text = "Send the installation log";
+      resources.ApplyResources(this.sendLogCheckBox, "sendLogCheckBox");
       // 
       // endLabel
       // 
@@ -470,7 +471,7 @@ namespace DoctorsOfficeInstaller
       this.endLabel.Name = "endLabel";
       this.endLabel.Size = new System.Drawing.Size(560, 60);
       this.endLabel.TabIndex = 36;
-      this.endLabel.Text = "Installazione completata.\r\nThe installation is complete.";
+      resources.ApplyResources(this.endLabel, "endLabel");
       // 
       // backButton
       // 
@@ -478,7 +479,7 @@ namespace DoctorsOfficeInstaller
       this.backButton.Name = "backButton";
       this.backButton.Size = new System.Drawing.Size(84, 26);
       this.backButton.TabIndex = 37;
-      this.backButton.Text = "< Back";
+      resources.ApplyResources(this.backButton, "backButton");
       this.backButton.Click += new System.EventHandler(this.backButton_Click);
       // 
       // nextButton
@@ -487,7 +488,7 @@ namespace DoctorsOfficeInstaller
       this.nextButton.Name = "nextButton";
       this.nextButton.Size = new System.Drawing.Size(84, 26);
       this.nextButton.TabIndex = 38;
-      this.nextButton.Text = "Next >";
+      resources.ApplyResources(this.nextButton, "nextButton");
       this.nextButton.Click += new System.EventHandler(this.nextButton_Click);
       // 
       // cancelButton
@@ -496,7 +497,7 @@ namespace DoctorsOfficeInstaller
       this.cancelButton.Name = "cancelButton";
       this.cancelButton.Size = new System.Drawing.Size(84, 26);
       this.cancelButton.TabIndex = 39;
-      this.cancelButton.Text = "Cancel";
+      resources.ApplyResources(this.cancelButton, "cancelButton");
       this.cancelButton.Click += new System.EventHandler(this.cancelButton_Click);
       // 
       // errorProvider

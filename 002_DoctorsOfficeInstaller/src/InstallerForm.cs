@@ -59,7 +59,7 @@ namespace DoctorsOfficeInstaller
       changingPage = false;
       backButton.Enabled = page != TabPages.Intro && page != TabPages.End && !installed;
       nextButton.Enabled = (page != TabPages.License || acceptCheckBox.Checked) && (page != TabPages.MainInstall || installed);
-      nextButton.Text = page == TabPages.End ? "Finish" : Resources.NextString;
+      nextButton.Text = page == TabPages.End ? Resources.ResourceManager.GetString("FinishString", Resources.Culture) : Resources.NextString;
       cancelButton.Visible = page != TabPages.End;
     }
 
@@ -268,7 +268,7 @@ namespace DoctorsOfficeInstaller
     /// </summary>
     void Install()
     {
-      string installDirectory = installDirectoryTextBox.Text.Trim();
+      string installDirectory = Path.GetFullPath(installDirectoryTextBox.Text.Trim());
       int port = (int)portNumericUpDown.Value;
       Status(Resources.InstallationInProgressString);
       Directory.CreateDirectory(installDirectory);
@@ -295,7 +295,7 @@ namespace DoctorsOfficeInstaller
       Registry.SetValue(key, "IsServer", serverCheckBox.Checked ? 1 : 0, RegistryValueKind.DWord);
       Registry.SetValue(key, "DoctorCount", logins.Length / 2, RegistryValueKind.DWord);
       if (serverCheckBox.Checked)
-        Registry.SetValue(key, "DatabaseDirectory", databaseDirectoryTextBox.Text.Trim());
+        Registry.SetValue(key, "DatabaseDirectory", Path.GetFullPath(databaseDirectoryTextBox.Text.Trim()));
       for (int i = 0; i < logins.Length / 2; i++)
       {
         Registry.SetValue(key + @"\" + (i + 1), "DoctorLogin", logins[i * 2]);
@@ -322,7 +322,7 @@ namespace DoctorsOfficeInstaller
     /// </summary>
     void CreateDatabase()
     {
-      string folder = databaseDirectoryTextBox.Text.Trim();
+      string folder = Path.GetFullPath(databaseDirectoryTextBox.Text.Trim());
       string[] logins = Logins;
       int doctorCount = logins.Length / 2;
       Directory.CreateDirectory(folder);

@@ -15,6 +15,7 @@ namespace DoctorsOfficeInstaller
 
     private void InitializeComponent()
     {
+      System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(existingSaPasswordForm));
       this.label1 = new System.Windows.Forms.Label();
       this.passwordTextBox = new System.Windows.Forms.TextBox();
       this.okButton = new System.Windows.Forms.Button();
@@ -52,7 +53,7 @@ namespace DoctorsOfficeInstaller
       this.cancelButton.Name = "cancelButton";
       this.cancelButton.Size = new System.Drawing.Size(75, 25);
       this.cancelButton.TabIndex = 2;
-      this.cancelButton.Text = "Cancel";
+      resources.ApplyResources(this.cancelButton, "cancelButton");
       // 
       // existingSaPasswordForm
       // 

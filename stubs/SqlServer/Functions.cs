@@ -37,6 +37,8 @@ namespace SqlServerStandIn
         {
             DateTime d;
             if (TryDate(v, out d)) return d;
+            // An empty string is SQL Server's day zero, 1900-01-01 (ISDATE('') is still 0)
+            if (v is string && ((string)v).Trim().Length == 0) return new DateTime(1900, 1, 1);
             if (v is long || v is double)
             {
                 double days = System.Convert.ToDouble(v);

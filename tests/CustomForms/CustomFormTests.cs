@@ -92,6 +92,22 @@ namespace DoctorsOffice.Tests.CustomForms
             Assert.Equal("a", Find(6, SearchPatternType.StringBegins, "Poll"));
         }
 
+        // An "is null" search on a date column also matches the empty date, as SQL Server reads ''
+        [Fact]
+        public void SearchesAnEmptyDate()
+        {
+            TestForm form = Open("TFindDate", 1);
+            db.Scalar("ALTER TABLE TFindDate_1 ADD LastCheck datetime NULL");
+            int a = db.NewVisit(1), b = db.NewVisit(1);
+            db.Scalar("UPDATE TFindDate_1 SET LastCheck = '2026-12-01' WHERE VisitID = @p0", a);
+            form.SelectedVisitID = a;
+            SearchPatternField[] fields = new SearchPatternField[8];
+            fields[7] = new SearchPatternField { searchByThisField = true, type = SearchPatternType.IsNull };
+            object[][] rows = form.FindVisits(fields);
+            Assert.NotNull(rows);
+            Assert.Equal(new[] { b }, rows.Select(r => (int)r[0]).Where(id => id == a || id == b));
+        }
+
         // The overview reads each doctor's rows through the combined ids and saves nothing
         [Fact]
         public void OverviewShowsBothDoctorsRows()

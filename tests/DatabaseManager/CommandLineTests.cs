@@ -16,6 +16,7 @@ namespace DoctorsOffice.Tests.DatabaseManager
             Assert.Equal(0, Dm.Run(Dm.NewFolder("work"), null, "-SetRemoteServerName", "srv01"));
             string config = File.ReadAllText(Path.Combine(app, "DoctorsOffice.exe.config"));
             Assert.Contains(@"Data Source=srv01,2301\SQLEXPRESS;Initial Catalog=MedicalCabinet", config);
+            Dm.Install();
         }
 
         // D6: -Restart stops, then starts, the SQL Server service of the configured instance.

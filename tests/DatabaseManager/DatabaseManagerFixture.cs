@@ -15,6 +15,7 @@ namespace DoctorsOffice.Tests.DatabaseManager
     static class Dm
     {
         public const string Key = @"HKEY_LOCAL_MACHINE\SOFTWARE\ExampleVendor\DoctorsOffice";
+        static readonly string App = NewFolder("app");
 
         static Dm()
         {
@@ -41,14 +42,14 @@ namespace DoctorsOffice.Tests.DatabaseManager
             return path;
         }
 
-        /// <summary>Install folder with a client config pointing at this computer; registry set for two doctors.</summary>
-        public static string Install(string dataSource = @"127.0.0.1,2301\SQLEXPRESS")
+        /// <summary>
+        /// The install folder, one for the run (a process of the database manager reads it once), with the client config 007
+        /// ships (beside the tests by 007's reference); registry set for two doctors.
+        /// </summary>
+        public static string Install()
         {
-            string dir = NewFolder("app");
-            File.WriteAllText(Path.Combine(dir, "DoctorsOffice.exe.config"),
-                "<?xml version=\"1.0\" encoding=\"utf-8\"?>\r\n<configuration>\r\n  <connectionStrings>\r\n" +
-                "    <add name=\"MedicalCabinet\" connectionString=\"Data Source=" + dataSource + ";Initial Catalog=MedicalCabinet;Integrated Security=True\" />\r\n" +
-                "  </connectionStrings>\r\n</configuration>\r\n");
+            string dir = App;
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DoctorsOffice.exe.config"), Path.Combine(dir, "DoctorsOffice.exe.config"), true);
             Registry.SetValue(Key, "IsServer", 1, RegistryValueKind.DWord);
             Registry.SetValue(Key, "DoctorCount", 2, RegistryValueKind.DWord);
             Registry.SetValue(Key, "InstallationDirectory", dir);
@@ -144,6 +145,10 @@ namespace DoctorsOffice.Tests.DatabaseManager
                     if (f == main || !f.Visible || !f.Modal)
                         continue;
                     string text = f.Text;
+                    // Mono's MessageBoxForm draws its message itself
+                    System.Reflection.FieldInfo message = f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                    if (message != null)
+                        text += " | " + message.GetValue(f);
                     foreach (Control c in f.Controls)
                         text += " | " + c.Text;
                     Seen.Add(text);

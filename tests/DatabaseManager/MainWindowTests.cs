@@ -1,5 +1,8 @@
 using System;
+using System.IO;
+using System.Linq;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using DatabaseManager;
 using Xunit;
 using static DoctorsOffice.Tests.DatabaseManager.Dm;
@@ -37,6 +40,37 @@ namespace DoctorsOffice.Tests.DatabaseManager
             Assert.True(opts.scheduleEncrypt);
         }
 
+        // D1: "Imposta porta" on a client writes the new port into the client config 007 ships and into the registry.
+        [Fact]
+        public void MainWindowSetsTheServerPortInTheClientConfig()
+        {
+            string app = Dm.Install();
+            // A client: the server's own TCP settings and service are left alone (read once a process, as the registry says).
+            System.Reflection.FieldInfo isServer = typeof(DatabaseHelper).GetField("isServer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            object wasServer = isServer.GetValue(null);
+            isServer.SetValue(null, false);
+            try
+            {
+                using (DatabaseManagerForm form = new DatabaseManagerForm())
+                using (DialogAnswerer answerer = new DialogAnswerer(form, DialogResult.OK))
+                {
+                    form.Show();
+                    Field<NumericUpDown>(form, "portUpDown").Value = 2302;
+                    Field<Button>(form, "portButton").PerformClick();
+                    Assert.Contains("Fatto", answerer.Seen.Single());
+                    form.Close();
+                }
+                Assert.Contains(@"Data Source=localhost,2302\SQLEXPRESS;", File.ReadAllText(Path.Combine(app, "DoctorsOffice.exe.config")));
+                Assert.Equal(2302, Registry.GetValue(Key, "SqlServerPort", null));
+            }
+            finally
+            {
+                isServer.SetValue(null, wasServer);
+                Registry.SetValue(Key, "SqlServerPort", 2301, RegistryValueKind.DWord);
+                Dm.Install();
+            }
+        }
+
         // D1: "erase a doctor's data" runs DatabaseHelper.EraseAllDoctorData on the chosen doctor only.
         [Fact]
         public void MainWindowErasesOneDoctorsAppointments()
@@ -52,6 +86,7 @@ namespace DoctorsOffice.Tests.DatabaseManager
                 Field<CheckBox>(form, "eraseVisitsCheckBox").Checked = true;
                 Field<Button>(form, "eraseButton").PerformClick();
                 Assert.Equal(2, answerer.Seen.Count);
+                Assert.Contains("backup.\n\nOK per confermare", answerer.Seen[0]);
                 form.Close();
             }
             Assert.Equal(0, Convert.ToInt32(DatabaseCreationTests.Scalar("SELECT COUNT(*) FROM Appointments_2")));

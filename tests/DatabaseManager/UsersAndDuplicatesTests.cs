@@ -156,6 +156,7 @@ namespace DoctorsOffice.Tests.DatabaseManager
                 PatientInfoMergeSwitch phone = Field<System.Collections.Generic.List<PatientInfoMergeSwitch>>(dialog, "switches")[7];
                 Field<RadioButton>(phone, "secondRadioButton").Checked = true;
                 Field<ToolStripButton>(dialog, "toolStripButton2").PerformClick();
+                Assert.Contains("Questa procedura manuale", answerer.Seen[0]);
                 dialog.Close();
             }
             Assert.Equal(1, Convert.ToInt32(DatabaseCreationTests.Scalar("SELECT COUNT(*) FROM Clients WHERE Surname = N'Neri'")));

@@ -15,12 +15,18 @@ using Timer = System.Windows.Forms.Timer;
 namespace DoctorsOffice.Tests.Installer {
 
     [Collection("UI")]
-    public class InstallerTests : IClassFixture<InstallerFixture> {
+    public class InstallerTests : IClassFixture<InstallerFixture>, IDisposable {
         private const string Key = RegistryKept.Key;
         private readonly InstallerFixture fixture;
 
         public InstallerTests(InstallerFixture fixture) {
             this.fixture = fixture;
+            // The other tests read the wizard in Italian, its neutral language, whatever the machine's
+            Thread.CurrentThread.CurrentUICulture = new CultureInfo("it");
+        }
+
+        public void Dispose() {
+            Thread.CurrentThread.CurrentUICulture = CultureInfo.InvariantCulture;
         }
 
         static TabPages Page(Form wizard) {
@@ -68,27 +74,33 @@ namespace DoctorsOffice.Tests.Installer {
             Assert.Equal(TabPages.Misc, Page(wizard));
         }
 
+        // I1: the chosen language is the culture the wizard opens in, and its texts and messages are in that language.
         [Fact]
-        public void I1_ChoosingEnglishSetsTheCultureWritesStartLanguageAndOpensTheWizard() {
+        public void I1_TheChosenLanguageSetsTheCultureStartLanguageAndTheWizardsTexts() {
             CultureInfo ui = Thread.CurrentThread.CurrentUICulture, culture = Thread.CurrentThread.CurrentCulture;
-            string cultureInWizard = null;
-            using (new RegistryKept())
-                try {
-                    LanguageChoiceDialog dialog = new LanguageChoiceDialog();
-                    dialog.Show();
-                    WhenOpens("InstallerForm", wizard => {
-                        cultureInWizard = Thread.CurrentThread.CurrentUICulture.Name + "/" + Thread.CurrentThread.CurrentCulture.Name;
-                        wizard.Close();
-                    });
-                    fixture.ThroughProxy(null, () => Click(dialog, "englishButton"));
+            foreach (string choice in new[] { "englishButton", "italianButton" }) {
+                string shown = null;
+                using (new RegistryKept())
+                    try {
+                        LanguageChoiceDialog dialog = new LanguageChoiceDialog();
+                        dialog.Show();
+                        WhenOpens("InstallerForm", wizard => {
+                            shown = string.Join("|", Thread.CurrentThread.CurrentUICulture.Name + "/" + Thread.CurrentThread.CurrentCulture.Name,
+                                Find<Button>(wizard, "nextButton").Text, Find<Label>(wizard, "introLabel").Text, Find<Label>(wizard, "versionLabel").Text);
+                            wizard.Close();
+                        });
+                        fixture.ThroughProxy(null, () => Click(dialog, choice));
 
-                    Assert.Equal("en/en-US", cultureInWizard);
-                    Assert.Equal("English", Registry.GetValue(Key, "StartLanguage", null));
-                    Assert.True(dialog.IsDisposed);
-                } finally {
-                    Thread.CurrentThread.CurrentUICulture = ui;
-                    Thread.CurrentThread.CurrentCulture = culture;
-                }
+                        Assert.Equal(choice == "englishButton"
+                            ? "en/en-US|Next >|Welcome to the installation of Doctor's Office.|A newer version (3.1.0) is available."
+                            : "it/it-IT|Avanti >|Benvenuti nell'installazione di Doctor's Office.|È disponibile una versione più recente (3.1.0).", shown);
+                        Assert.Equal(choice == "englishButton" ? "English" : "Italiano", Registry.GetValue(Key, "StartLanguage", null));
+                        Assert.True(dialog.IsDisposed);
+                    } finally {
+                        Thread.CurrentThread.CurrentUICulture = ui;
+                        Thread.CurrentThread.CurrentCulture = culture;
+                    }
+            }
         }
 
         [Fact]
@@ -102,7 +114,7 @@ namespace DoctorsOffice.Tests.Installer {
                 using (InstallerForm wizard = new InstallerForm())
                     try {
                         InstallThrough(wizard, true, target, "Mario Rossi", "Segretaria Rossi", "Anna Bianchi", "Segretaria Bianchi");
-                        Find<ComboBox>(wizard, "howComboBox").Text = "Internet search";
+                        Find<ComboBox>(wizard, "howComboBox").Text = "Ricerca su Internet";
                         Click(wizard, "nextButton");
                         Click(wizard, "nextButton");
                         Assert.True(wizard.IsDisposed);
@@ -121,7 +133,7 @@ namespace DoctorsOffice.Tests.Installer {
                     new[] { "InstallationDirectory", "SQLInstanceName", "DatabaseDirectory", "SqlServerPort", "IsServer", "DoctorCount" }.Select(n => Registry.GetValue(Key, n, null)));
                 Assert.Equal("Segretaria Bianchi", Registry.GetValue(Key + @"\2", "SecretaryLogin", null));
                 SurveyService.SurveyCall survey = fixture.Survey.Calls.Last();
-                Assert.Equal(new[] { "Internet search", "2", "true" }, new[] { "how", "userCount", "isServer" }.Select(n => survey.Parameters[n]));
+                Assert.Equal(new[] { "Ricerca su Internet", "2", "true" }, new[] { "how", "userCount", "isServer" }.Select(n => survey.Parameters[n]));
             }
         }
 
@@ -131,8 +143,16 @@ namespace DoctorsOffice.Tests.Installer {
             using (new RegistryKept())
             using (InstallerForm wizard = new InstallerForm()) {
                 int before = fixture.Survey.Calls.Length;
-                InstallThrough(wizard, false, Path.Combine(Path.GetTempPath(), "installer-client-" + Guid.NewGuid().ToString("N")), "Mario Rossi", "Anna");
-                Find<ComboBox>(wizard, "howComboBox").Text = "A colleague";
+                // A folder given relative to the working folder (the default one is, here) is stored in full
+                string cwd = Environment.CurrentDirectory, work = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "installer-client-" + Guid.NewGuid().ToString("N"))).FullName;
+                Environment.CurrentDirectory = work;
+                try {
+                    InstallThrough(wizard, false, "Doctor's Office", "Mario Rossi", "Anna");
+                } finally {
+                    Environment.CurrentDirectory = cwd;
+                }
+                Assert.Equal(Path.Combine(work, "Doctor's Office"), Registry.GetValue(Key, "InstallationDirectory", null));
+                Find<ComboBox>(wizard, "howComboBox").Text = "Un collega";
                 Find<CheckBox>(wizard, "sendLogCheckBox").Checked = true;
                 Click(wizard, "nextButton");
 
@@ -140,7 +160,7 @@ namespace DoctorsOffice.Tests.Installer {
                 Assert.Equal(0, Registry.GetValue(Key, "IsServer", null));
                 SurveyService.SurveyCall[] calls = fixture.Survey.Calls.Skip(before).ToArray();
                 Assert.Equal(new[] { "HowWeFoundYouSurvey", "SendInstallationLog" }, calls.Select(c => c.Operation));
-                Assert.Equal(new[] { "A colleague", "Mario Rossi", "1", "false" }, new[] { "how", "who", "userCount", "isServer" }.Select(n => calls[0].Parameters[n]));
+                Assert.Equal(new[] { "Un collega", "Mario Rossi", "1", "false" }, new[] { "how", "who", "userCount", "isServer" }.Select(n => calls[0].Parameters[n]));
                 Assert.Contains("Registry values written", calls[1].Parameters["log"]);
             }
         }
@@ -153,7 +173,7 @@ namespace DoctorsOffice.Tests.Installer {
                         wizard.Show();
                         string shown = Find<Label>(wizard, "versionLabel").Text;
                         Assert.Equal(proxy == null, shown.Contains("(" + LatestVersion + ")"));
-                        Assert.Equal(proxy != null, shown.Contains("Could not check"));
+                        Assert.Equal(proxy != null, shown.Contains("Non è stato possibile verificare"));
                     }
                 });
         }

@@ -104,6 +104,18 @@ namespace DoctorsOffice.Tests.Libraries
             Assert.True(Directory.Exists(CommonFolders.CommonDesktopForAllUsers));
             Assert.StartsWith(CommonFolders.CommonStartMenuForAllUsers, CommonFolders.CommonStartMenuProgramsForAllUsers);
             Assert.False(KeyboardHelper.IsKeyPressed(Keys.ShiftKey));
+            // Shift held down on the display (xvfb-run's) through XTEST
+            System.Diagnostics.Process.Start("xdotool", "keydown shift").WaitForExit();
+            try
+            {
+                Assert.True(KeyboardHelper.IsKeyPressed(Keys.ShiftKey));
+                Assert.False(KeyboardHelper.IsKeyPressed(Keys.ControlKey));
+            }
+            finally
+            {
+                System.Diagnostics.Process.Start("xdotool", "keyup shift").WaitForExit();
+            }
+            Assert.False(KeyboardHelper.IsKeyPressed(Keys.ShiftKey));
         }
 
         // V7
@@ -119,11 +131,12 @@ namespace DoctorsOffice.Tests.Libraries
                 Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(70, 50).ToArgb());
                 Assert.Equal(Color.Blue.ToArgb(), bitmap.GetPixel(1, 1).ToArgb());
             }
-            Color light = Color.FromArgb(128, 200, 200, 200);
-            Color darker = BrushesHelper.CreateSecondaryColour(light);
-            Assert.True(darker.GetBrightness() < light.GetBrightness());
-            Assert.Equal(128, darker.A);
-            Assert.True(BrushesHelper.CreateSecondaryColour(Color.Black).GetBrightness() > 0);
+            // A shade darker, or lighter for a nearly black colour: neither black nor white
+            Color light = Color.FromArgb(200, 100, 150, 200), dark = Color.FromArgb(10, 10, 10);
+            Color darker = BrushesHelper.CreateSecondaryColour(light), lighter = BrushesHelper.CreateSecondaryColour(dark);
+            Assert.InRange(darker.GetBrightness(), 0.2f, light.GetBrightness() - 0.01f);
+            Assert.Equal(200, darker.A);
+            Assert.InRange(lighter.GetBrightness(), dark.GetBrightness() + 0.01f, 0.2f);
             Assert.IsType<SolidBrush>(BrushesHelper.CreateBrush(null, Color.Red, Color.Blue));
         }
     }

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Linq;
+using Brividor.VelriTra;
 using Brividor.VelriTra.Office;
 using Brividor.VelriTra.Sql;
 using Xunit;
@@ -153,6 +154,30 @@ namespace DoctorsOffice.Tests.VelriTraOffice
             Assert.Equal("Giulia", neri.Name);
             Assert.Equal((double)neri.ID, Contacts().Single(c => c.LastName == "Neri").UserProperties["SabContactID"].Value);
             Assert.Empty(Sync(provider, true));
+        }
+
+        // V2: from Outlook with neither contacts nor appointments there is nothing to do; the splash closes before saying so
+        [Fact]
+        public void SyncFromOutlookWithNothingChosenClosesItsSplash()
+        {
+            var options = new OutlookSyncOptions { ouDBContactsToSync = TriState.No, ouDBFromDatePreset = FromDatePreset.DontSynchronize };
+            bool splashWhenTold = true;
+            using (var form = new OutlookSyncForm(new Provider()) { Options = options })
+            {
+                form.Shown += (s, e) =>
+                {
+                    ((RadioButton)form.Controls.Find("ouDoRadioButton", true)[0]).Checked = true;
+                    When(f => f.GetType().Name == "MessageBoxForm", f =>
+                    {
+                        splashWhenTold = Application.OpenForms.OfType<SplashScreen>().Any();
+                        f.Close();
+                    });
+                    ((Button)form.Controls.Find("outlookToDoSyncButton", true)[0]).PerformClick();
+                    form.Close();
+                };
+                form.ShowDialog();
+            }
+            Assert.False(splashWhenTold);
         }
 
         static readonly object[,] Grid = { { "Rossi", "Mario", null }, { "Bianchi", "Anna\r\nMaria", "347" } };

@@ -65,11 +65,11 @@ namespace Brividor.VelriTra.Drawing
             if (firstColour.GetBrightness() > 0.1)
             {
                 // Keeps the original alpha, which the ControlPaint result does not carry.
-                secondColour = Color.FromArgb(firstColour.A, ControlPaint.Dark(firstColour, percentage));
+                secondColour = Color.FromArgb(firstColour.A, ControlPaint.Dark(firstColour, percentage / 100f));
             }
             else
             {
-                secondColour = Color.FromArgb(firstColour.A, ControlPaint.Light(firstColour, percentage));
+                secondColour = Color.FromArgb(firstColour.A, ControlPaint.Light(firstColour, percentage / 100f));
             }
             return secondColour;
         }

@@ -1236,7 +1236,7 @@ namespace Brividor.VelriTra.Office
                     break;
                 default:
                     errorProvider1.SetError(doOuFromDateComboBox, Brividor.VelriTra.Properties.Resources.PleaseChooseDateString);
-                    // The splash screen started above is still open on this early return.
+                    SplashScreen.CloseForm(true);
                     return;
             }
             switch ((ToDatePreset)doOuToDateComboBox.SelectedIndex)
@@ -1267,6 +1267,7 @@ namespace Brividor.VelriTra.Office
                     break;
                 default:
                     errorProvider1.SetError(doOuToDateComboBox, Brividor.VelriTra.Properties.Resources.PleaseChooseDateString);
+                    SplashScreen.CloseForm(true);
                     return;
             }
             if (dbOuAllContactsRadioButton.Checked)
@@ -1722,8 +1723,7 @@ namespace Brividor.VelriTra.Office
                     break;
                 default:
                     errorProvider1.SetError(ouDoFromDateComboBox, Brividor.VelriTra.Properties.Resources.PleaseChooseDateString);
-                    // Unlike the other direction, the splash screen is closed before returning on
-                    // an unchosen date.
+                    // The splash screen is closed before returning on an unchosen date.
                     SplashScreen.CloseForm(true);
                     return;
             }
@@ -1785,6 +1785,7 @@ namespace Brividor.VelriTra.Office
 
             if (contactsToSync != TriState.Yes && !syncAppointments)
             {
+                SplashScreen.CloseForm(true);
                 MessageBox.Show(Brividor.VelriTra.Properties.Resources.NothingToDoString);
                 return;
             }
