@@ -107,13 +107,7 @@ namespace DoctorsOffice.Tests.DatabaseManager
         {
             try { new System.Net.Sockets.TcpClient("127.0.0.1", 2301).Close(); return; }
             catch (System.Net.Sockets.SocketException) { }
-            server = Process.Start(new ProcessStartInfo("mono", String.Format("\"{0}\" --port 2301 --instance SQLEXPRESS --data \"{1}\" --sa-password {2}",
-                Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SqlServer.exe"), Dm.NewFolder("sql"), DatabaseCreationTests.SaPassword)) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
-            server.BeginOutputReadLine();
-            server.BeginErrorReadLine();
-            for (int i = 0; i < 50; i++)
-                try { new System.Net.Sockets.TcpClient("127.0.0.1", 2301).Close(); break; }
-                catch (System.Net.Sockets.SocketException) { Thread.Sleep(200); }
+            server = DoctorsOffice.Tests.SqlServer.StandInFixture.Start(2301, String.Format("--instance SQLEXPRESS --data \"{0}\" --sa-password {1}", Dm.NewFolder("sql"), DatabaseCreationTests.SaPassword));
         }
 
         public void Dispose()
@@ -145,10 +139,9 @@ namespace DoctorsOffice.Tests.DatabaseManager
                     if (f == main || !f.Visible || !f.Modal)
                         continue;
                     string text = f.Text;
-                    // Mono's MessageBoxForm draws its message itself
-                    System.Reflection.FieldInfo message = f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                    string message = UI.MessageText(f);
                     if (message != null)
-                        text += " | " + message.GetValue(f);
+                        text += " | " + message;
                     foreach (Control c in f.Controls)
                         text += " | " + c.Text;
                     Seen.Add(text);

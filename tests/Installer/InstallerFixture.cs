@@ -34,18 +34,11 @@ namespace DoctorsOffice.Tests.Installer {
                 return;
             int port = DoctorsOffice.Tests.SqlServer.StandInFixture.FreePort();
             string data = Path.Combine(Path.GetTempPath(), "installer-sql-" + port);
-            sqlServer = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --port {1} --instance {2} --data \"{3}\" --registry no --sa-password {4}",
-                Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SqlServer.exe"), port, Instance, data, SaPassword)) { UseShellExecute = false });
+            sqlServer = DoctorsOffice.Tests.SqlServer.StandInFixture.Start(port, string.Format("--instance {0} --data \"{1}\" --registry no --sa-password {2}", Instance, data, SaPassword));
             // The instance's registry values (mixed login mode, port) are written in this process, where the wizard
             // reads them: Mono keeps a registry key it has loaded and does not see another process's later writes.
             SqlServerStandIn.Program.Settings = new SqlServerStandIn.Settings { Port = port, Instance = Instance, DataFolder = data };
             SqlServerStandIn.Program.WriteRegistry();
-            for (int i = 0; i < 100 && !sqlServer.HasExited; i++)
-                try {
-                    using (new TcpClient("127.0.0.1", port)) return;
-                } catch (SocketException) {
-                    Thread.Sleep(100);
-                }
         }
 
         public static T Find<T>(Control parent, string name) where T : Control {
@@ -77,11 +70,6 @@ namespace DoctorsOffice.Tests.Installer {
             };
             timer.Start();
             return timer;
-        }
-
-        // The text of a MessageBox (Mono's MessageBoxForm).
-        public static string MessageText(Form box) {
-            return (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
         }
 
         // Runs body with the web proxy (http_proxy for the installer) at the stand-in or the one given.

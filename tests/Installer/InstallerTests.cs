@@ -10,6 +10,7 @@ using DoctorsOfficeInstaller;
 using Microsoft.Win32;
 using Xunit;
 using static DoctorsOffice.Tests.Installer.InstallerFixture;
+using static DoctorsOffice.Tests.UI;
 using Timer = System.Windows.Forms.Timer;
 
 namespace DoctorsOffice.Tests.Installer {

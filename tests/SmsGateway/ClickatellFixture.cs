@@ -13,10 +13,7 @@ namespace DoctorsOffice.Tests.SmsGateway {
         public readonly Clickatell.ClickatellServer Server;
 
         public ClickatellFixture() {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = DoctorsOffice.Tests.SqlServer.StandInFixture.FreePort();
             Server = new Clickatell.ClickatellServer(port, "1234567", "studio", "secret", 1000,
                 Path.Combine(Path.GetTempPath(), "clickatell-tests-" + port));
             Server.Start();

@@ -12,7 +12,7 @@ namespace DoctorsOffice.Tests.SqlServer
     public class StandInFixture : IDisposable
     {
         public readonly int Port;
-        public readonly string Data, Instance, Sa;
+        public readonly string Data, Instance;
         readonly Process server;
 
         /// <summary>A TCP port on loopback that nothing listens on.</summary>
@@ -25,13 +25,22 @@ namespace DoctorsOffice.Tests.SqlServer
             return port;
         }
 
+        /// <summary>Starts the stand-in (SqlServer.exe beside the tests, under Mono) on port with the other options; returns once the port accepts.</summary>
+        public static Process Start(int port, string options)
+        {
+            Process server = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --port {1} {2}", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SqlServer.exe"), port, options)) { UseShellExecute = false });
+            for (int i = 0; i < 100 && !server.HasExited; i++)
+                try { using (new TcpClient("127.0.0.1", port)) break; }
+                catch (SocketException) { Thread.Sleep(100); }
+            return server;
+        }
+
         public StandInFixture()
         {
             Port = FreePort();
             Data = Path.Combine(Path.GetTempPath(), "sqlserver-tests-" + Port);
             Instance = "ST" + Port;
-            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SqlServer.exe");
-            server = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --port {1} --instance {2} --data \"{3}\" --registry no --sa-password Pw-1", exe, Port, Instance, Data)) { UseShellExecute = false });
+            server = Start(Port, string.Format("--instance {0} --data \"{1}\" --registry no --sa-password Pw-1", Instance, Data));
             for (int i = 0; ; i++)
                 try { Exec("master", "CREATE DATABASE Cabinet"); break; }
                 catch (SqlException) { if (i > 50) throw; Thread.Sleep(200); }

@@ -39,14 +39,13 @@ namespace DoctorsOffice.Tests.Statistics
         {
             string root = Path.GetDirectoryName(typeof(StatisticsFixture).Assembly.Location);
             while (!File.Exists(Path.Combine(root, "DoctorsOffice.sln"))) root = Path.GetDirectoryName(root);
-            string exe = Path.Combine(Path.GetDirectoryName(typeof(StatisticsFixture).Assembly.Location), "SqlServer.exe");
             work = Path.Combine(Path.GetTempPath(), "statistics-tests-" + Guid.NewGuid().ToString("N"));
             InstallFolder = Path.Combine(work, "install");
             Directory.CreateDirectory(InstallFolder);
             Directory.CreateDirectory(Path.Combine(work, "db"));
             Port = FreePort(false);
-            server = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --port {1} --instance STATSTESTS --data \"{2}\" --browser-port {3} --registry no --sa-password sa",
-                exe, Port, Path.Combine(work, "data"), FreePort(true))) { UseShellExecute = false });
+            server = DoctorsOffice.Tests.SqlServer.StandInFixture.Start(Port, string.Format("--instance STATSTESTS --data \"{0}\" --browser-port {1} --registry no --sa-password sa",
+                Path.Combine(work, "data"), FreePort(true)));
             File.WriteAllText(Path.Combine(InstallFolder, "DoctorsOffice.exe.config"), File.ReadAllText(Path.Combine(root, "007_BrividorDoctorsOfficeStatisticsA", "DoctorsOffice.exe.config")).Replace("localhost,2301", "localhost," + Port));
 
             string resources = Path.Combine(root, "008_DatabaseManager", "src", "Resources");
@@ -180,8 +179,7 @@ namespace DoctorsOffice.Tests.Statistics
                     foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
                         if (f.GetType().Name.Contains("MessageBox"))
                         {
-                            FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                            texts.Add(text != null ? (string)text.GetValue(f) : f.Text);
+                            texts.Add(UI.MessageText(f) ?? f.Text);
                             f.Close();
                         }
                 };
