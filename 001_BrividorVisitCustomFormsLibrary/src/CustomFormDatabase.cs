@@ -112,11 +112,11 @@ namespace Brividor.VisitCustomFormsLibrary
                 }
 
                 // GetTableVersion returns null when the Version property is missing or unreadable;
-                // a null Version compares as lower than any version, so the update branch is then
+                // a null Version counts as lower than any version, so the update branch is then
                 // taken.
                 System.Version tableVersion = GetTableVersion();
 
-                if(tableVersion < customForm.TableVersion)
+                if(tableVersion == null || tableVersion < customForm.TableVersion)
                 {
                     UpdateTableVersion(customForm, doctorIndex, tableVersion);
                 }
@@ -236,9 +236,7 @@ namespace Brividor.VisitCustomFormsLibrary
                     + "AFTER INSERT "
                     + "AS BEGIN "
                     + "SET NOCOUNT ON; "
-                    + "DECLARE @VisitID int; "
-                    + "SET @VisitID = (SELECT MAX(ApptID) FROM Visits{0}); "
-                    + "INSERT INTO {1} (VisitID) VALUES(@VisitID); "
+                    + "INSERT INTO {1} (VisitID) SELECT ApptID FROM Inserted; "
                     + "END", docIndex, fullTableName, customForm.BaseTableName)
                 , connection);
 
@@ -291,11 +289,11 @@ namespace Brividor.VisitCustomFormsLibrary
             SqlCommand cmdSetVersion;
             if (GetTableVersion() == null)
             {
-                cmdSetVersion = new SqlCommand(string.Format("sp_addextendedproperty 'Version', '{0}', 'schema','dbo','table','{1}'", newVersion.ToString(4), fullTableName));
+                cmdSetVersion = new SqlCommand(string.Format("sp_addextendedproperty 'Version', '{0}', 'schema','dbo','table','{1}'", newVersion.ToString(), fullTableName));
             }
             else
             {
-                cmdSetVersion = new SqlCommand(string.Format("sp_updateextendedproperty 'Version', '{0}', 'schema','dbo','table','{1}'", newVersion.ToString(4), fullTableName));
+                cmdSetVersion = new SqlCommand(string.Format("sp_updateextendedproperty 'Version', '{0}', 'schema','dbo','table','{1}'", newVersion.ToString(), fullTableName));
             }
             cmdSetVersion.Connection = connection;
             bool weWereAlreadyConnected = connection.State == ConnectionState.Open;
@@ -607,8 +605,8 @@ namespace Brividor.VisitCustomFormsLibrary
                     i++;
                     continue;
                 }
-                string f1;
-                string f2;
+                DateTime f1;
+                DateTime f2;
                 switch (searchPatternField.type)
                 {
                     case SearchPatternType.StringContent:
@@ -645,43 +643,41 @@ namespace Brividor.VisitCustomFormsLibrary
                         searchPatternString[i] = String.Format("<= {0}", AddFindParameter(searchPatternField.operator1));
                         break;
                     case SearchPatternType.NumberBetween:
-                        // With the column name in front this reads "col < first AND > second"; the
-                        // text after AND has no column name.
-                        searchPatternString[i] = String.Format("< {0} AND > {1}", AddFindParameter(searchPatternField.operator1), AddFindParameter(searchPatternField.operator2));
+                        // FindRowFields puts the column name in front of each side: "col > first AND col < second".
+                        searchPatternString[i] = String.Format("> {0} AND < {1}", AddFindParameter(searchPatternField.operator1), AddFindParameter(searchPatternField.operator2));
                         break;
                     case SearchPatternType.NumberBetweenOrEqual:
-                        searchPatternString[i] = String.Format("<= {0} AND >= {1}", AddFindParameter(searchPatternField.operator1), AddFindParameter(searchPatternField.operator2));
+                        searchPatternString[i] = String.Format(">= {0} AND <= {1}", AddFindParameter(searchPatternField.operator1), AddFindParameter(searchPatternField.operator2));
                         break;
                     case SearchPatternType.DateTimeEquals:
-                        // Dates are sent as short date strings in the current culture, so the
-                        // server must read that format.
-                        f1 = ((DateTime)searchPatternField.operator1).ToShortDateString();
+                        // Dates are sent as date parameters (the day, without its time), whatever the culture.
+                        f1 = ((DateTime)searchPatternField.operator1).Date;
                         searchPatternString[i] = String.Format("= {0}", AddFindParameter(f1));
                         break;
                     case SearchPatternType.DateTimeAfter:
-                        f1 = ((DateTime)searchPatternField.operator1).ToShortDateString();
+                        f1 = ((DateTime)searchPatternField.operator1).Date;
                         searchPatternString[i] = String.Format("> {0}", AddFindParameter(f1));
                         break;
                     case SearchPatternType.DateTimeAfterOrEqual:
-                        f1 = ((DateTime)searchPatternField.operator1).ToShortDateString();
+                        f1 = ((DateTime)searchPatternField.operator1).Date;
                         searchPatternString[i] = String.Format(">= {0}", AddFindParameter(f1));
                         break;
                     case SearchPatternType.DateTimeBefore:
-                        f1 = ((DateTime)searchPatternField.operator1).ToShortDateString();
+                        f1 = ((DateTime)searchPatternField.operator1).Date;
                         searchPatternString[i] = String.Format("< {0}", AddFindParameter(f1));
                         break;
                     case SearchPatternType.DateTimeBeforeOrEqual:
-                        f1 = ((DateTime)searchPatternField.operator1).ToShortDateString();
+                        f1 = ((DateTime)searchPatternField.operator1).Date;
                         searchPatternString[i] = String.Format("<= {0}", AddFindParameter(f1));
                         break;
                     case SearchPatternType.DateTimeBetween:
-                        f1 = ((DateTime)searchPatternField.operator1).ToShortDateString();
-                        f2 = ((DateTime)searchPatternField.operator2).ToShortDateString();
+                        f1 = ((DateTime)searchPatternField.operator1).Date;
+                        f2 = ((DateTime)searchPatternField.operator2).Date;
                         searchPatternString[i] = String.Format("> {0} AND < {1}", AddFindParameter(f1), AddFindParameter(f2));
                         break;
                     case SearchPatternType.DateTimeBetweenOrEqual:
-                        f1 = ((DateTime)searchPatternField.operator1).ToShortDateString();
-                        f2 = ((DateTime)searchPatternField.operator2).ToShortDateString();
+                        f1 = ((DateTime)searchPatternField.operator1).Date;
+                        f2 = ((DateTime)searchPatternField.operator2).Date;
                         searchPatternString[i] = String.Format(">= {0} AND <= {1}", AddFindParameter(f1), AddFindParameter(f2));
                         break;
                     case SearchPatternType.IsNull:

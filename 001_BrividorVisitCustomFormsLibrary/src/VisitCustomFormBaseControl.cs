@@ -333,14 +333,12 @@ namespace Brividor.VisitCustomFormsLibrary
         {
             // The stream wraps the array itself, so its content is already present. The write puts
             // the same bytes back and leaves the position at the end, and FromStream reads from
-            // the start anyway. GDI+ needs the stream to stay open for the Image's lifetime, and
-            // it is disposed here.
-            using (MemoryStream ms = new MemoryStream(array, 0, array.Length))
-            {
-                // Convert byte[] to Image
-                ms.Write(array, 0, array.Length);
-                return System.Drawing.Image.FromStream(ms, true);
-            }
+            // the start anyway. GDI+ needs the stream to stay open for the Image's lifetime, so
+            // it is left to the Image.
+            MemoryStream ms = new MemoryStream(array, 0, array.Length);
+            // Convert byte[] to Image
+            ms.Write(array, 0, array.Length);
+            return System.Drawing.Image.FromStream(ms, true);
         }
 
         protected byte[] FileToByteArray(string filePath)

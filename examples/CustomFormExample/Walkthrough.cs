@@ -69,7 +69,7 @@ static class Walkthrough
         Find(f, "Notes contains 'secca'", 1, SearchPatternType.StringContent, "secca", a);
         Find(f, "Smoker is true", 2, SearchPatternType.Bool, true, a);
         Find(f, "Cigarettes > 5", 3, SearchPatternType.NumberMoreThan, 5, a);
-        Find(f, "Cigarettes from 8 to 12", 3, SearchPatternType.NumberBetweenOrEqual, 12, a, 8);
+        Find(f, "Cigarettes from 8 to 12", 3, SearchPatternType.NumberBetweenOrEqual, 8, a, 12);
         Find(f, "Weight > 80", 4, SearchPatternType.NumberMoreThan, 80, b);
         Find(f, "BloodGroup = AB", 5, SearchPatternType.NumberEquals, 3, b);
         Find(f, "Allergy begins with 'Poll'", 6, SearchPatternType.StringBegins, "Poll", a);

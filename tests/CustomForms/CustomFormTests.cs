@@ -1,5 +1,7 @@
 using System;
 using System.Drawing;
+using System.Globalization;
+using System.Threading;
 using System.Linq;
 using System.Data.SqlClient;
 using Brividor.VisitCustomFormsLibrary;
@@ -48,6 +50,17 @@ namespace DoctorsOffice.Tests.CustomForms
             Assert.Equal(1, db.Scalar("SELECT COUNT(*) FROM sys.columns WHERE object_id = OBJECT_ID('TUpgrade_1') AND name = 'Extra'"));
         }
 
+        // A table without a readable version counts as older and is brought to the form's version
+        [Fact]
+        public void UpgradesATableWithoutVersion()
+        {
+            Open("TNoVersion", 1);
+            db.Scalar("EXEC sp_dropextendedproperty 'Version', 'schema', 'dbo', 'table', 'TNoVersion_1'");
+            TestForm form = Open("TNoVersion", 1);
+            Assert.Equal(new Version(1, 1, 0, 0), form.CustomFormDB.GetTableVersion());
+            Assert.Equal(1, db.Scalar("SELECT COUNT(*) FROM sys.columns WHERE object_id = OBJECT_ID('TNoVersion_1') AND name = 'Extra'"));
+        }
+
         // Fields typed into the form are saved when another visit is selected and come back when it is selected again
         [Fact]
         public void FieldsAreSavedOnLeavingAVisit()
@@ -86,15 +99,17 @@ namespace DoctorsOffice.Tests.CustomForms
             Assert.Equal("b", Find(1, SearchPatternType.StringEmptyOrNull, null));
             Assert.Equal("a", Find(2, SearchPatternType.Bool, true));
             Assert.Equal("a", Find(3, SearchPatternType.NumberMoreOrEqualThan, 10));
-            Assert.Equal("a", Find(3, SearchPatternType.NumberBetweenOrEqual, 12, 8));
+            Assert.Equal("a", Find(3, SearchPatternType.NumberBetweenOrEqual, 8, 12));
+            Assert.Equal("a", Find(3, SearchPatternType.NumberBetween, 9, 11));
             Assert.Equal("b", Find(4, SearchPatternType.NumberMoreThan, 80));
             Assert.Equal("b", Find(5, SearchPatternType.NumberEquals, 3));
             Assert.Equal("a", Find(6, SearchPatternType.StringBegins, "Poll"));
         }
 
-        // An "is null" search on a date column also matches the empty date, as SQL Server reads ''
+        // An "is null" search on a date column also matches the empty date, as SQL Server reads '';
+        // dates are searched as dates, whatever the order of day and month in the client's culture
         [Fact]
-        public void SearchesAnEmptyDate()
+        public void SearchesDates()
         {
             TestForm form = Open("TFindDate", 1);
             db.Scalar("ALTER TABLE TFindDate_1 ADD LastCheck datetime NULL");
@@ -106,6 +121,16 @@ namespace DoctorsOffice.Tests.CustomForms
             object[][] rows = form.FindVisits(fields);
             Assert.NotNull(rows);
             Assert.Equal(new[] { b }, rows.Select(r => (int)r[0]).Where(id => id == a || id == b));
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("it-IT");
+            try
+            {
+                fields[7] = new SearchPatternField { searchByThisField = true, type = SearchPatternType.DateTimeEquals, operator1 = new DateTime(2026, 12, 1, 9, 30, 0) };
+                Assert.Equal(new[] { a }, form.FindVisits(fields).Select(r => (int)r[0]).Where(id => id == a || id == b));
+                fields[7] = new SearchPatternField { searchByThisField = true, type = SearchPatternType.DateTimeBetween, operator1 = new DateTime(2026, 11, 30), operator2 = new DateTime(2026, 12, 2) };
+                Assert.Equal(new[] { a }, form.FindVisits(fields).Select(r => (int)r[0]).Where(id => id == a || id == b));
+            }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
         }
 
         // The overview reads each doctor's rows through the combined ids and saves nothing
