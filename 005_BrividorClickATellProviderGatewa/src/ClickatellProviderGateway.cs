@@ -130,10 +130,14 @@ namespace Brividor.ClickATellProviderGateway {
                 Array.Copy(destinations, order * 300, buffer, 0, size);
 
                 string query = GenerateHttpRequestContent(message, buffer, deliveryMinutes);
-                result = SendPostRequest(apiAddress + @"sendmsg", query);
+                SmsRequestResult batchResult = SendPostRequest(apiAddress + @"sendmsg", query);
 
                 if (SmsSent != null)
-                    SmsSent(result);
+                    SmsSent(batchResult);
+
+                // the first failed batch stays the result
+                if (result.status == SmsRequestStatus.Success)
+                    result = batchResult;
 
                 order++;
             }
@@ -150,14 +154,14 @@ namespace Brividor.ClickATellProviderGateway {
 
         public override SmsRequestResult CancelScheduledMessage(string msgID) {
             LogMe("Deleting message, id: " + msgID);
-            string query = apiAddress + @"delmsg?" + GetAuthenticationPart() + "&climsgid=" + msgID;
+            string query = apiAddress + @"delmsg?" + GetAuthenticationPart() + "&climsgid=" + System.Web.HttpUtility.UrlEncode(msgID);
             SmsRequestResult result = SendGetRequest(query);
             return result;
         }
 
         public override SmsRequestResult QueryMessageStatus(string msgID) {
             LogMe("Querying message status: " + msgID);
-            string query = apiAddress + @"querymsg?" + GetAuthenticationPart() + "&climsgid=" + msgID;
+            string query = apiAddress + @"querymsg?" + GetAuthenticationPart() + "&climsgid=" + System.Web.HttpUtility.UrlEncode(msgID);
             SmsRequestResult result = SendGetRequest(query);
             return result;
         }
@@ -233,11 +237,10 @@ namespace Brividor.ClickATellProviderGateway {
             result.responseCode = response.StatusCode;
             LogMe("Response Code: " + result.responseCode.ToString());
 
-            Stream dataStream = response.GetResponseStream();
-            byte[] content = ReadStreamToTheEnd(dataStream);
-
-            dataStream.Close();
-            response.Close();
+            byte[] content;
+            using (response)
+            using (Stream dataStream = response.GetResponseStream())
+                content = ReadStreamToTheEnd(dataStream);
 
             result.response = Encoding.ASCII.GetString(content);
             LogMe("Response Content: " + result.response);
@@ -281,9 +284,8 @@ namespace Brividor.ClickATellProviderGateway {
             request.ContentLength = buffer.Length;
 
             try {
-                Stream providerStream = request.GetRequestStream();
-                providerStream.Write(buffer, 0, buffer.Length);
-                providerStream.Close();
+                using (Stream providerStream = request.GetRequestStream())
+                    providerStream.Write(buffer, 0, buffer.Length);
             } catch {
                 LogMe("Can't get request stream ! Bailing out");
                 result.status = SmsRequestStatus.FatalError;
@@ -307,10 +309,10 @@ namespace Brividor.ClickATellProviderGateway {
             result.responseCode = statusCode;
             LogMe("Response Code: " + statusCode.ToString());
 
-            Stream dataStream = response.GetResponseStream();
-            byte[] data = ReadStreamToTheEnd(dataStream);
-            dataStream.Close();
-            response.Close();
+            byte[] data;
+            using (response)
+            using (Stream dataStream = response.GetResponseStream())
+                data = ReadStreamToTheEnd(dataStream);
 
             string responseContent = Encoding.ASCII.GetString(data);
             LogMe("Response Content: " + responseContent);
@@ -334,14 +336,14 @@ namespace Brividor.ClickATellProviderGateway {
 
             string query = GetAuthenticationPart() +
                 "&to=" + defaultInternationalCode +
-                "&from=" + options.Credentials["from"] +
+                "&from=" + System.Web.HttpUtility.UrlEncode(options.Credentials["from"]) +
                 "&text=" + url_encoded_message;
 
             if (delayMinutes != 0)
                 query += "&deliv_time=" + delayMinutes.ToString();
 
             if (!string.IsNullOrEmpty(clientMsgID))
-                query += "&climsgid=" + clientMsgID;
+                query += "&climsgid=" + System.Web.HttpUtility.UrlEncode(clientMsgID);
 
             if (options.Escalate)
                 query += "&escalate=1";
@@ -373,7 +375,7 @@ namespace Brividor.ClickATellProviderGateway {
 
             query = query.Remove(query.Length - 1);
 
-            query += "&from=" + options.Credentials["from"] +
+            query += "&from=" + System.Web.HttpUtility.UrlEncode(options.Credentials["from"]) +
                 "&text=" + url_encoded_message;
 
             if (delayMinutes != 0)
@@ -387,8 +389,8 @@ namespace Brividor.ClickATellProviderGateway {
         }
 
         private string GetAuthenticationPart() {
-            return @"api_id=" + options.Credentials["api_id"] +
-                "&user=" + options.Credentials["user"] + "&password=" + options.Credentials["password"];
+            return @"api_id=" + System.Web.HttpUtility.UrlEncode(options.Credentials["api_id"]) +
+                "&user=" + System.Web.HttpUtility.UrlEncode(options.Credentials["user"]) + "&password=" + System.Web.HttpUtility.UrlEncode(options.Credentials["password"]);
         }
 
         private void LogMe(string text) {

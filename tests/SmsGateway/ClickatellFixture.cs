@@ -14,7 +14,7 @@ namespace DoctorsOffice.Tests.SmsGateway {
 
         public ClickatellFixture() {
             int port = DoctorsOffice.Tests.SqlServer.StandInFixture.FreePort();
-            Server = new Clickatell.ClickatellServer(port, "1234567", "studio", "secret", 1000,
+            Server = new Clickatell.ClickatellServer(port, "1234567", "studio", "se&cret+1", 1000,
                 Path.Combine(Path.GetTempPath(), "clickatell-tests-" + port));
             Server.Start();
             Environment.SetEnvironmentVariable("CLICKATELL_API_URL", Server.BaseAddress);
@@ -25,7 +25,7 @@ namespace DoctorsOffice.Tests.SmsGateway {
             gateway.InitializeService(false, new Placeholder[0]);
             gateway.Options.Credentials["api_id"] = "1234567";
             gateway.Options.Credentials["user"] = "studio";
-            gateway.Options.Credentials["password"] = "secret";
+            gateway.Options.Credentials["password"] = "se&cret+1"; // characters reserved in URLs go through encoded
             return gateway;
         }
 

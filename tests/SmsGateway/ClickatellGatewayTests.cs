@@ -109,7 +109,7 @@ namespace DoctorsOffice.Tests.SmsGateway {
             reloaded.InitializeService(true, null);
             Options options = (Options)reloaded.Options;
             Assert.Equal("DrVerdi", options.Credentials["from"]);
-            Assert.Equal("secret", options.Credentials["password"]);
+            Assert.Equal("se&cret+1", options.Credentials["password"]);
             Assert.Equal("41", options.TwoDigitDefaultPrefix);
             Assert.True(options.Escalate);
             Assert.False(options.RequireSenderID);
