@@ -205,7 +205,8 @@ namespace DoctorsOfficeInstaller
 
 
         /// <summary>
-        /// Returns the sa password to use from here on, or null if the user cancels either dialog.
+        /// Returns the sa password to use from here on, or null if the user cancels either dialog or
+        /// the mixed mode can't be set.
         /// When mixed mode is off it asks for a new password, switches the mode and restarts the
         /// service, since the mode only takes effect after a restart.
         /// </summary>
@@ -218,7 +219,11 @@ namespace DoctorsOfficeInstaller
                 if (newAdminPassword == null) return null;
                 SplashScreen.StatusText = Properties.Resources.PleaseWaitString;
                 SplashScreen.StartSplashScreen(false, true, true, false);
-                SetMixedLoginMode(newAdminPassword);
+                if (!SetMixedLoginMode(newAdminPassword))
+                {
+                    SplashScreen.CloseForm(true);
+                    return null;
+                }
                 RestartSqlService();
                 SplashScreen.CloseForm(true);
             }
@@ -374,6 +379,7 @@ namespace DoctorsOfficeInstaller
             {
                 LogHelper.LogMe("\r\n******** ERROR ****** \r\n******** ERROR ****** \r\nCan't start sql service: "+ex.Message);
                 LogHelper.LogException(ex);
+                sc.Dispose();
                 return false;
             }
             sc.Dispose();

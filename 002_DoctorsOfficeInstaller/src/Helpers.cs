@@ -55,7 +55,10 @@ namespace DoctorsOfficeInstaller
             memory += "error ! " + ex.Message;
             mobo += "error ! " + ex.Message;
           }
+          info.Dispose();
         }
+        collection.Dispose();
+        searcher.Dispose();
 
         searcher = new ManagementObjectSearcher("SELECT * FROM Win32_Processor");
         collection = searcher.Get();
@@ -67,7 +70,10 @@ namespace DoctorsOfficeInstaller
             proc += info["Name"].ToString();
           }
           catch (Exception ex) { proc += "error ! " + ex.Message; }
+          info.Dispose();
         }
+        collection.Dispose();
+        searcher.Dispose();
 
         return String.Format("Hardware Info --- memory: {0} --- proc: {1} --- model: {2} ", memory, proc, mobo);
       }
@@ -156,10 +162,11 @@ namespace DoctorsOfficeInstaller
 		internal static Version GetLastVersion()
 		{
 			WebClient client = null;
+			System.IO.Stream result = null;
 			try
 			{
 				client = new WebClient();
-				System.IO.Stream result = client.OpenRead("http://updates.example/Resources/Versions.xml");
+				result = client.OpenRead("http://updates.example/Resources/Versions.xml");
 
 				XmlTextReader textReader = new XmlTextReader(result);
 				// No external resources referenced by the document are fetched.
@@ -199,6 +206,11 @@ namespace DoctorsOfficeInstaller
 			catch 
 			{
 				return new Version(1, 0);
+			}
+			finally
+			{
+				if (result != null) result.Close();
+				if (client != null) client.Dispose();
 			}
 		}
 

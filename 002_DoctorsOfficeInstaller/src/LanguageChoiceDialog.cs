@@ -166,6 +166,7 @@ namespace DoctorsOfficeInstaller
           return;
 
         ifrm.ShowDialog();
+        ifrm.Dispose();
         this.Close();
 
       }

@@ -104,6 +104,32 @@ namespace DoctorsOffice.Tests.Installer {
             }
         }
 
+        // I2: on a server in Windows-only login mode a new sa password is asked for; when the mixed mode can't be set
+        // (no sqlcmd here) that password is not taken and the wizard stays on the server page
+        [Fact]
+        public void I2_MixedModeThatCantBeSetKeepsTheServerPage() {
+            fixture.StartSqlServer();
+            string mode = string.Format(@"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Microsoft SQL Server\{0}\MSSQLServer",
+                Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Microsoft SQL Server\Instance Names\SQL", Instance, null));
+            Registry.SetValue(mode, "LoginMode", 1);
+            try {
+                using (InstallerForm wizard = new InstallerForm()) {
+                    wizard.Show();
+                    Click(wizard, "nextButton");
+                    Find<CheckBox>(wizard, "acceptCheckBox").Checked = true;
+                    Click(wizard, "nextButton");
+                    Find<CheckBox>(wizard, "serverCheckBox").Checked = true;
+                    Find<TextBox>(wizard, "instanceTextBox").Text = Instance;
+                    Find<TextBox>(wizard, "databaseDirectoryTextBox").Text = Path.GetTempPath();
+                    WhenOpens("saPasswordForm", f => { Find<TextBox>(f, "passwordTextBox").Text = "New-Secret1"; f.DialogResult = DialogResult.OK; });
+                    Click(wizard, "nextButton");
+                    Assert.Equal(TabPages.Server, Page(wizard));
+                }
+            } finally {
+                Registry.SetValue(mode, "LoginMode", 2);
+            }
+        }
+
         [Fact]
         public void I2_ServerInstallWithTwoDoctorsCopiesCreatesTheDatabaseAndWritesTheRegistry() {
             fixture.StartSqlServer();
