@@ -142,6 +142,7 @@ namespace Brividor.DoctorsOffice.StatisticsAndReports
 			}
 			reader.Dispose();
 			command.Dispose();
+			clientsTableAdapter.Connection.Close();
 			// With no rows the filter is not narrowed, and the refill below uses the plain date
 			// and referral filter.
 			if (referralIDs.Count > 0)
@@ -219,8 +220,14 @@ namespace Brividor.DoctorsOffice.StatisticsAndReports
 			SplashScreen.StatusText = Resources.PleaseWaitString;
 			SplashScreen.StartSplashScreen(false, true, true);
 			// The refresh runs on the UI thread while the splash screen is shown.
-			RefreshReport();
-			SplashScreen.CloseForm();
+			try
+			{
+				RefreshReport();
+			}
+			finally
+			{
+				SplashScreen.CloseForm();
+			}
 
 		}
 

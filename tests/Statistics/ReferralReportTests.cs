@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -26,6 +27,24 @@ namespace DoctorsOffice.Tests.Statistics
             Assert.Contains("[table1: 0 rows of DataSet1]", report);
             Assert.Contains("MinimumReferred = " + int.MaxValue, report);
             form.Close();
+        }
+
+        [Fact]
+        public void Referrals_RefreshGivesBackItsConnections()
+        {
+            // A pool of one connection: a refresh that kept one open could not run its next query.
+            string config = Path.Combine(db.InstallFolder, "DoctorsOffice.exe.config");
+            string original = File.ReadAllText(config);
+            File.WriteAllText(config, original.Replace(";Initial Catalog", ";Max Pool Size=1;Connect Timeout=3;Initial Catalog"));
+            try
+            {
+                var form = db.Login("drrossi", "doc1");
+                Form dialog = db.Open(form, "referralsButton");
+                for (int i = 0; i < 2; i++)
+                    Assert.Equal("3", StatisticsFixture.Table(db.Refresh(dialog, new DateTime(2026, 10, 1), new DateTime(2026, 12, 1)), "table1").Last()[1]);
+                form.Close();
+            }
+            finally { File.WriteAllText(config, original); }
         }
     }
 }
