@@ -272,24 +272,24 @@ namespace Brividor.DoctorsOffice.StatisticsAndReports
                                 thisBillItemRow.TaskName = "[N/A]";
                             }
 
+                            // Runs after the fee above, so a negotiated fee overrides it.
+                            MakeDiscountedFee(thisBillItemRow, thisTaskListRow);
+
                             // This is the VAT on the line amount; it is only tested for being
                             // positive, and the fee VAT itself is computed from the fee.
                             float unitVATAmount = (float)(thisBillItemRow.AmountPlusVat - thisBillItemRow.Amount);
 
-                            if (thisTaskListRow.DoctorFee > 0 && unitVATAmount > 0)
+                            if (thisBillItemRow.DoctorFee > 0 && unitVATAmount > 0)
                             {
                                 int doctorIndex = thisTaskListRow.DoctorIndex;
                                 Doctor doctor = DatabaseHelper.GetDoctor(doctorIndex);
                                 if (doctor.DoctorFeeUsesVAT)
                                 {
-                                    // Fee VAT is a fixed 22% of the fee times quantity; e.g. a fee
+                                    // Fee VAT is a fixed 22% of the line's fee as paid; e.g. a fee
                                     // of 50 on 2 units gives 22.
-                                    thisBillItemRow.DoctorFeeVAT = (float)(thisTaskListRow.DoctorFee * thisBillItemRow.Quantity) * 0.22f;
+                                    thisBillItemRow.DoctorFeeVAT = (float)thisBillItemRow.DoctorFee * 0.22f;
                                 }
                             }
-
-                            // Runs after the fee above, so a negotiated fee overrides it.
-                            MakeDiscountedFee(thisBillItemRow, thisTaskListRow);
                         }
 
                     }

@@ -407,15 +407,15 @@ namespace Brividor.DoctorsOffice.StatisticsAndReports
                                 // Rows without VAT, and negated Type 1 rows, give a difference of
                                 // zero or less here, so they never get fee VAT.
                                 float vat = (float)(billItemRow.AmountPlusVat - billItemRow.Amount);
-                                if (customTaskRow.DoctorFee > 0 && vat > 0)
+                                if (billItemRow.DoctorFee > 0 && vat > 0)
                                 {
                                     int doctorIndex = customTaskRow.DoctorIndex;
                                     Doctor doctor = DatabaseHelper.GetDoctor(doctorIndex);
                                     if (doctor.DoctorFeeUsesVAT)
                                     {
-                                        // This is a fixed 22% of the task fee times quantity. Fee
-                                        // 50 with quantity 2 gives 22.
-                                        billItemRow.DoctorFeeVAT = (float)(customTaskRow.DoctorFee * billItemRow.Quantity) * 0.22f;
+                                        // This is a fixed 22% of the line's fee set above, agreement
+                                        // fee included. Fee 50 with quantity 2 (100) gives 22.
+                                        billItemRow.DoctorFeeVAT = (float)billItemRow.DoctorFee * 0.22f;
                                     }
                                 }
 

@@ -26,5 +26,16 @@ namespace DoctorsOffice.Tests.Statistics
             Assert.Equal("105.00", rows.Last()[7]);
             form.Close();
         }
+
+        [Fact]
+        public void FeesAndDiscounts_FeeVatOfAPriceListFee()
+        {
+            var form = db.Login("drrossi", "doc1");
+            Form dialog = db.Open(form, "feesButton");
+            var rows = StatisticsFixture.Table(db.Refresh(dialog, new DateTime(2026, 12, 1), new DateTime(2026, 12, 31)), "table1");
+            // December's visit, billed with VAT on "Convenzione Alfa": 22% of the list's 35 fee, not of the visit's 40.
+            Assert.Contains(rows, r => r[3] == "V01" && r[7] == "35.00" && r[8] == "7.70");
+            form.Close();
+        }
     }
 }
