@@ -25,8 +25,9 @@ namespace Brividor.DoctorsOffice.StatisticsAndReports
             {
                 case UserType.Secretary:
                     comboBox1.Items.AddRange(DatabaseHelper.Doctors);
-                    // Inserted after the range so the all-doctors entry sits at index 0, which is
-                    // selected below.
+                    // Inserted after the sorted range, with sorting off, so the all-doctors entry
+                    // sits at index 0, which is selected below.
+                    comboBox1.Sorted = false;
                     comboBox1.Items.Insert(0, Doctor.AllDoctors);
                     break;
                 case UserType.Doctor:
@@ -34,6 +35,7 @@ namespace Brividor.DoctorsOffice.StatisticsAndReports
                     break;
                 case UserType.Admin:
                     comboBox1.Items.AddRange(DatabaseHelper.Doctors);
+                    comboBox1.Sorted = false;
                     comboBox1.Items.Insert(0, Doctor.AllDoctors);
                     break;
             }
@@ -60,11 +62,13 @@ namespace Brividor.DoctorsOffice.StatisticsAndReports
             BillsTableAdapter = new CustomBillsAdapter(doctor.DoctorIndex, DatabaseHelper.DoctorCount, reportToolbar1.GetFilterString(), 0);
             BillsTableAdapter.Fill(MedicalCabinetDataSet.Bills);
 
+            BillItemsTableAdapter.Dispose();
             BillItemsTableAdapter = new CustomBillItemsAdapter(doctor.DoctorIndex, DatabaseHelper.DoctorCount, reportToolbar1.GetFilterString(), 0);
             BillItemsTableAdapter.Fill(MedicalCabinetDataSet.BillItems);
 
             CustomDiscountedPricesAdapter dpa = new CustomDiscountedPricesAdapter(null, MedicalCabinetDataSet);
             dpa.Fill(MedicalCabinetDataSet.DiscountedPrices);
+            dpa.Dispose();
 
             // Names are built per bill from its related rows; a failed lookup only affects that
             // bill, the loop goes on with the rest.

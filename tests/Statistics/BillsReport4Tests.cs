@@ -24,6 +24,16 @@ namespace DoctorsOffice.Tests.Statistics
         }
 
         [Fact]
+        public void Bills4_SecretaryStartsOnAllDoctors()
+        {
+            var form = db.Login("segreteria2", "seg2");
+            ComboBox doctors = StatisticsFixture.Field<ComboBox>(db.Open(form, "bills4Button"), "comboBox1");
+            Assert.Same(Doctor.AllDoctors, doctors.SelectedItem);
+            Assert.Equal(new[] { "Bianchi Laura, Dott.ssa", "Rossi Mario, Dott." }, doctors.Items.Cast<object>().Skip(1).Select(d => d.ToString()));
+            form.Close();
+        }
+
+        [Fact]
         public void Bills4_GroupByDayOptionGroupsBillsByDate()
         {
             var form = db.Login("drrossi", "doc1");

@@ -42,3 +42,4 @@ INSERT INTO BillItems (BillID, DoctorIndex, Code, Description, Quantity, UnitPri
 INSERT INTO BillItems (BillID, DoctorIndex, Code, Description, Quantity, UnitPrice, Amount, VatPercent, AmountPlusVat, DiscountedPriceID) VALUES (5, 1, 'E01', 'Storno ecografia', 1, 20, 20, 0, 20, 0)
 INSERT INTO Bills (DoctorIndex, Number, Date, Type, ClientID, ClientSurname, ClientName, ClientTaxIDNumber, ClientBirthdate, ClientCity, FinalTotal, PaymentMethod, Advance, Paid) VALUES (1, 6, '2026-12-10T00:00:00', 0, 1, 'Verdi', 'Giuseppe', 'VRDGPP80E10F205X', '1980-05-10T00:00:00', 'Milano', 122, 1, 0, 1)
 INSERT INTO BillItems (BillID, DoctorIndex, Code, Description, Quantity, UnitPrice, Amount, VatPercent, AmountPlusVat, DiscountedPriceID) VALUES (6, 1, 'V01', 'Visita generale', 1, 100, 100, 22, 122, 1)
+UPDATE Users SET ReportsPermission = 1 WHERE LoginName = 'segreteria2'
