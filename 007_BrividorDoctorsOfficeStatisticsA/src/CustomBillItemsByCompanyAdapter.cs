@@ -65,7 +65,8 @@ namespace Brividor.DoctorsOffice.StatisticsAndReports
 							break;
 						}
 					}
-					if (editingRow.DiscountedPriceID == 0)
+					// No linked contact exists in Clients: the base fill's discount is replaced too.
+					if (dataSet.Clients.FindByClientID(companyID) == null)
 					{
 						editingRow.DiscountedPriceID = 0;
 						editingRow.DiscountName = "N/A";

@@ -103,7 +103,7 @@ namespace Brividor.DoctorsOffice.StatisticsAndReports
                 // Template for the other doctors; the dash-delimited placeholders are replaced per
                 // doctor with that doctor's table names.
                 string selectStringTemplate = 
-                @"SELECT BI.BillItemID, BI.BillID, BI.Code, BI.Quantity, BI.UnitPrice, 
+                @"SELECT BI.BillItemID, BI.BillID, BI.Code, BI.UnitPrice, BI.Quantity, 
 					BI.Amount * (1 - B.Type * 2) AS Amount, 
 					BI.AmountPlusVat * (1 - B.Type * 2) AS AmountPlusVat, 
 					BI.DiscountedPriceID, B.Number, B.Suffix, B.Date, 

@@ -34,12 +34,11 @@ namespace Brividor.DoctorsOffice.StatisticsAndReports
             if (includeLab)
             {
                 // Lab tests appear as services of doctor index 1000 with a zero fee; IDs are
-                // offset by 1000 so they do not share PrestationID values with low-numbered
-                // services.
+                // negated so they never share PrestationID values with services.
                 selectString += @"
 UNION ALL
                  
-SELECT [LabTestID] + 1000
+SELECT -[LabTestID]
       ,[OfficialDescription]
       ,[Code]
       ,[Description]
