@@ -48,8 +48,15 @@ namespace Brividor.DoctorsOffice.StatisticsAndReports
           }
           string contents = "Scaricare questi file:\r\nhttp://downloads.example/Files/DoctorsOffice/stuff/SQLSysClrTypes.msi\r\nhttp://downloads.example/Files/DoctorsOffice/stuff/ReportViewer.msi\r\n\r\nInstallare il primo e una volta completata l'installazione, installare il secondo";
           // The note goes to the common desktop, so the install order survives after the message
-          // boxes close.
-          File.WriteAllText(CommonFolders.CommonDesktopForAllUsers + "\\Aggiornamento ReportViewer 2015 per Doctor's Office.txt", contents);
+          // boxes close; a user who may not write there gets it on their own desktop.
+          try
+          {
+            File.WriteAllText(CommonFolders.CommonDesktopForAllUsers + "\\Aggiornamento ReportViewer 2015 per Doctor's Office.txt", contents);
+          }
+          catch (UnauthorizedAccessException)
+          {
+            File.WriteAllText(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory) + "\\Aggiornamento ReportViewer 2015 per Doctor's Office.txt", contents);
+          }
           MessageBox.Show("Una volta scaricati entrambi i file, installare prima SQLSysClrTypes.msi e poi ReportViewer.msi. Una nota è stata aggiunta sul desktop");
         }
         Application.EnableVisualStyles();
