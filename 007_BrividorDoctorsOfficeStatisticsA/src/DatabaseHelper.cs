@@ -224,56 +224,58 @@ namespace Brividor.DoctorsOffice.StatisticsAndReports
             if (prestations != null && !reload)
                 return prestations;
 
-            prestations = new List<Prestation>();
+            List<Prestation> loaded = new List<Prestation>();
 
-            SqlConnection connection = CreateConnection();
-            
-            connection.Open();
-            SqlCommand command = new SqlCommand("SELECT ID, Name FROM Categories", connection);
-            SqlDataReader reader = command.ExecuteReader();
-
-            List<Brividor.Prestations.Category> categories = new List<Brividor.Prestations.Category>();
-            while (reader.Read())
+            using (SqlConnection connection = CreateConnection())
             {
-                Brividor.Prestations.Category category = new Brividor.Prestations.Category
+                connection.Open();
+                SqlCommand command = new SqlCommand("SELECT ID, Name FROM Categories", connection);
+                SqlDataReader reader = command.ExecuteReader();
+
+                List<Brividor.Prestations.Category> categories = new List<Brividor.Prestations.Category>();
+                while (reader.Read())
                 {
-                    ID = (int)reader["ID"],
-                    Name = (string)reader["Name"]
-                };
-                categories.Add(category);
-            }
-            reader.Close();
-            command.Dispose();
-            Prestation.Categories = categories;
+                    Brividor.Prestations.Category category = new Brividor.Prestations.Category
+                    {
+                        ID = (int)reader["ID"],
+                        Name = (string)reader["Name"]
+                    };
+                    categories.Add(category);
+                }
+                reader.Close();
+                command.Dispose();
+                Prestation.Categories = categories;
 
-            command = new SqlCommand("SELECT * FROM Prestations", connection);
-            reader = command.ExecuteReader();
-            while (reader.Read())
-            {
-                Prestation prestation = new Prestation(
-                    (int)reader["PrestationID"],
-                    (int)reader["DoctorIndex"],
-                    (string)reader["Name"]);
-                // Every prestation's DoctorIndex must match a loaded doctor, otherwise GetDoctor
-                // returns null and this throws.
-                prestation.DoctorName = GetDoctor(prestation.DoctorIndex).FullName;
-                prestation.Code = (string)reader["Code"];
-                // The round trip through float drops precision to single, so Cost and DoctorFee
-                // match values stored as float elsewhere.
-                prestation.Cost = (double)(float)(double)reader["Cost"];
-                prestation.DoctorFee = (double)(float)(double)reader["DoctorFee"];
-                prestation.CategoryID = (int)reader["Category"];
-                prestations.Add(prestation);
+                command = new SqlCommand("SELECT * FROM Prestations", connection);
+                reader = command.ExecuteReader();
+                while (reader.Read())
+                {
+                    Prestation prestation = new Prestation(
+                        (int)reader["PrestationID"],
+                        (int)reader["DoctorIndex"],
+                        (string)reader["Name"]);
+                    // Every prestation's DoctorIndex must match a loaded doctor, otherwise GetDoctor
+                    // returns null and this throws.
+                    prestation.DoctorName = GetDoctor(prestation.DoctorIndex).FullName;
+                    prestation.Code = (string)reader["Code"];
+                    // The round trip through float drops precision to single, so Cost and DoctorFee
+                    // match values stored as float elsewhere.
+                    prestation.Cost = (double)(float)(double)reader["Cost"];
+                    prestation.DoctorFee = (double)(float)(double)reader["DoctorFee"];
+                    prestation.CategoryID = (int)reader["Category"];
+                    loaded.Add(prestation);
+                }
+                reader.Close();
+                command.Dispose();
+                connection.Close();
+                connection.Dispose();
             }
-            reader.Close();
-            command.Dispose();
-            connection.Close();
-            connection.Dispose();
-            return prestations;
+            // Cached only once every row has loaded, so a failed load is tried again next time.
+            return prestations = loaded;
         }
 
         /// <summary>
-        /// Returns fees in the range with each day's DailyRate rows merged into one entry per day,
+        /// Returns fees in the range with each day's DailyRate rows merged into one entry per doctor,
         /// sorted by date. A null or empty filter list means all doctors.
         /// </summary>
         internal static List<DoctorFeeComplete> LoadDoctorFees(DateTime startDate, DateTime endDate, List<int> doctorIndexFilters = null)
@@ -282,101 +284,103 @@ namespace Brividor.DoctorsOffice.StatisticsAndReports
             List<DoctorFeeComplete> data = new List<DoctorFeeComplete>();
             // 360-second connect timeout; the command below has its own 180-second timeout for the
             // heavy join.
-            SqlConnection connection = CreateConnection(360);
-            connection.Open();
-
-            // ReferenceType selects the join chain: 0 bill item, 1 prestation in appointment, 2
-            // hourly appointment, 3 daily appointment. STRING_AGG needs a server that supports it
-            // and joins every prestation of the appointment with "; ".
-            SqlCommand command = new SqlCommand("SELECT DF.ID, DF.DoctorIndex, DF.ReferenceID, DPL.Name DiscountedPriceList, ReferenceType, DF.Amount, DF.VATPercent, DF.ExtraValue, PP.Code AS ScheduleTaskCode, PP.Name AS ScheduleTaskDescription, PP.DoctorFeePercentage AS ScheduleTaskPercentage, BI.Code AS BilledTaskCode, BI.Description AS BilledTaskDescription, BP.DoctorFeePercentage AS BillsTaskPercentage, A.DurationMinutes AS AppointmentDuration, A.DateAndTime AS ADateAndTime, AD.DateAndTime AS ADDateAndTime, AP.DateAndTime AS APDateAndTime, B.Date AS BDate, CONVERT(DATE, CONVERT(DATETIME, ReferenceID)) AS ADDateAndTime, STRING_AGG(PPP.Code, '; ') AS PPPCode, STRING_AGG(PPP.Name, '; ') AS PPPDescription, STRING_AGG(PPPD.Code, '; ')   AS PPPDCode,  STRING_AGG(PPPD.Name, '; ')   AS PPPDDescription FROM DoctorFees DF LEFT JOIN BillItems BI ON (BI.BillItemID = DF.ReferenceID AND ReferenceType = 0)  LEFT JOIN Bills B ON (BI.BillID = B.BillID)  LEFT JOIN Prestations BP ON (BP.Code = BI.Code) LEFT JOIN PrestationsInAppointments PINA ON (PINA.PrestationInAppointmentID = DF.ReferenceID AND ReferenceType = 1) LEFT JOIN Prestations PP ON PP.PrestationID =  PINA.PrestationID  LEFT JOIN Appointments AP ON PINA.AppointmentID =  Ap.AppointmentID  LEFT JOIN Appointments A ON (A.AppointmentID = DF.ReferenceID AND (ReferenceType = 2)) LEFT JOIN PrestationsInAppointments PINAP ON (PINAP.AppointmentID = DF.ReferenceID AND (ReferenceType = 2)) LEFT JOIN Prestations PPP ON PPP.PrestationID =  PINAP.PrestationID  LEFT JOIN Appointments AD ON (AD.AppointmentID = DF.ReferenceID AND (ReferenceType = 3)) LEFT JOIN PrestationsInAppointments PINAPD ON (PINAPD.AppointmentID = DF.ReferenceID AND (ReferenceType = 3)) LEFT JOIN Prestations PPPD ON PPPD.PrestationID =  PINAPD.PrestationID  LEFT JOIN DiscountedPrices DP ON DP.ID = DF.DiscountedPriceID LEFT JOIN DiscountedPriceLists DPL ON DPL.DiscountedPriceListID = DP.DiscountedPriceListID  WHERE ((B.Date BETWEEN @StartDate AND @EndDate) OR (A.DateAndTime BETWEEN @StartDate AND @EndDate) OR (AD.DateAndTime BETWEEN @StartDate AND @EndDate) OR (AP.DateAndTime BETWEEN @StartDate AND @EndDate) OR (AD.DateAndTime BETWEEN @StartDate AND @EndDate)) ", connection);
-            command.CommandTimeout = 180;
-            command.Parameters.AddWithValue("@StartDate", startDate);
-            command.Parameters.AddWithValue("@EndDate", endDate);
-
-            if (doctorIndexFilters != null && doctorIndexFilters.Count > 0)
+            using (SqlConnection connection = CreateConnection(360))
             {
-                List<string> doctorIndexFiltersString = new List<string>();
-                foreach (var i in doctorIndexFilters)
+                connection.Open();
+
+                // ReferenceType selects the join chain: 0 bill item, 1 prestation in appointment, 2
+                // hourly appointment, 3 daily appointment. STRING_AGG needs a server that supports it
+                // and joins every prestation of the appointment with "; ".
+                SqlCommand command = new SqlCommand("SELECT DF.ID, DF.DoctorIndex, DF.ReferenceID, DPL.Name DiscountedPriceList, ReferenceType, DF.Amount, DF.VATPercent, DF.ExtraValue, PP.Code AS ScheduleTaskCode, PP.Name AS ScheduleTaskDescription, PP.DoctorFeePercentage AS ScheduleTaskPercentage, BI.Code AS BilledTaskCode, BI.Description AS BilledTaskDescription, BP.DoctorFeePercentage AS BillsTaskPercentage, A.DurationMinutes AS AppointmentDuration, A.DateAndTime AS ADateAndTime, AD.DateAndTime AS ADDateAndTime, AP.DateAndTime AS APDateAndTime, B.Date AS BDate, CONVERT(DATE, CONVERT(DATETIME, ReferenceID)) AS ADDateAndTime, STRING_AGG(PPP.Code, '; ') AS PPPCode, STRING_AGG(PPP.Name, '; ') AS PPPDescription, STRING_AGG(PPPD.Code, '; ')   AS PPPDCode,  STRING_AGG(PPPD.Name, '; ')   AS PPPDDescription FROM DoctorFees DF LEFT JOIN BillItems BI ON (BI.BillItemID = DF.ReferenceID AND ReferenceType = 0)  LEFT JOIN Bills B ON (BI.BillID = B.BillID)  LEFT JOIN Prestations BP ON (BP.Code = BI.Code) LEFT JOIN PrestationsInAppointments PINA ON (PINA.PrestationInAppointmentID = DF.ReferenceID AND ReferenceType = 1) LEFT JOIN Prestations PP ON PP.PrestationID =  PINA.PrestationID  LEFT JOIN Appointments AP ON PINA.AppointmentID =  Ap.AppointmentID  LEFT JOIN Appointments A ON (A.AppointmentID = DF.ReferenceID AND (ReferenceType = 2)) LEFT JOIN PrestationsInAppointments PINAP ON (PINAP.AppointmentID = DF.ReferenceID AND (ReferenceType = 2)) LEFT JOIN Prestations PPP ON PPP.PrestationID =  PINAP.PrestationID  LEFT JOIN Appointments AD ON (AD.AppointmentID = DF.ReferenceID AND (ReferenceType = 3)) LEFT JOIN PrestationsInAppointments PINAPD ON (PINAPD.AppointmentID = DF.ReferenceID AND (ReferenceType = 3)) LEFT JOIN Prestations PPPD ON PPPD.PrestationID =  PINAPD.PrestationID  LEFT JOIN DiscountedPrices DP ON DP.ID = DF.DiscountedPriceID LEFT JOIN DiscountedPriceLists DPL ON DPL.DiscountedPriceListID = DP.DiscountedPriceListID  WHERE ((B.Date BETWEEN @StartDate AND @EndDate) OR (A.DateAndTime BETWEEN @StartDate AND @EndDate) OR (AD.DateAndTime BETWEEN @StartDate AND @EndDate) OR (AP.DateAndTime BETWEEN @StartDate AND @EndDate) OR (AD.DateAndTime BETWEEN @StartDate AND @EndDate)) ", connection);
+                command.CommandTimeout = 180;
+                command.Parameters.AddWithValue("@StartDate", startDate);
+                command.Parameters.AddWithValue("@EndDate", endDate);
+
+                if (doctorIndexFilters != null && doctorIndexFilters.Count > 0)
                 {
-                    doctorIndexFiltersString.Add(i.ToString());
+                    List<string> doctorIndexFiltersString = new List<string>();
+                    foreach (var i in doctorIndexFilters)
+                    {
+                        doctorIndexFiltersString.Add(i.ToString());
+                    }
+                    string x = string.Join(", ", doctorIndexFiltersString);
+                    // Indices are ints formatted by the code itself, so they are concatenated rather
+                    // than parameterised. The clause goes after the closing parenthesis of the WHERE.
+                    command.CommandText += string.Format(" AND DF.DoctorIndex IN ({0})", x);
                 }
-                string x = string.Join(", ", doctorIndexFiltersString);
-                // Indices are ints formatted by the code itself, so they are concatenated rather
-                // than parameterised. The clause goes after the closing parenthesis of the WHERE.
-                command.CommandText += string.Format(" AND DF.DoctorIndex IN ({0})", x);
+
+                // No leading space is needed because the WHERE text and the filter clause both end
+                // with a space or closing parenthesis before GROUP BY.
+                command.CommandText += "GROUP BY DF.ID, DF.DoctorIndex, DF.ReferenceID, DPL.Name, ReferenceType, DF.Amount, DF.ExtraValue, DF.VATPercent, PP.Code, PP.Name, PP.DoctorFeePercentage, BI.Code, BI.Description, BP.DoctorFeePercentage, A.DurationMinutes, A.DateAndTime, AD.DateAndTime, AP.DateAndTime, B.Date, CONVERT(DATE, AD.DateAndTime)  ";
+
+                SqlDataReader reader = command.ExecuteReader();
+                while (reader.Read())
+                {
+                    DoctorFeeComplete dfc = new DoctorFeeComplete
+                    {
+                        Amount = (float)(double)reader["Amount"],
+                        FeeType = (DoctorFeeComplete.DoctorFeeType)(int)reader["ReferenceType"],
+                        ReferenceID = (int)reader["ReferenceID"],
+                        Doctor = GetDoctor((int)reader["DoctorIndex"]),
+                        VATPercent = (int)reader["VATPercent"],
+                        ExtraValue = (reader["ExtraValue"] == DBNull.Value ? 0 : (int)reader["ExtraValue"]),
+                    };
+
+                    if (reader["DiscountedPriceList"] != DBNull.Value)
+                    {
+                        dfc.DiscountListUsed = (string)reader["DiscountedPriceList"];
+                    }
+
+                    switch (dfc.FeeType)
+                    {
+                        case DoctorFeeComplete.DoctorFeeType.BilledTask:
+                            dfc.ReferenceName = (string)reader["BilledTaskDescription"];
+                            dfc.ReferenceCode = (string)reader["BilledTaskCode"];
+                            dfc.DateAndTime = (DateTime)reader["BDate"];
+                            var x = reader["BillsTaskPercentage"];
+                            // A fee counts as percentage-based only when the matching prestation has a
+                            // positive DoctorFeePercentage; no matching prestation yields false.
+                            dfc.CalculatedInPercentage = (x != DBNull.Value && (int)x> 0);
+                            break;
+
+                        case DoctorFeeComplete.DoctorFeeType.AppointmentTask:
+                            dfc.ReferenceName = (string)reader["ScheduleTaskDescription"];
+                            dfc.ReferenceCode = (string)reader["ScheduleTaskCode"];
+                            dfc.DateAndTime = (DateTime)reader["APDateAndTime"];
+                            x = reader["ScheduleTaskPercentage"];
+                            dfc.CalculatedInPercentage = (x != DBNull.Value && (int)x > 0);
+                            break;
+
+                        case DoctorFeeComplete.DoctorFeeType.HourlyRate:
+                            if (reader["PPPCode"] != DBNull.Value) dfc.ReferenceCode = (string)reader["PPPCode"];
+                            if (reader["PPPDescription"] != DBNull.Value) dfc.ReferenceName = (string)reader["PPPDescription"];
+                            dfc.DateAndTime = (DateTime)reader["ADateAndTime"];
+                            break;
+
+                        case DoctorFeeComplete.DoctorFeeType.DailyRate:
+                            if (reader["PPPDCode"] != DBNull.Value) dfc.ReferenceCode = (string)reader["PPPDCode"];
+                            if (reader["PPPDDescription"] != DBNull.Value) dfc.ReferenceName = (string)reader["PPPDDescription"];
+                            dfc.DateAndTime = (DateTime)reader["ADDateAndTime"];
+                            break;
+                    }
+
+                    // Matched by code; HourlyRate and DailyRate codes are "; "-joined lists and
+                    // usually fall back to "N/A".
+                    dfc.PrestationCategory = FindCategory(prestations, dfc.ReferenceCode);
+                    data.Add(dfc);
+                }
+                reader.Close();
+                command.Dispose();
             }
 
-            // No leading space is needed because the WHERE text and the filter clause both end
-            // with a space or closing parenthesis before GROUP BY.
-            command.CommandText += "GROUP BY DF.ID, DF.DoctorIndex, DF.ReferenceID, DPL.Name, ReferenceType, DF.Amount, DF.ExtraValue, DF.VATPercent, PP.Code, PP.Name, PP.DoctorFeePercentage, BI.Code, BI.Description, BP.DoctorFeePercentage, A.DurationMinutes, A.DateAndTime, AD.DateAndTime, AP.DateAndTime, B.Date, CONVERT(DATE, AD.DateAndTime)  ";
-
-            SqlDataReader reader = command.ExecuteReader();
-            while (reader.Read())
-            {
-                DoctorFeeComplete dfc = new DoctorFeeComplete
-                {
-                    Amount = (float)(double)reader["Amount"],
-                    FeeType = (DoctorFeeComplete.DoctorFeeType)(int)reader["ReferenceType"],
-                    ReferenceID = (int)reader["ReferenceID"],
-                    Doctor = GetDoctor((int)reader["DoctorIndex"]),
-                    VATPercent = (int)reader["VATPercent"],
-                    ExtraValue = (reader["ExtraValue"] == DBNull.Value ? 0 : (int)reader["ExtraValue"]),
-                };
-
-                if (reader["DiscountedPriceList"] != DBNull.Value)
-                {
-                    dfc.DiscountListUsed = (string)reader["DiscountedPriceList"];
-                }
-
-                switch (dfc.FeeType)
-                {
-                    case DoctorFeeComplete.DoctorFeeType.BilledTask:
-                        dfc.ReferenceName = (string)reader["BilledTaskDescription"];
-                        dfc.ReferenceCode = (string)reader["BilledTaskCode"];
-                        dfc.DateAndTime = (DateTime)reader["BDate"];
-                        var x = reader["BillsTaskPercentage"];
-                        // A fee counts as percentage-based only when the matching prestation has a
-                        // positive DoctorFeePercentage; no matching prestation yields false.
-                        dfc.CalculatedInPercentage = (x != DBNull.Value && (int)x> 0);
-                        break;
-
-                    case DoctorFeeComplete.DoctorFeeType.AppointmentTask:
-                        dfc.ReferenceName = (string)reader["ScheduleTaskDescription"];
-                        dfc.ReferenceCode = (string)reader["ScheduleTaskCode"];
-                        dfc.DateAndTime = (DateTime)reader["APDateAndTime"];
-                        x = reader["ScheduleTaskPercentage"];
-                        dfc.CalculatedInPercentage = (x != DBNull.Value && (int)x > 0);
-                        break;
-
-                    case DoctorFeeComplete.DoctorFeeType.HourlyRate:
-                        if (reader["PPPCode"] != DBNull.Value) dfc.ReferenceCode = (string)reader["PPPCode"];
-                        if (reader["PPPDescription"] != DBNull.Value) dfc.ReferenceName = (string)reader["PPPDescription"];
-                        dfc.DateAndTime = (DateTime)reader["ADateAndTime"];
-                        break;
-
-                    case DoctorFeeComplete.DoctorFeeType.DailyRate:
-                        if (reader["PPPDCode"] != DBNull.Value) dfc.ReferenceCode = (string)reader["PPPDCode"];
-                        if (reader["PPPDDescription"] != DBNull.Value) dfc.ReferenceName = (string)reader["PPPDDescription"];
-                        dfc.DateAndTime = (DateTime)reader["ADDateAndTime"];
-                        break;
-                }
-
-                // Matched by code; HourlyRate and DailyRate codes are "; "-joined lists and
-                // usually fall back to "N/A".
-                dfc.PrestationCategory = FindCategory(prestations, dfc.ReferenceCode);
-                data.Add(dfc);
-            }
-            reader.Close();
-            command.Dispose();
-
-            // Groups daily rates by calendar day across all doctors; rows on the same day with
-            // different doctors fall into one group.
-            Dictionary<DateTime, List<DoctorFeeComplete>> dailyFees = new Dictionary<DateTime, List<DoctorFeeComplete>>();
+            // Groups daily rates by calendar day and doctor; each doctor's rows on one day fall
+            // into one group.
+            Dictionary<Tuple<DateTime, Doctor>, List<DoctorFeeComplete>> dailyFees = new Dictionary<Tuple<DateTime, Doctor>, List<DoctorFeeComplete>>();
             foreach (DoctorFeeComplete dfc in data)
             {
                 if (dfc.FeeType == DoctorFeeComplete.DoctorFeeType.DailyRate)
                 {
-                    DateTime day = dfc.DateAndTime.Date;
+                    Tuple<DateTime, Doctor> day = Tuple.Create(dfc.DateAndTime.Date, dfc.Doctor);
                     if (!dailyFees.ContainsKey(day))
                     {
                         dailyFees.Add(day, new List<DoctorFeeComplete>());
@@ -400,9 +404,9 @@ namespace Brividor.DoctorsOffice.StatisticsAndReports
             {
                 DoctorFeeComplete dfc = new DoctorFeeComplete();
                 dfc.FeeType = DoctorFeeComplete.DoctorFeeType.DailyRate;
-                dfc.DateAndTime = kx.Key;
-                // Amount and doctor come from the first row of the day, not a sum. Example: three
-                // daily rows of 100 on one day yield one entry of 100.
+                dfc.DateAndTime = kx.Key.Item1;
+                // Amount and doctor come from the first row of the group, not a sum. Example: three
+                // daily rows of 100 for one doctor on one day yield one entry of 100.
                 dfc.Amount = kx.Value[0].Amount;
                 dfc.Doctor = kx.Value[0].Doctor;
                 foreach (var v in kx.Value)
