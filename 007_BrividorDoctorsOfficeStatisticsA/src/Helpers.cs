@@ -45,9 +45,8 @@ public static class Helpers {
             XmlNamespaceManager xnm;
 
             try {
-                Stream s = Assembly.GetExecutingAssembly().GetManifestResourceStream(report.ReportEmbeddedResource);
-                doc.Load(s);
-                s.Close();
+                using (Stream s = Assembly.GetExecutingAssembly().GetManifestResourceStream(report.ReportEmbeddedResource))
+                    doc.Load(s);
             }
             catch (XmlException) {
                 return;
@@ -74,7 +73,7 @@ public static class Helpers {
                                     node.InnerText = s;
                                 }
                             }
-                            catch (InvalidCastException) {
+                            catch (InvalidOperationException) {
                                 // happens when non-string resource is requested
                             }
                         }
@@ -116,9 +115,8 @@ public static class Helpers {
             XmlNamespaceManager xnm;
 
             try {
-                Stream s = Assembly.GetExecutingAssembly().GetManifestResourceStream(report.ReportEmbeddedResource);
-                doc.Load(s);
-                s.Close();
+                using (Stream s = Assembly.GetExecutingAssembly().GetManifestResourceStream(report.ReportEmbeddedResource))
+                    doc.Load(s);
             }
             catch (XmlException) {
                 return;
@@ -141,8 +139,9 @@ public static class Helpers {
 
         /// <summary>
         /// Depth-first, in document order. After a replacement, the new content is searched too.
+        /// Returns true when justOne is set and a node was replaced, so the callers stop too.
         /// </summary>
-        private static void SearchAndReplaceXml(XmlNodeList xmlNodeList, string field, string innerXmlNew, bool justOne)
+        private static bool SearchAndReplaceXml(XmlNodeList xmlNodeList, string field, string innerXmlNew, bool justOne)
         {
 
             foreach (XmlNode childNode in xmlNodeList)
@@ -151,11 +150,12 @@ public static class Helpers {
                 {
                     childNode.InnerXml = innerXmlNew;
                     if (justOne)
-                        return;
+                        return true;
                 }
-                if (childNode.HasChildNodes)
-                    SearchAndReplaceXml(childNode.ChildNodes, field, innerXmlNew, justOne);
+                if (childNode.HasChildNodes && SearchAndReplaceXml(childNode.ChildNodes, field, innerXmlNew, justOne))
+                    return true;
             }
+            return false;
         }
 
         /// <summary>
@@ -173,9 +173,8 @@ public static class Helpers {
             XmlNamespaceManager xnm;
 
             try {
-                Stream s = Assembly.GetExecutingAssembly().GetManifestResourceStream(report.ReportEmbeddedResource);
-                doc.Load(s);
-                s.Close();
+                using (Stream s = Assembly.GetExecutingAssembly().GetManifestResourceStream(report.ReportEmbeddedResource))
+                    doc.Load(s);
             }
             catch (XmlException) {
                 return;
@@ -195,7 +194,7 @@ public static class Helpers {
             }
         }
 
-        private static void SearchAndReplaceXmlByContent(XmlNodeList xmlNodeList, string innerXmlOld, string innerXmlNew, bool justOne)
+        private static bool SearchAndReplaceXmlByContent(XmlNodeList xmlNodeList, string innerXmlOld, string innerXmlNew, bool justOne)
         {
             foreach (XmlNode childNode in xmlNodeList)
             {
@@ -212,11 +211,12 @@ public static class Helpers {
                 {
                     childNode.InnerXml = innerXmlNew;
                     if (justOne)
-                        return;
+                        return true;
                 }
-                if (childNode.HasChildNodes)
-                    SearchAndReplaceXmlByContent(childNode.ChildNodes, innerXmlOld, innerXmlNew, justOne);
+                if (childNode.HasChildNodes && SearchAndReplaceXmlByContent(childNode.ChildNodes, innerXmlOld, innerXmlNew, justOne))
+                    return true;
             }
+            return false;
         }
 
         /// <summary>
