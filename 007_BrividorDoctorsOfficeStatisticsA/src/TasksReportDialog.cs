@@ -59,9 +59,9 @@ namespace Brividor.DoctorsOffice.StatisticsAndReports
 
     private void button1_Click(object sender, EventArgs e)
     {
-      // The upper bound is the day after the chosen end date, so tasks at any time on the end date
-      // are included; e.g. end 31 March gives an upper bound of midnight on 1 April.
-      string filter = string.Format("DateAndTime >= '{0:s}' AND DateAndTime <= '{1:s}'", (object) this.dateTimePicker1.Value.Date, (object) this.dateTimePicker2.Value.Date.AddDays(1.0));
+      // The upper bound is the day after the chosen end date, left out, so tasks at any time on the
+      // end date are included; e.g. end 31 March gives an upper bound of midnight on 1 April.
+      string filter = string.Format("DateAndTime >= '{0:s}' AND DateAndTime < '{1:s}'", (object) this.dateTimePicker1.Value.Date, (object) this.dateTimePicker2.Value.Date.AddDays(1.0));
       this.TasksTableAdapter.Dispose();
       // A non-doctor selection, such as the first list entry, falls back to all doctors.
       Doctor doctor = this.comboBox1.SelectedItem as Doctor ?? Doctor.AllDoctors;
