@@ -103,7 +103,7 @@ namespace Brividor.DoctorsOffice.StatisticsAndReports
                 // Template for the other doctors; the dash-delimited placeholders are replaced per
                 // doctor with that doctor's table names.
                 string selectStringTemplate = 
-                @"SELECT BI.BillItemID, BI.BillID, BI.Code, BI.Quantity, BI.UnitPrice, 
+                @"SELECT BI.BillItemID, BI.BillID, BI.Code, BI.UnitPrice, BI.Quantity, 
 					BI.Amount * (1 - B.Type * 2) AS Amount, 
 					BI.AmountPlusVat * (1 - B.Type * 2) AS AmountPlusVat, 
 					BI.DiscountedPriceID, B.Number, B.Suffix, B.Date, 
@@ -272,24 +272,24 @@ namespace Brividor.DoctorsOffice.StatisticsAndReports
                                 thisBillItemRow.TaskName = "[N/A]";
                             }
 
+                            // Runs after the fee above, so a negotiated fee overrides it.
+                            MakeDiscountedFee(thisBillItemRow, thisTaskListRow);
+
                             // This is the VAT on the line amount; it is only tested for being
                             // positive, and the fee VAT itself is computed from the fee.
                             float unitVATAmount = (float)(thisBillItemRow.AmountPlusVat - thisBillItemRow.Amount);
 
-                            if (thisTaskListRow.DoctorFee > 0 && unitVATAmount > 0)
+                            if (thisBillItemRow.DoctorFee > 0 && unitVATAmount > 0)
                             {
                                 int doctorIndex = thisTaskListRow.DoctorIndex;
                                 Doctor doctor = DatabaseHelper.GetDoctor(doctorIndex);
                                 if (doctor.DoctorFeeUsesVAT)
                                 {
-                                    // Fee VAT is a fixed 22% of the fee times quantity; e.g. a fee
+                                    // Fee VAT is a fixed 22% of the line's fee as paid; e.g. a fee
                                     // of 50 on 2 units gives 22.
-                                    thisBillItemRow.DoctorFeeVAT = (float)(thisTaskListRow.DoctorFee * thisBillItemRow.Quantity) * 0.22f;
+                                    thisBillItemRow.DoctorFeeVAT = (float)thisBillItemRow.DoctorFee * 0.22f;
                                 }
                             }
-
-                            // Runs after the fee above, so a negotiated fee overrides it.
-                            MakeDiscountedFee(thisBillItemRow, thisTaskListRow);
                         }
 
                     }
