@@ -52,7 +52,7 @@ namespace Brividor.VelriTra
             GZipStream compressedzipStream = null;
             try
             {
-                outputFile = File.Open(destinationFile, FileMode.OpenOrCreate);
+                outputFile = File.Open(destinationFile, FileMode.Create);
                 compressedzipStream = new GZipStream(outputFile, CompressionMode.Compress, false);
                 compressedzipStream.Write(uncompressedBytes, 0, uncompressedBytes.Length);
                 compressedzipStream.Close();
@@ -64,10 +64,10 @@ namespace Brividor.VelriTra
             }
             finally
             {
-                if (outputFile != null)
-                    outputFile.Close();
                 if (compressedzipStream != null)
                     compressedzipStream.Close();
+                if (outputFile != null)
+                    outputFile.Close();
             }
         }
 

@@ -38,6 +38,10 @@ namespace DoctorsOffice.Tests.Libraries
             string file = Path.Combine(NewFolder(), "data.gz");
             Assert.True(GZipHelper.GzipCompressToFile(data, file));
             Assert.Equal(data, GZipHelper.GZipDecompress(File.ReadAllBytes(file)));
+            // Written over a longer file, the file holds the new data alone
+            File.WriteAllBytes(file, new byte[1000]);
+            Assert.True(GZipHelper.GzipCompressToFile(data, file));
+            Assert.Equal(GZipHelper.GzipCompress(data), File.ReadAllBytes(file));
         }
 
         // V4
