@@ -264,8 +264,9 @@ namespace Brividor.VelriTra
         {
             try
             {
-
-                staticSplashScreen.Opacity = value;
+                // Set on the splash thread, which owns the form; the caller's thread may not.
+                SplashScreen form = staticSplashScreen;
+                form.BeginInvoke(new MethodInvoker(delegate { form.Opacity = value; }));
             }
             catch
             { }
@@ -274,8 +275,8 @@ namespace Brividor.VelriTra
         {
             try
             {
-
-                staticSplashScreen.Opacity = value;
+                SplashScreen form = staticSplashScreen;
+                form.BeginInvoke(new MethodInvoker(delegate { form.Opacity = value; }));
             }
             catch
             { }
@@ -329,7 +330,7 @@ namespace Brividor.VelriTra
         private void timer1_Tick(object sender, EventArgs e)
         {
             // this should never happend, but just in case...
-            if (staticSplashScreen == null || staticSplashScreen.IsDisposed)
+            if (IsDisposed)
             {
                 timer1.Stop();
             }
@@ -375,7 +376,8 @@ namespace Brividor.VelriTra
                     timer1.Stop();
                     Close();
                     Dispose();
-                    staticSplashScreen = null;
+                    // A splash started after CloseForm cleared the reference keeps its own.
+                    Interlocked.CompareExchange(ref staticSplashScreen, null, this);
                 }
                 else
                 {

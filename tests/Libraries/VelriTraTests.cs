@@ -164,6 +164,15 @@ namespace DoctorsOffice.Tests.Libraries
             SplashScreen.CloseForm(true);
             Assert.Null(current.GetValue(null));
             Assert.True(splash.IsDisposed);
+
+            // Closed without waiting, it still fades out and closes
+            SplashScreen.StartSplashScreen(false, false, true, false);
+            Thread.Sleep(400);
+            splash = (SplashScreen)current.GetValue(null);
+            SplashScreen.CloseForm(false);
+            for (int i = 0; i < 50 && !splash.IsDisposed; i++)
+                Thread.Sleep(100);
+            Assert.True(splash.IsDisposed);
         }
 
         // V6
