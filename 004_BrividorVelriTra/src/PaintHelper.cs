@@ -23,13 +23,15 @@ namespace Brividor.VelriTra
         {            
             // The radius comes from the width alone, so paintRect should be square.
             float halfWidth = paintRect.Width / 2;
+            // The caller's transform is given back at the end.
+            GraphicsState callerState = g.Save();
             //translate the coordinates
             g.TranslateTransform(paintRect.X, paintRect.Y, MatrixOrder.Append);
-            //paint the background
-            g.FillEllipse(Brushes.White, paintRect);
-            g.DrawEllipse(Pens.Black, paintRect);
+            //paint the background (the origin is now paintRect's corner)
+            g.FillEllipse(Brushes.White, 0, 0, paintRect.Width, paintRect.Height);
+            g.DrawEllipse(Pens.Black, 0, 0, paintRect.Width, paintRect.Height);
             //move to the center
-            g.TranslateTransform(halfWidth + paintRect.X, halfWidth + paintRect.Y, MatrixOrder.Append);
+            g.TranslateTransform(halfWidth, halfWidth, MatrixOrder.Append);
             /* 
              * paint the 12 tacks 
              * y = -cos...
@@ -70,6 +72,7 @@ namespace Brividor.VelriTra
             //paint the second hand
             Point secondsPoint = new Point((int)(minHeight * Math.Sin(radSeconds)), (int)(-minHeight * Math.Cos(radSeconds)));
             g.DrawLine(secondPen, PointF.Empty, secondsPoint);
+            g.Restore(callerState);
         }
     }
 }

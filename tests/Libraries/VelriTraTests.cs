@@ -126,14 +126,16 @@ namespace DoctorsOffice.Tests.Libraries
         [Fact]
         public void ClockAndBrushes()
         {
-            using (var bitmap = new Bitmap(100, 100))
+            // At the origin and away from it, the face and the hands land in paintRect
+            foreach (int x in new[] { 0, 100 })
+            using (var bitmap = new Bitmap(200, 100))
             using (var g = Graphics.FromImage(bitmap))
             {
                 g.Clear(Color.Blue);
-                PaintHelper.PaintAnalogClock(new TimeSpan(3, 0, 0), new RectangleF(0, 0, 100, 100), g);
-                Assert.Equal(Color.White.ToArgb(), bitmap.GetPixel(30, 50).ToArgb());
-                Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(70, 50).ToArgb());
-                Assert.Equal(Color.Blue.ToArgb(), bitmap.GetPixel(1, 1).ToArgb());
+                PaintHelper.PaintAnalogClock(new TimeSpan(3, 0, 0), new RectangleF(x, 0, 100, 100), g);
+                Assert.Equal(Color.White.ToArgb(), bitmap.GetPixel(x + 30, 50).ToArgb());
+                Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(x + 70, 50).ToArgb());
+                Assert.Equal(Color.Blue.ToArgb(), bitmap.GetPixel(x + 1, 1).ToArgb());
             }
             // A shade darker, or lighter for a nearly black colour: neither black nor white
             Color light = Color.FromArgb(200, 100, 150, 200), dark = Color.FromArgb(10, 10, 10);
