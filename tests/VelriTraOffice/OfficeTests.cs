@@ -241,6 +241,8 @@ namespace DoctorsOffice.Tests.VelriTraOffice
                 Assert.True(PropertiesHelper.SetDatabaseVersion(new Version(1, 2, 3, 4), connection));
                 Assert.True(PropertiesHelper.SetDatabaseVersion(new Version(1, 3, 0, 0), connection));
                 Assert.Equal(new Version(1, 3, 0, 0), PropertiesHelper.GetDatabaseVersion(connection));
+                Assert.True(PropertiesHelper.SetDatabaseVersion(new Version(1, 4), connection));
+                Assert.Equal(new Version(1, 4), PropertiesHelper.GetDatabaseVersion(connection));
 
                 Assert.True(PropertiesHelper.SetTableProperty("Owner", "Rossi", "Patients", connection));
                 Assert.True(PropertiesHelper.SetColumnProperty("Caption", "Cognome", "Patients", "Surname", connection));

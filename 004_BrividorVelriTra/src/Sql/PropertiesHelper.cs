@@ -127,9 +127,8 @@ namespace Brividor.VelriTra.Sql
         /// <returns></returns>
         public static bool SetDatabaseVersion(Version newVersion, SqlConnection connection)
         {
-            // ToString(4) needs all four components. A Version built with only two components
-            // throws here.
-            return SetDatabaseProperty("Version", newVersion.ToString(4), connection);
+            // Saves the components the version has, so GetDatabaseVersion reads back an equal one.
+            return SetDatabaseProperty("Version", newVersion.ToString(), connection);
         }
 
         /// <summary>
