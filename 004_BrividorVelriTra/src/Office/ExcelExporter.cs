@@ -209,9 +209,9 @@ namespace Brividor.VelriTra.Office
                         //remove newlines:
                         if (cellContent.Contains("\r\n"))
                             cellContent = cellContent.Replace("\r\n", " ");
-                        else if (cellContent.Contains("\r"))
+                        if (cellContent.Contains("\r"))
                             cellContent = cellContent.Replace("\r", " ");
-                        else if (cellContent.Contains("\n"))
+                        if (cellContent.Contains("\n"))
                             cellContent = cellContent.Replace("\n", " ");
 
                         if (x != numberOfCommas)
