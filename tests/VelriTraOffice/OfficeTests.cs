@@ -18,6 +18,7 @@ namespace DoctorsOffice.Tests.VelriTraOffice
     {
         public List<GenericAppointment> A = new List<GenericAppointment>();
         public List<GenericContact> C = new List<GenericContact>();
+        public List<int> Modified = new List<int>();
         int next = 1;
         public Provider()
         {
@@ -31,10 +32,10 @@ namespace DoctorsOffice.Tests.VelriTraOffice
             }
         }
         public override int CreateAppointment(GenericAppointment a) { a.ID = next++; A.Add(a); return a.ID; }
-        public override bool ModifyAppointment(GenericAppointment a) => true;
+        public override bool ModifyAppointment(GenericAppointment a) { Modified.Add(a.ID); return true; }
         public override bool DeleteAppointment(int id) => A.RemoveAll(a => a.ID == id) > 0;
         public override int CreateContact(GenericContact c) { c.ID = next++; C.Add(c); return c.ID; }
-        public override bool ModifyContact(GenericContact c) => true;
+        public override bool ModifyContact(GenericContact c) { Modified.Add(c.ID); return true; }
         public override bool DeleteContact(int id) => C.RemoveAll(c => c.ID == id) > 0;
         public override List<GenericAppointment> GetAllAppointments() => throw new NotSupportedException();
         public override List<GenericAppointment> GetAppointmentsInRange(DateTime f, DateTime t) => A.FindAll(a => a.DateTime >= f && a.DateTime <= t);
@@ -90,11 +91,30 @@ namespace DoctorsOffice.Tests.VelriTraOffice
             });
         }
 
+        // Every message box shown until the timer is disposed: its text is kept and the button answer names is clicked.
+        static System.Windows.Forms.Timer Boxes(List<string> texts, Func<string, string> answer)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            var seen = new HashSet<Form>();
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name == "MessageBoxForm" && seen.Add(f)).ToList())
+                {
+                    texts.Add(UI.MessageText(box));
+                    Click(box, answer(UI.MessageText(box)));
+                }
+            };
+            timer.Start();
+            return timer;
+        }
+
+        static OutlookSyncOptions Options() { return new OutlookSyncOptions { dbOuHowDelete = TriState.Yes, ouDBContactsToSync = TriState.Yes, ouDBHowDelete = TriState.No }; }
+
         // Opens OutlookSyncForm, clicks one direction's sync and answers its summary; returns what it proposed.
-        static List<string> Sync(Provider provider, bool fromOutlook, DialogResult answer = DialogResult.OK)
+        static List<string> Sync(Provider provider, bool fromOutlook, DialogResult answer = DialogResult.OK, OutlookSyncOptions options = null)
         {
             var proposed = new List<string>();
-            var options = new OutlookSyncOptions { dbOuHowDelete = TriState.Yes, ouDBContactsToSync = TriState.Yes, ouDBHowDelete = TriState.No };
+            options = options ?? Options();
             using (var form = new OutlookSyncForm(provider) { Options = options })
             {
                 form.Shown += (s, e) =>
@@ -154,6 +174,70 @@ namespace DoctorsOffice.Tests.VelriTraOffice
             Assert.Equal("Giulia", neri.Name);
             Assert.Equal((double)neri.ID, Contacts().Single(c => c.LastName == "Neri").UserProperties["SabContactID"].Value);
             Assert.Empty(Sync(provider, true));
+        }
+
+        // V2: configured custom properties are compared without a word to the user, and modifications from Outlook are saved
+        [Fact]
+        public void CustomPropertiesAreComparedQuietlyAndModifiedFromOutlook()
+        {
+            var provider = new Provider();
+            provider.A[0].CustomProperties["Reparto"] = "Cardiologia";
+            provider.C[0].CustomProperties["Codice"] = "R1";
+            var options = Options();
+            options.appointmentCustomProperties.Add("Reparto");
+            options.contactCustomProperties.Add("Codice");
+            var boxes = new List<string>();
+            using (Boxes(boxes, text => "OK"))
+            {
+                Sync(provider, false, options: options);
+                Assert.Empty(Sync(provider, false, options: options));
+                var visit = Appointments().Single(a => a.Start == provider.A[0].DateTime);
+                visit.Duration = 45;
+                visit.Save();
+                var rossi = Contacts().Single(c => c.LastName == "Rossi");
+                rossi.MobileTelephoneNumber = "333 9";
+                rossi.Save();
+                Assert.Equal(new[] { "Modify Contact", "Modify Appointment" }, Sync(provider, true, options: options));
+            }
+            Assert.Empty(boxes);
+            Assert.Equal(new[] { provider.C[0].ID, provider.A[0].ID }, provider.Modified);
+            Assert.Equal(45, provider.A[0].DurationMinutes);
+        }
+
+        // V2: from Outlook, a new patient with two visits becomes one contact; patients with a first name only, renamed always
+        [Fact]
+        public void SyncFromOutlookCreatesEachNewContactOnce()
+        {
+            var provider = new Provider();
+            var session = new Outlook.ApplicationClass().Session;
+            var neri = (Outlook._ContactItem)session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderContacts).Items.Add(Outlook.OlItemType.olContactItem);
+            neri.LastName = "Neri";
+            neri.FirstName = "Giulia";
+            neri.Save();
+            for (int day = 1; day <= 2; day++)
+            {
+                var visit = (Outlook._AppointmentItem)session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderCalendar).Items.Add(Outlook.OlItemType.olAppointmentItem);
+                visit.Start = DateTime.Today.AddDays(day).AddHours(15);
+                visit.Subject = "Controllo";
+                visit.Links.Add(neri);
+                visit.Save();
+            }
+            var options = Options();
+            options.ouDBContactsToSync = TriState.Some;
+            Assert.Equal(new[] { "Create Contact", "Create Appointment", "Create Appointment" }, Sync(provider, true, options: options));
+            Assert.Single(provider.C, c => c.Surname == "Neri");
+
+            foreach (string name in new[] { "Marta", "Paolo" })
+            {
+                var made = (Outlook._ContactItem)OutlookFolder(Outlook.OlDefaultFolders.olFolderContacts).Items.Add(Outlook.OlItemType.olContactItem);
+                made.FirstName = name;
+                made.Save();
+            }
+            var boxes = new List<string>();
+            using (Boxes(boxes, text => text == "Always rename" ? "Yes" : "Cancel"))
+                Sync(provider, true);
+            Assert.Equal(new[] { "Invalid scheduler name", "Always rename" }, boxes);
+            Assert.Equal(new[] { "Marta", "Paolo" }, provider.C.Where(c => c.Name == null).Select(c => c.Surname));
         }
 
         // V2: from Outlook with neither contacts nor appointments there is nothing to do; the splash closes before saying so

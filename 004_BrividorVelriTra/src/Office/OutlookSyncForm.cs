@@ -2412,9 +2412,7 @@ namespace Brividor.VelriTra.Office
             dbAppointment.LastModified = outlookAppointment.LastModificationTime;
             foreach (string propertyName in options.appointmentCustomProperties)
             {
-                // Dictionary.Add throws if the key is already present in the record's
-                // CustomProperties. The caller then reports the error and the record is not saved.
-                dbAppointment.CustomProperties.Add(propertyName, GetOutlookAppointmentProperty(outlookAppointment, propertyName));
+                dbAppointment.CustomProperties[propertyName] = GetOutlookAppointmentProperty(outlookAppointment, propertyName);
             }
             List<Outlook._ContactItem> contacts = GetOutlookAppointmentContacts(outlookAppointment);
             dbAppointment.ContactIDs.Clear();
@@ -2463,7 +2461,7 @@ namespace Brividor.VelriTra.Office
                     MessageBox.Show("Contatto senza nome !");
                     return;
                 }
-                renameContact = false;
+                renameContact = renameInvalidContacts == TriState.Yes;
                 // renameInvalidContacts starts at Some, so the user is asked. Cancel asks whether
                 // to apply the answer to every later invalid contact in this form's lifetime.
                 // After that the field holds Yes or No and no more questions are asked.
@@ -2496,8 +2494,12 @@ namespace Brividor.VelriTra.Office
                     return;
             }
 
-            dbContact.Surname = outContact.LastName;
-            dbContact.Name = outContact.FirstName;
+            // A renamed contact keeps the name given above.
+            if (!string.IsNullOrEmpty(outContact.LastName))
+            {
+                dbContact.Surname = outContact.LastName;
+                dbContact.Name = outContact.FirstName;
+            }
             // The nullOutlookDate sentinel maps back to a null birth date.
             if (outContact.Birthday == GenericContact.nullOutlookDate)
                 dbContact.BirthDate = null;
@@ -2594,7 +2596,7 @@ namespace Brividor.VelriTra.Office
 
             foreach (string propertyName in options.contactCustomProperties)
             {
-                dbContact.CustomProperties.Add(propertyName, GetOutlookContactProperty(outlookContact, propertyName));
+                dbContact.CustomProperties[propertyName] = GetOutlookContactProperty(outlookContact, propertyName);
             }
             dataProvider.ModifyContact(dbContact);
 
@@ -2653,7 +2655,7 @@ namespace Brividor.VelriTra.Office
                         propertyIsEqual = false;
                     else
                     {
-                        MessageBox.Show("Debug: " + outlookPropertyValue.ToString() + " " + dbPropertyValue.ToString());
+                        System.Diagnostics.Debug.WriteLine("Debug: " + outlookPropertyValue.ToString() + " " + dbPropertyValue.ToString());
                         // Values are compared by their text form. For example, the number 5 read
                         // from Outlook as a double and the integer 5 from the database both give
                         // "5" and count as equal.
@@ -2772,7 +2774,7 @@ namespace Brividor.VelriTra.Office
                         propertyIsEqual = false;
                     else
                     {
-                        MessageBox.Show("Debug: " + outlookPropertyValue.ToString() + " " + dbPropertyValue.ToString());
+                        System.Diagnostics.Debug.WriteLine("Debug: " + outlookPropertyValue.ToString() + " " + dbPropertyValue.ToString());
                         propertyIsEqual = (outlookPropertyValue.ToString() == dbPropertyValue.ToString());
                     }
 
@@ -3269,8 +3271,8 @@ namespace Brividor.VelriTra.Office
         }
         /// <summary>
         /// Builds the contact set from appointments. It takes only the first linked contact of
-        /// each, so a contact linked to several appointments appears once per appointment. A null
-        /// appointment list makes the foreach throw.
+        /// each, and a contact linked to several appointments appears once. A null appointment
+        /// list makes the foreach throw.
         /// </summary>
         private List<Outlook._ContactItem> GetOutlookContacts(List<Outlook._AppointmentItem> outlookAppointments)
         {
@@ -3281,7 +3283,7 @@ namespace Brividor.VelriTra.Office
             foreach (Outlook._AppointmentItem outApp in outlookAppointments)
             {
                 outContact = GetOutlookAppointmentContact(outApp);
-                if (outContact != null)
+                if (outContact != null && !contactList.Contains(outContact))
                     contactList.Add(outContact);
             }
 
