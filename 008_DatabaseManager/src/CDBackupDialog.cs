@@ -36,9 +36,9 @@ namespace DatabaseManager
             {
                 Win32MessageBox.Show("Errore: impossibile scrivere sul supporto !");
                 DialogResult = DialogResult.Cancel;
+                return;
             }
 
-            // These subscriptions run even after the catch above, where backupCD is still null.
             backupCD.AddProgress += new XPBurn.NotifyCDProgress(backupCD_AddProgress);
             backupCD.BlockProgress += new XPBurn.NotifyCDProgress(backupCD_BlockProgress);
             backupCD.BurnComplete += new XPBurn.NotifyCompletionStatus(backupCD_BurnComplete);
@@ -56,14 +56,12 @@ namespace DatabaseManager
                 files = System.IO.Directory.GetFiles(backupFilesDirectory, "DB.Backup", System.IO.SearchOption.AllDirectories);
             }
 
-            // Files that cannot be opened are left out of the total without any message.
+            // Sizes are read without opening the files, so a file in use is counted too.
             foreach (string f in files)
             {
                 try
                 {
-                    System.IO.FileStream stream = System.IO.File.OpenRead(f);
-                    spaceNeeded += stream.Length;
-                    stream.Close();
+                    spaceNeeded += new System.IO.FileInfo(f).Length;
                 }
                 catch
                 {
@@ -96,6 +94,8 @@ namespace DatabaseManager
                 if (backupCD.MediaInfo.isWritable)
                 {
                     doBackupButton.Visible = true;
+                    // Enabled again for the next disc; once every file is burned it stays off.
+                    doBackupButton.Enabled = needMoreCds;
                     upperStatusLabel.Text = "CD #" + (cdIndex + 1).ToString() + " - "+
                         Properties.Resources.FreeDiscSpaceString + backupCD.FreeDiscSpace + " KB -- " +
                         Properties.Resources.SpaceNeededString + spaceNeeded.ToString() + " KB";
@@ -136,10 +136,9 @@ namespace DatabaseManager
             closeButton.Enabled = true;
             doBackupButton.Enabled = false;
 
-            // cdIndex is never increased in the shown code, so the next-disc prompt shows the same
-            // disc number.
             if (needMoreCds)
             {
+                cdIndex++;
                 lowerStatusLabel.Text = Properties.Resources.InsertNextCDString + " - (CD #" + (cdIndex + 1).ToString() + ")";
             }
             else
@@ -190,9 +189,10 @@ namespace DatabaseManager
             needMoreCds = false;
             long fileSize = 0;
 
-            foreach (string f in files)
+            // Files burned on the earlier discs are skipped.
+            for (int i = filesRecordedIndex; i < files.Length; i++)
             {
-
+                string f = files[i];
                 try
                 {
                     System.IO.FileStream stream = System.IO.File.OpenRead(f);
@@ -203,9 +203,10 @@ namespace DatabaseManager
                 }
                 catch
                 {
-                    // An unreadable file ends the loop rather than being skipped, so it and every
-                    // file after it stay off this disc while needMoreCds stays false.
-                    break;
+                    // An unreadable file is reported and skipped; the files after it are still burned.
+                    Win32MessageBox.Show("Errore: impossibile leggere il file " + f);
+                    filesRecordedIndex++;
+                    continue;
                 }
 
                 // The check uses <= 0, so a file that would exactly fill the remaining space also
