@@ -1830,17 +1830,13 @@ SELECT TableName FROM InstalledCustomForms WHERE DoctorIndex = " + doctorIndex, 
                 reader = command.ExecuteReader();
                 while (reader.Read())
                 {
-                    // A user with no stored options is skipped entirely. Its doctor's MediaPath is
-                    // then not recorded from this row, so that doctor's media is only backed up if
-                    // another user row with options carries a MediaPath.
-                    if (reader["SharedOptions"] == DBNull.Value )
-                        continue;
                     int userIndex = (int)reader["ID"];
                     int doctorIndex = (int)reader["DoctorIndex"];
-                    byte[] bytes = (byte[])reader["SharedOptions"];
                     // Files are named by Users.ID, for example 7.set. RestoreUserSettings parses
-                    // that number back and uses it as the ID to update.
-                    File.WriteAllBytes(String.Format("{0}\\{1}.set", settingsDirectory, userIndex), bytes);
+                    // that number back and uses it as the ID to update. A user with no stored
+                    // options gets no file, but its MediaPath is still recorded below.
+                    if (reader["SharedOptions"] != DBNull.Value)
+                        File.WriteAllBytes(String.Format("{0}\\{1}.set", settingsDirectory, userIndex), (byte[])reader["SharedOptions"]);
 
                     // Also build a list of media directories
                     if (!mediaDirs.ContainsKey(doctorIndex))

@@ -15,9 +15,9 @@ namespace DatabaseManager
             string dir = @"LogFiles\DatabaseManager";
             Directory.CreateDirectory(dir.Replace('\\', Path.DirectorySeparatorChar));
             // The directory is relative to the working directory. The file name carries the start
-            // time to the minute, so two starts in the same minute get the same name and
-            // File.Create truncates the earlier log.
-            logStream = File.Create(dir + @"\databaseManager_" + DateTime.Now.ToString("yyyy_MM_dd-HH_mm") + ".txt");
+            // time to the minute, so two starts in the same minute share the file: it is appended
+            // to, and shared with an instance still running.
+            logStream = new FileStream(dir + @"\databaseManager_" + DateTime.Now.ToString("yyyy_MM_dd-HH_mm") + ".txt", FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
         }
 
         internal static void LogMe(string text)
@@ -25,6 +25,7 @@ namespace DatabaseManager
             // Each entry is flushed at once so the log survives a crash; the stream is never
             // closed.
             var data = Encoding.Default.GetBytes(text + "\r\n");
+            logStream.Seek(0, SeekOrigin.End);
             logStream.Write(data, 0, data.Length);
             logStream.Flush();
         }
@@ -35,8 +36,7 @@ namespace DatabaseManager
             if (File.Exists(scheduleBackupLog))
                 log = File.ReadAllText(scheduleBackupLog);
 
-            // The text argument is not written; every entry reads as completed.
-            log += String.Format("{0:s} - Backup completato\r\n", DateTime.Now);
+            log += String.Format("{0:s} - {1}\r\n", DateTime.Now, text);
 
             File.WriteAllText(scheduleBackupLog, log);
         }

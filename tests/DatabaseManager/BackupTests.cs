@@ -77,5 +77,37 @@ namespace DoctorsOffice.Tests.DatabaseManager
             Assert.True(Holds(Path.Combine(run, "DB.Backup"), "Rossi"));
             Assert.False(Directory.Exists(Path.Combine(opts.scheduleBackupDir, "DocOffice Backup", "Media_1")));
         }
+
+        // D3: the media of a doctor whose users saved no options are backed up too.
+        [Fact]
+        public void BackupKeepsTheMediaOfADoctorWithoutOptions()
+        {
+            string folder = PrepareDatabase();
+            File.WriteAllText(Path.Combine(folder, "Media-2", "ecg.pdf"), "trace");
+            string target = Dm.NewFolder("backup");
+            Assert.Equal(0, Dm.Run(Dm.NewFolder("work"), null, "-Backup", target));
+            Assert.Equal("trace", File.ReadAllText(Path.Combine(target, "DocOffice Backup", "Media_2", "ecg.pdf")));
+        }
+
+        // D4: a backup that fails is logged as failed, as the scheduled backup logs it.
+        [Fact]
+        public void AFailedBackupIsLoggedAsFailed()
+        {
+            string log = Path.Combine("LogFiles", "DatabaseManager", "Backup_Automatici.txt");
+            string before = File.Exists(log) ? File.ReadAllText(log) : "";
+            string desktop = Environment.GetEnvironmentVariable("ALLUSERSPROFILE");
+            Environment.SetEnvironmentVariable("ALLUSERSPROFILE", Dm.NewFolder("allusers"));
+            try
+            {
+                LogHelper.LogAutoBackupError(global::DatabaseManager.Properties.Resources.BackupNotCompleteString + "\r\nDisk full");
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("ALLUSERSPROFILE", desktop);
+            }
+            string added = File.ReadAllText(log).Substring(before.Length);
+            Assert.Contains("Disk full", added);
+            Assert.DoesNotContain("Backup completato", added);
+        }
     }
 }

@@ -33,5 +33,22 @@ namespace DoctorsOffice.Tests.DatabaseManager
             string instance = (string)Registry.GetValue(Dm.Key, "SQLInstanceName", "SQLEXPRESS") ?? "SQLEXPRESS";
             Assert.Equal(new[] { "stop MSSQL$" + instance, "start MSSQL$" + instance }, File.ReadAllLines(calls));
         }
+
+        // Two runs within the same minute keep both their logs.
+        [Fact]
+        public void TwoRunsInOneMinuteKeepBothLogs()
+        {
+            Dm.Install();
+            string bin = Dm.NewFolder("bin");
+            File.WriteAllText(Path.Combine(bin, "net"), "#!/bin/sh\n");
+            System.Diagnostics.Process.Start("chmod", "+x \"" + Path.Combine(bin, "net") + "\"").WaitForExit();
+            string work = Dm.NewFolder("work");
+            while (DateTime.Now.Second > 45)
+                System.Threading.Thread.Sleep(1000);
+            Assert.Equal(0, Dm.Run(work, bin, "-Restart"));
+            Assert.Equal(0, Dm.Run(work, bin, "-Restart"));
+            string log = File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(work, "LogFiles", "DatabaseManager"), "databaseManager_*.txt")));
+            Assert.Equal(2, log.Split(new[] { "net stop" }, StringSplitOptions.None).Length - 1);
+        }
     }
 }
