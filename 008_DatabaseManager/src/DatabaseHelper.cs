@@ -636,6 +636,8 @@ GO
 GO
 sp_attach_db 'MedicalCabinet', '{0}\MedicalCabinet.mdf', '{0}\MedicalCabinet_log.ldf'
 GO
+ALTER DATABASE MedicalCabinet SET READ_WRITE
+GO
 use MedicalCabinet
 GO
 sp_changedbowner 'sa'
@@ -1099,12 +1101,13 @@ GO
         #region Database Connections and Logins
 
         /// <summary>
-        /// sp_password runs as sa. If the prompt was cancelled, conn is null and the constructor
-        /// and the finally block fail.
+        /// sp_password runs as sa. If the prompt was cancelled, nothing is changed.
         /// </summary>
         internal static bool ChangeUserPassword(string userName, string newPassword)
         {
             SqlConnection conn = CreateAdminConnection(false);
+            if (conn == null)
+                return false;
 
             string query = "sp_password @new=@NewPassword, @loginame=@LoginName";
 
@@ -1160,6 +1163,7 @@ GO
                     return SqlServerStatus.FoundAndIncorrectPassword;
                 return SqlServerStatus.Unknown;
             }
+            serverConnection.Dispose();
             return SqlServerStatus.Ok;
         }
 
@@ -1538,7 +1542,7 @@ GO
                     User u = new User();
                     u.doctorIndex = (int)reader["DoctorIndex"];
                     u.name = (string)reader["LoginName"];
-                    u.mediaPath = (string)reader["MediaPath"];
+                    u.mediaPath = reader["MediaPath"] as string;
                     // UserType 0 is the secretary. CheckAndFixMissingUsersInRegistry treats
                     // anything other than 1 as secretary.
                     u.isSecretary = (int)reader["UserType"] == 0;
@@ -2058,13 +2062,13 @@ SELECT TableName FROM InstalledCustomForms WHERE DoctorIndex = " + doctorIndex, 
                 // Bracketed placeholders are replaced first, with ] escaped, and the bare ones
                 // only afterwards, with ' doubled. In the other order the bare pattern would
                 // consume the bracketed form.
-                sqlCommands = Regex.Replace(sqlCommands, @"\[°SecondDoctorLogin°\]", "[" + doctor.doctorUser.Replace("]", "]]") + "]");
-                sqlCommands = Regex.Replace(sqlCommands, @"°SecondDoctorLogin°", doctor.doctorUser.Replace("'", "''"));
-                sqlCommands = Regex.Replace(sqlCommands, @"°D_Password°", EscapeSQLString(usersPassword));
-                sqlCommands = Regex.Replace(sqlCommands, @"\[°SecondSecretaryLogin°\]", "[" + doctor.secretaryUser.Replace("]", "]]") + "]");
-                sqlCommands = Regex.Replace(sqlCommands, @"°SecondSecretaryLogin°", doctor.secretaryUser.Replace("'", "''"));
-                sqlCommands = Regex.Replace(sqlCommands, @"°S_Password°", EscapeSQLString(usersPassword));
-                sqlCommands = Regex.Replace(sqlCommands, @"°MedicalCabinetMediaPath°", mediaDirectory.Replace("'", "''"));
+                sqlCommands = Regex.Replace(sqlCommands, @"\[°SecondDoctorLogin°\]", ("[" + doctor.doctorUser.Replace("]", "]]") + "]").Replace("$", "$$"));
+                sqlCommands = Regex.Replace(sqlCommands, @"°SecondDoctorLogin°", doctor.doctorUser.Replace("'", "''").Replace("$", "$$"));
+                sqlCommands = Regex.Replace(sqlCommands, @"°D_Password°", EscapeSQLString(usersPassword).Replace("$", "$$"));
+                sqlCommands = Regex.Replace(sqlCommands, @"\[°SecondSecretaryLogin°\]", ("[" + doctor.secretaryUser.Replace("]", "]]") + "]").Replace("$", "$$"));
+                sqlCommands = Regex.Replace(sqlCommands, @"°SecondSecretaryLogin°", doctor.secretaryUser.Replace("'", "''").Replace("$", "$$"));
+                sqlCommands = Regex.Replace(sqlCommands, @"°S_Password°", EscapeSQLString(usersPassword).Replace("$", "$$"));
+                sqlCommands = Regex.Replace(sqlCommands, @"°MedicalCabinetMediaPath°", mediaDirectory.Replace("'", "''").Replace("$", "$$"));
                 sqlCommands = Regex.Replace(sqlCommands, @"°SecondaryObject°", "_" + newDocIndex);
                 sqlCommands = Regex.Replace(sqlCommands, @"°DoctorIndex°", newDocIndex.ToString());
                 

@@ -379,6 +379,7 @@ namespace DatabaseManager
             if (selectedCouple != null) GetSwitches();
 
             SqlConnection cn = DatabaseHelper.CreateAdminConnection(false);
+            if (cn == null) return;
             cn.Open();
 
             VelriTra.SplashScreen.StatusText = "Attendere prego. I Pazienti stanno venendo uniti. Ciò può richiedere qualche minuto se si ha selezionato diversi Pazienti.";

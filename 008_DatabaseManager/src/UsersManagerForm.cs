@@ -774,11 +774,14 @@ namespace DatabaseManager
                 string secretaryUser = GetAutoSecretaryUser ();
 
                 // The doctor login is renamed and written to the registry before the secretary's.
-                // If the secretary step throws, the doctor change stays in place.
-                DatabaseHelper.RenameUserInDB (userDoctor.name, doctorIndex, docUser, this.docPwTextBox1.Text);
+                // If the secretary step fails, the doctor change stays in place. The registry is
+                // written only after the database rename succeeded.
+                if ( DatabaseHelper.RenameUserInDB (userDoctor.name, doctorIndex, docUser, this.docPwTextBox1.Text) == false )
+                    return false;
                 SetUserNameInRegistry (doctorIndex, docUser, false);
 
-                DatabaseHelper.RenameUserInDB (userSecretary.name, doctorIndex, secretaryUser, this.docPwTextBox3.Text);
+                if ( DatabaseHelper.RenameUserInDB (userSecretary.name, doctorIndex, secretaryUser, this.docPwTextBox3.Text) == false )
+                    return false;
                 SetUserNameInRegistry (doctorIndex, secretaryUser, true);
 
                 MessageBox.Show (Properties.Resources.DoneNameChangingString);
@@ -887,7 +890,7 @@ Numero Progressivo, Titolo, Cognome, Nome, Utente Segreteria, Utente Medico");
                     int index = 0;
                     foreach ( string line in lines )
                         {
-                        Doctor oldDoc = oldDocs [ index ];
+                        Doctor oldDoc = index < oldDocs.Count ? oldDocs [ index ] : null;
                         if ( oldDoc == null )
                             break;
                         string[] fields = line.Split (new char [] { ',' });
@@ -904,11 +907,11 @@ Numero Progressivo, Titolo, Cognome, Nome, Utente Segreteria, Utente Medico");
 
                         // Both logins of every imported doctor get the single password chosen
                         // above.
-                        DatabaseHelper.RenameUserInDB (oldDoc.secretaryUser, doc.doctorIndex, doc.secretaryUser, password);
-                        SetUserNameInRegistry (doc.doctorIndex, doc.secretaryUser, true);
+                        if ( DatabaseHelper.RenameUserInDB (oldDoc.secretaryUser, doc.doctorIndex, doc.secretaryUser, password) == true )
+                            SetUserNameInRegistry (doc.doctorIndex, doc.secretaryUser, true);
 
-                        DatabaseHelper.RenameUserInDB (oldDoc.doctorUser, doc.doctorIndex, doc.doctorUser, password);
-                        SetUserNameInRegistry (doc.doctorIndex, doc.doctorUser, false);
+                        if ( DatabaseHelper.RenameUserInDB (oldDoc.doctorUser, doc.doctorIndex, doc.doctorUser, password) == true )
+                            SetUserNameInRegistry (doc.doctorIndex, doc.doctorUser, false);
 
                         index++;
                         }

@@ -348,12 +348,14 @@ namespace SqlServerStandIn
             }
             if (ldf == null) ldf = Path.Combine(Path.GetDirectoryName(Cat.MapPath(mdf)), name + "_log.ldf");
             string file = Cat.MapPath(mdf), logFile = Cat.MapPath(ldf);
+            long readOnly = 0;
             if (attach)
             {
                 if (!File.Exists(file))
                     throw new SqlError(5120, "Unable to open the physical file \"" + mdf + "\". Operating system error 2: \"2(The system cannot find the file specified.)\".");
                 if (!Catalog.IsSqliteFile(file)) throw new SqlError(5172, "The header for file '" + mdf + "' is not a valid database file header.");
                 if (!File.Exists(logFile)) File.WriteAllBytes(logFile, new byte[0]);
+                using (var c = Catalog.Open(file)) readOnly = Convert.ToInt64(Catalog.Scalar(c, "PRAGMA user_version"));
             }
             else
             {
@@ -368,8 +370,8 @@ namespace SqlServerStandIn
                 File.WriteAllBytes(logFile, new byte[0]);
             }
             using (var c = Catalog.Open(Cat.MasterFile))
-                Catalog.Exec(c, "INSERT INTO __sys_databases (name, database_id, file, filename, ldf, owner, created) VALUES (@n, (SELECT MAX(5, IFNULL(MAX(database_id), 0) + 1) FROM __sys_databases), @f, @m, @l, @o, @d)",
-                    "@n", name, "@f", file, "@m", mdf.Contains("\\") || !Path.IsPathRooted(mdf) ? mdf : file, "@l", ldf, "@o", Login.Name, "@d", Values.Date(DateTime.Now));
+                Catalog.Exec(c, "INSERT INTO __sys_databases (name, database_id, file, filename, ldf, owner, created, read_only) VALUES (@n, (SELECT MAX(5, IFNULL(MAX(database_id), 0) + 1) FROM __sys_databases), @f, @m, @l, @o, @d, @r)",
+                    "@n", name, "@f", file, "@m", mdf.Contains("\\") || !Path.IsPathRooted(mdf) ? mdf : file, "@l", ldf, "@o", Login.Name, "@d", Values.Date(DateTime.Now), "@r", readOnly);
         }
 
         /// <summary>Other connections using db (connections just closed by their clients get a moment to end).</summary>
@@ -384,6 +386,18 @@ namespace SqlServerStandIn
             }
         }
 
+        /// <summary>Whether another connection is signed in with the login (connections just closed get a moment to end).</summary>
+        bool LoggedIn(string login)
+        {
+            for (int i = 0; ; i++)
+            {
+                bool r;
+                lock (Live) r = Live.Any(e => e != this && e.Login != null && e.Login.Name.Equals(login, StringComparison.OrdinalIgnoreCase));
+                if (!r || i == 10) return r;
+                System.Threading.Thread.Sleep(100);
+            }
+        }
+
         void RemoveDatabase(string name, bool deleteFiles, int inUseError)
         {
             RequireSysadmin();
@@ -393,12 +407,17 @@ namespace SqlServerStandIn
             if (Users(name).Count > 0 || name.Equals(Db, StringComparison.OrdinalIgnoreCase))
                 throw new SqlError(inUseError, inUseError == 3702 ? "Cannot drop database \"" + name + "\" because it is currently in use." : "Cannot detach the database '" + name + "' because it is currently in use.");
             string ldf;
+            object readOnly;
             using (var c = Catalog.Open(Cat.MasterFile))
             {
                 ldf = Catalog.Scalar(c, "SELECT ldf FROM __sys_databases WHERE name = @n", "@n", name) as string;
+                readOnly = Catalog.Scalar(c, "SELECT read_only FROM __sys_databases WHERE name = @n", "@n", name);
                 Catalog.Exec(c, "DELETE FROM __sys_databases WHERE name = @n", "@n", name);
             }
             SqliteConnection.ClearAllPools();
+            // A detached database keeps its read-only state in its file, as SQL Server's does.
+            if (!deleteFiles)
+                using (var c = Catalog.Open(file)) Catalog.Exec(c, "PRAGMA user_version = " + Convert.ToInt64(readOnly));
             if (deleteFiles)
             {
                 File.Delete(file);
@@ -587,6 +606,8 @@ namespace SqlServerStandIn
                         break;
                     case "LOGIN":
                         RequireSysadmin();
+                        if (LoggedIn(a[0].Text))
+                            throw new SqlError(15434, "Could not drop login '" + a[0].Text + "' as the user is currently logged in.");
                         using (var c = Catalog.Open(Cat.MasterFile))
                         {
                             if (a[0].Text.Equals("sa", StringComparison.OrdinalIgnoreCase) || Catalog.Exec(c, "DELETE FROM __sys_logins WHERE name = @n", "@n", a[0].Text) == 0)

@@ -92,5 +92,56 @@ namespace DoctorsOffice.Tests.DatabaseManager
             Assert.Equal(0, Convert.ToInt32(DatabaseCreationTests.Scalar("SELECT COUNT(*) FROM Appointments_2")));
             Assert.Equal(1, Convert.ToInt32(DatabaseCreationTests.Scalar("SELECT COUNT(*) FROM Appointments")));
         }
+
+        // D1: "add a doctor" gives the new doctor's logins the password typed, dollar signs included.
+        [Fact]
+        public void MainWindowAddsADoctorWithTheTypedPassword()
+        {
+            DatabaseCreationTests.CreateDatabase();
+            foreach (string login in new[] { "Luca Verdi", "Segretaria Verdi Luca" })
+                DatabaseCreationTests.Scalar("IF EXISTS (SELECT * FROM sys.server_principals WHERE name = N'" + login + "') DROP LOGIN [" + login + "]");
+            using (DatabaseManagerForm form = new DatabaseManagerForm())
+            using (UsersAndDuplicatesTests.Drive(form, f =>
+            {
+                if (f is DoctorDetailsDialog)
+                {
+                    Field<TextBox>(f, "surnameTextBox").Text = "Verdi";
+                    Field<TextBox>(f, "nameTextBox").Text = "Luca";
+                    Field<Button>(f, "okButton").PerformClick();
+                    return true;
+                }
+                if (!(f is ChangePasswordDialog))
+                    return false;
+                Field<TextBox>(f, "pwTextBox1").Text = Field<TextBox>(f, "pwTextBox2").Text = "pa$$1";
+                Field<Button>(f, "okButton").PerformClick();
+                return true;
+            }))
+            {
+                form.Show();
+                Field<Button>(form, "addDoctorButton").PerformClick();
+                form.Close();
+            }
+            // Back to the two doctors the other tests expect.
+            Dm.Install();
+            DatabaseHelper.UpdateDoctorCountFromRegistry();
+            Assert.Equal("Verdi", DatabaseCreationTests.Scalar("SELECT Surname FROM Doctors WHERE DoctorIndex = 3"));
+            Assert.True(UsersAndDuplicatesTests.CanLogIn("Segretaria Verdi Luca", "pa$$1"));
+        }
+
+        // D1: "move the database" to the folder of the database used before the last creation (which detached it): it can be written.
+        [Fact]
+        public void MovedDatabaseCanBeWritten()
+        {
+            string earlier = DatabaseCreationTests.CreateDatabase();
+            DatabaseCreationTests.CreateDatabase();
+            System.Data.SqlClient.SqlConnection.ClearAllPools();
+            using (DialogAnswerer answerer = new DialogAnswerer(null, DialogResult.OK))
+            {
+                Assert.True(DatabaseHelper.ChangeDatabase(earlier));
+                Assert.Empty(answerer.Seen);
+            }
+            Assert.Equal(earlier, Registry.GetValue(Key, "DatabaseDirectory", null));
+            Assert.Equal(1, Convert.ToInt32(DatabaseCreationTests.Scalar("INSERT INTO Clients (Surname, Name) VALUES (N'Neri', N'Carla'); SELECT @@ROWCOUNT")));
+        }
     }
 }

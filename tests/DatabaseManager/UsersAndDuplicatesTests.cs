@@ -22,7 +22,7 @@ namespace DoctorsOffice.Tests.DatabaseManager
             Assert.Equal(name, combo.SelectedItem.ToString());
         }
 
-        static bool CanLogIn(string login, string password)
+        internal static bool CanLogIn(string login, string password)
         {
             try
             {
@@ -43,7 +43,7 @@ namespace DoctorsOffice.Tests.DatabaseManager
         }
 
         // Modal dialogs: fill handles the ones it knows, the rest get OK.
-        static Timer Drive(Form main, Func<Form, bool> fill)
+        internal static Timer Drive(Form main, Func<Form, bool> fill)
         {
             Timer timer = new Timer { Interval = 200 };
             var done = new System.Collections.Generic.HashSet<Form>();
@@ -225,6 +225,79 @@ namespace DoctorsOffice.Tests.DatabaseManager
             Assert.Equal("Anna Verdi Dott.ssa", Registry.GetValue(Dm.Key + @"\2", "DoctorLogin", null));
             Assert.True(CanLogIn("Segretaria Verdi", "nuova1"));
             Assert.False(CanLogIn("Segretaria Bianchi", "default"));
+        }
+
+        // D7: doctors are exported with their logins when a user has no media folder.
+        [Fact]
+        public void ExportsTheDoctorsWhenAUserHasNoMediaFolder()
+        {
+            DatabaseCreationTests.CreateDatabase();
+            DatabaseCreationTests.Scalar("UPDATE Users SET MediaPath = NULL WHERE DoctorIndex = 2");
+            string file = Path.Combine(Dm.NewFolder("csv"), "medici.txt");
+            using (Drive(null, f => TypeFileName(f, file)))
+            using (UsersManagerForm form = new UsersManagerForm())
+            {
+                form.Show();
+                Field<ToolStripMenuItem>(form, "exportDoctorsAndUsersListToolStripMenuItem").PerformClick();
+                form.Close();
+            }
+            Assert.Contains("2,Dott.ssa,Bianchi,Anna,Segretaria Bianchi,Anna Bianchi Dott.ssa", File.ReadAllText(file));
+        }
+
+        // D7: when a doctor's login can't be renamed (the doctor is signed in), the registry keeps the login that exists.
+        [Fact]
+        public void KeepsTheLoginInTheRegistryWhenTheRenameFails()
+        {
+            DatabaseCreationTests.CreateDatabase();
+            using (SqlConnection signedIn = new SqlConnection(@"Data Source=localhost\SQLEXPRESS;uid=Anna Bianchi Dott.ssa;pwd=default;Initial Catalog=MedicalCabinet;Pooling=false"))
+            using (UsersManagerForm form = new UsersManagerForm())
+            using (Drive(form, f =>
+            {
+                if (!(f is DoctorDetailsDialog))
+                    return false;
+                Field<TextBox>(f, "surnameTextBox").Text = "Verdi";
+                Field<Button>(f, "okButton").PerformClick();
+                return true;
+            }))
+            {
+                signedIn.Open();
+                form.Show();
+                Field<RadioButton>(form, "doctorsRadioButton").Checked = true;
+                Field<ComboBox>(form, "docComboBox").SelectedIndex = 1;
+                Field<Button>(form, "editDoctorButton").PerformClick();
+                Assert.True(Field<CheckBox>(form, "docAutoUserCheckBox").Checked);
+                Field<TextBox>(form, "docPwTextBox1").Text = Field<TextBox>(form, "docPwTextBox3").Text = "nuova1";
+                Field<Button>(form, "doItButton").PerformClick();
+                form.Close();
+            }
+            Assert.Equal("Anna Bianchi Dott.ssa", Registry.GetValue(Dm.Key + @"\2", "DoctorLogin", null));
+            Assert.Equal("Anna Bianchi Dott.ssa", DatabaseCreationTests.Scalar("SELECT LoginName FROM Users WHERE DoctorIndex = 2 AND UserType = 1"));
+        }
+
+        // D8: merging without giving the sa password changes nothing.
+        [Fact]
+        public void MergeWithoutTheSaPasswordDoesNothing()
+        {
+            using (DuplicatePatientsFinderDialog dialog = new DuplicatePatientsFinderDialog())
+            using (Drive(dialog, f =>
+            {
+                f.DialogResult = f.GetType().Name == "saPasswordForm" ? DialogResult.Cancel : DialogResult.Yes;
+                return true;
+            }))
+            {
+                string password = DatabaseHelper.serverAdminPassword;
+                DatabaseHelper.serverAdminPassword = null;
+                try
+                {
+                    dialog.Show();
+                    Field<ToolStripButton>(dialog, "toolStripButton2").PerformClick();
+                }
+                finally
+                {
+                    DatabaseHelper.serverAdminPassword = password;
+                }
+                dialog.Close();
+            }
         }
     }
 }
