@@ -374,28 +374,28 @@ namespace SqlServerStandIn
                     "@n", name, "@f", file, "@m", mdf.Contains("\\") || !Path.IsPathRooted(mdf) ? mdf : file, "@l", ldf, "@o", Login.Name, "@d", Values.Date(DateTime.Now), "@r", readOnly);
         }
 
-        /// <summary>Other connections using db (connections just closed by their clients get a moment to end).</summary>
-        List<Engine> Users(string db)
+        /// <summary>Other connections that match (connections just closed by their clients get a moment to end).</summary>
+        List<Engine> Others(Func<Engine, bool> match)
         {
             for (int i = 0; ; i++)
             {
                 List<Engine> r;
-                lock (Live) r = Live.Where(e => e != this && e.Db != null && e.Db.Equals(db, StringComparison.OrdinalIgnoreCase)).ToList();
+                lock (Live) r = Live.Where(e => e != this && match(e)).ToList();
                 if (r.Count == 0 || i == 10) return r;
                 System.Threading.Thread.Sleep(100);
             }
         }
 
-        /// <summary>Whether another connection is signed in with the login (connections just closed get a moment to end).</summary>
+        /// <summary>Other connections using db.</summary>
+        List<Engine> Users(string db)
+        {
+            return Others(e => e.Db != null && e.Db.Equals(db, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>Whether another connection is signed in with the login.</summary>
         bool LoggedIn(string login)
         {
-            for (int i = 0; ; i++)
-            {
-                bool r;
-                lock (Live) r = Live.Any(e => e != this && e.Login != null && e.Login.Name.Equals(login, StringComparison.OrdinalIgnoreCase));
-                if (!r || i == 10) return r;
-                System.Threading.Thread.Sleep(100);
-            }
+            return Others(e => e.Login != null && e.Login.Name.Equals(login, StringComparison.OrdinalIgnoreCase)).Count > 0;
         }
 
         void RemoveDatabase(string name, bool deleteFiles, int inUseError)
