@@ -325,9 +325,9 @@ namespace Brividor.ClickATellProviderGateway {
             LogMe("Start generating http");
 
 
-            string defaultInternationalCode = null;
+            string formattedNumber = null;
             try {
-                defaultInternationalCode = FormatPhoneNumberForSending(phoneNumber, options.TwoDigitDefaultPrefix);
+                formattedNumber = FormatPhoneNumberForSending(phoneNumber, options.TwoDigitDefaultPrefix);
             } catch {
                 return "";
             }
@@ -335,7 +335,7 @@ namespace Brividor.ClickATellProviderGateway {
             string url_encoded_message = FormatMessage(message);
 
             string query = GetAuthenticationPart() +
-                "&to=" + defaultInternationalCode +
+                "&to=" + formattedNumber +
                 "&from=" + System.Web.HttpUtility.UrlEncode(options.Credentials["from"]) +
                 "&text=" + url_encoded_message;
 
