@@ -148,22 +148,19 @@ namespace Brividor.ClickATellProviderGateway {
         public SmsRequestResult QueryBalance() {
             LogMe("Getting balance");
             string query = apiAddress + @"getbalance?" + GetAuthenticationPart();
-            SmsRequestResult result = SendGetRequest(query);
-            return result;
+            return SendGetRequest(query);
         }
 
         public override SmsRequestResult CancelScheduledMessage(string msgID) {
             LogMe("Deleting message, id: " + msgID);
             string query = apiAddress + @"delmsg?" + GetAuthenticationPart() + "&climsgid=" + System.Web.HttpUtility.UrlEncode(msgID);
-            SmsRequestResult result = SendGetRequest(query);
-            return result;
+            return SendGetRequest(query);
         }
 
         public override SmsRequestResult QueryMessageStatus(string msgID) {
             LogMe("Querying message status: " + msgID);
             string query = apiAddress + @"querymsg?" + GetAuthenticationPart() + "&climsgid=" + System.Web.HttpUtility.UrlEncode(msgID);
-            SmsRequestResult result = SendGetRequest(query);
-            return result;
+            return SendGetRequest(query);
         }
 
         public override bool ShowOptionsDialog(bool topmost) {
