@@ -192,7 +192,7 @@ namespace Brividor.VelriTra
             staticSplashScreen = new SplashScreen() ;
             // Example for the upper preset: a working area 1040 high and a form 205 high give Top
             // = (1040 - 205) / 4 = 208. The lower preset gives 835 * 3 / 4 = 626.
-            Screen screen = Screen.FromControl((Control) staticSplashScreen) ;
+            Screen screen = Screen.FromControl(staticSplashScreen) ;
             switch(position)
             {
                     case PositionPresets.CenterScreen:
@@ -235,7 +235,7 @@ namespace Brividor.VelriTra
             {
                 staticSplashScreen.opacityModifier = 0d ;
                 // Opacity 0 lets the next tick's completion check close and dispose the form.
-                TestSetOpacity1(0d);
+                SetOpacityOnSplashThread(0d);
             }
             
             if (waitForClosing)
@@ -252,7 +252,7 @@ namespace Brividor.VelriTra
                 if (staticSplashScreen != null && !staticSplashScreen.IsDisposed)
                 {
                     staticSplashScreen.opacityModifier = 0d;
-                    TestSetOpacity2(0d);
+                    ForceOpacityOnSplashThread(0d);
                 }
             }
             staticThread = null ;
@@ -260,7 +260,7 @@ namespace Brividor.VelriTra
             staticSplashScreen = null;
         }
 
-        private static void TestSetOpacity1(double value)
+        private static void SetOpacityOnSplashThread(double value)
         {
             try
             {
@@ -271,7 +271,7 @@ namespace Brividor.VelriTra
             catch
             { }
         }
-        private static void TestSetOpacity2(double value)
+        private static void ForceOpacityOnSplashThread(double value)
         {
             try
             {
