@@ -1365,7 +1365,6 @@ namespace Brividor.VelriTra.Office
             SplashScreen.ProgressBarMaximum = genericContacts.Count;
             SplashScreen.Progress = 0;
             List<ContactSyncOperation> contactsSyncOperations = new List<ContactSyncOperation>();
-            Outlook._ContactItem outlookContact;
             if (contactsToSync != TriState.No)
             {
                 // A database contact with no Outlook match becomes a create. A matching one
@@ -1377,7 +1376,7 @@ namespace Brividor.VelriTra.Office
                     SplashScreen.ProgressBarText = string.Format("{0}/{1}", progCounter++, genericContacts.Count);
                     SplashScreen.Progress = progCounter;
 
-                    outlookContact = FindOutlookContactById(outlookContacts, dbContact.ID);
+                    Outlook._ContactItem outlookContact = FindOutlookContactById(outlookContacts, dbContact.ID);
                     if (outlookContact != null)
                     {
                         if (howToSyncModify != TriState.No && HasContactChanged(dbContact, outlookContact))
@@ -1405,9 +1404,8 @@ namespace Brividor.VelriTra.Office
                 // every Outlook contact outside it would look orphaned.
                 if (contactsToSync == TriState.Yes && howToSyncDelete != TriState.No)
                 {
-                    foreach (Outlook._ContactItem outlookContact2 in outlookContacts)
+                    foreach (Outlook._ContactItem outlookContact in outlookContacts)
                     {
-                        outlookContact = outlookContact2;
                         int ol_id = GetOutlookContactId(outlookContact);
                         // Outlook contacts without a database ID were never synchronised from the
                         // database and are never proposed for deletion.
@@ -1434,7 +1432,6 @@ namespace Brividor.VelriTra.Office
             SplashScreen.Progress = 0;
             SplashScreen.ProgressBarMaximum = genericAppointments.Count;
             List<AppointmentSyncOperation> appointmentsSyncOperation = new List<AppointmentSyncOperation>();
-            Outlook._AppointmentItem outlookAppointment;
             if (syncAppointments)
             {
                 foreach (var dbAppointment in genericAppointments)
@@ -1442,10 +1439,10 @@ namespace Brividor.VelriTra.Office
                     SplashScreen.ProgressBarText = string.Format("{0}/{1}", progCounter++, genericAppointments.Count);
                     SplashScreen.Progress = progCounter;
 
-                    outlookAppointment = FindOutlookAppointmentById(outlookAppointments, dbAppointment.ID);
+                    Outlook._AppointmentItem outlookAppointment = FindOutlookAppointmentById(outlookAppointments, dbAppointment.ID);
                     if (outlookAppointment != null)
                     {
-                        if (howToSyncModify != TriState.No && HasAppoitmentChanged(dbAppointment, outlookAppointment))
+                        if (howToSyncModify != TriState.No && HasAppointmentChanged(dbAppointment, outlookAppointment))
                         {
                             AppointmentSyncOperation operation = new AppointmentSyncOperation();
                             operation.dbAppointment = dbAppointment;
@@ -1475,9 +1472,8 @@ namespace Brividor.VelriTra.Office
                 // contacts.
                 if (howToSyncDelete != TriState.No)
                 {
-                    foreach (Outlook._AppointmentItem outlookAppointment2 in outlookAppointments)
+                    foreach (Outlook._AppointmentItem outlookAppointment in outlookAppointments)
                     {
-                        outlookAppointment = outlookAppointment2;
                         int ol_id = GetOutlookAppointmentId(outlookAppointment);
                         if (ol_id == 0)
                             continue;
@@ -1845,7 +1841,6 @@ namespace Brividor.VelriTra.Office
             SplashScreen.ProgressBarMaximum = genericContacts.Count;
             SplashScreen.Progress = 0;
             List<ContactSyncOperation> contactsSyncOperations = new List<ContactSyncOperation>();
-            Outlook._ContactItem outlookContact;
             if (contactsToSync != TriState.No)
             {
                 SplashScreen.ProgressBarText = string.Format("{0}/{1}", progCounter++, genericContacts.Count);
@@ -1853,9 +1848,8 @@ namespace Brividor.VelriTra.Office
 
                 // Outlook contacts whose ID is 0 or unknown in the database become creates. This
                 // includes any contact never synchronised before.
-                foreach (Outlook._ContactItem outlookContact2 in outlookContacts)
+                foreach (Outlook._ContactItem outlookContact in outlookContacts)
                 {
-                    outlookContact = outlookContact2;
                     GenericContact dbContact = FindContactById(genericContacts, GetOutlookContactId(outlookContact));
                     if (dbContact != null)
                     {
@@ -1884,13 +1878,13 @@ namespace Brividor.VelriTra.Office
                 // full contact set. Otherwise every contact outside the subset would be deleted.
                 if (contactsToSync == TriState.Yes && howToSyncDelete != TriState.No)
                 {
-                    foreach (GenericContact dbContact2 in genericContacts)
+                    foreach (GenericContact dbContact in genericContacts)
                     {
-                        outlookContact = FindOutlookContactById(outlookContacts, dbContact2.ID);
+                        Outlook._ContactItem outlookContact = FindOutlookContactById(outlookContacts, dbContact.ID);
                         if (outlookContact == null)
                         {
                             ContactSyncOperation operation = new ContactSyncOperation();
-                            operation.dbContact = dbContact2;
+                            operation.dbContact = dbContact;
                             operation.outlookContact = null;
                             operation.type = SyncOperationType.Delete;
                             contactsSyncOperations.Add(operation);
@@ -1907,19 +1901,17 @@ namespace Brividor.VelriTra.Office
             SplashScreen.Progress = 0;
             SplashScreen.ProgressBarMaximum = genericAppointments.Count;
             List<AppointmentSyncOperation> appointmentsSyncOperation = new List<AppointmentSyncOperation>();
-            Outlook._AppointmentItem outlookAppointment;
             if (syncAppointments)
             {
-                foreach (Outlook._AppointmentItem outlookAppointment2 in outlookAppointments)
+                foreach (Outlook._AppointmentItem outlookAppointment in outlookAppointments)
                 {
-                    outlookAppointment = outlookAppointment2;
                     SplashScreen.ProgressBarText = string.Format("{0}/{1}", progCounter++, genericAppointments.Count);
                     SplashScreen.Progress = progCounter;
 
                     GenericAppointment dbAppointment = FindAppointmentById(genericAppointments, GetOutlookAppointmentId(outlookAppointment));
                     if (dbAppointment != null)
                     {
-                        if (howToSyncModify != TriState.No && HasAppoitmentChanged(dbAppointment, outlookAppointment))
+                        if (howToSyncModify != TriState.No && HasAppointmentChanged(dbAppointment, outlookAppointment))
                         {
                             AppointmentSyncOperation operation = new AppointmentSyncOperation();
                             operation.dbAppointment = dbAppointment;
@@ -1947,13 +1939,13 @@ namespace Brividor.VelriTra.Office
                     // Every database appointment in range with no Outlook counterpart is proposed
                     // for deletion. The Outlook range and the database range come from the same
                     // dates.
-                    foreach (GenericAppointment dbAppointment2 in genericAppointments)
+                    foreach (GenericAppointment dbAppointment in genericAppointments)
                     {
-                        outlookAppointment = FindOutlookAppointmentById(outlookAppointments, dbAppointment2.ID);
+                        Outlook._AppointmentItem outlookAppointment = FindOutlookAppointmentById(outlookAppointments, dbAppointment.ID);
                         if (outlookAppointment == null)
                         {
                             AppointmentSyncOperation operation = new AppointmentSyncOperation();
-                            operation.dbAppointment = dbAppointment2;
+                            operation.dbAppointment = dbAppointment;
                             operation.outlookAppointment = null;
                             operation.type = SyncOperationType.Delete;
                             appointmentsSyncOperation.Add(operation);
@@ -2241,8 +2233,8 @@ namespace Brividor.VelriTra.Office
         /// </summary>
         private void CreateOutlookContact(ContactSyncOperation contactOperation)
         {
-            Outlook.MAPIFolder appointmentFolder = outlookApplication.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderContacts);
-            Outlook._ContactItem newContact = (Outlook._ContactItem)appointmentFolder.Items.Add(Outlook.OlItemType.olContactItem);
+            Outlook.MAPIFolder contactsFolder = outlookApplication.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderContacts);
+            Outlook._ContactItem newContact = (Outlook._ContactItem)contactsFolder.Items.Add(Outlook.OlItemType.olContactItem);
             GenericContact contact = contactOperation.dbContact;
 
             newContact.LastName = contact.Surname;
@@ -2625,7 +2617,7 @@ namespace Brividor.VelriTra.Office
         /// use the loose string comparison. Then come the configured custom properties, then the
         /// linked contacts.
         /// </summary>
-        private bool HasAppoitmentChanged(GenericAppointment dbAppointment, Outlook._AppointmentItem outlookAppointment)
+        private bool HasAppointmentChanged(GenericAppointment dbAppointment, Outlook._AppointmentItem outlookAppointment)
         {
             try
             {
@@ -3497,8 +3489,8 @@ namespace Brividor.VelriTra.Office
         /// </summary>
         private void OutlookSyncForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            options.dbOuFromDatePreset = (FromDatePreset)(int)doOuFromDateComboBox.SelectedIndex;
-            options.dbOuToDatePreset = (ToDatePreset)(int)doOuToDateComboBox.SelectedIndex;
+            options.dbOuFromDatePreset = (FromDatePreset)doOuFromDateComboBox.SelectedIndex;
+            options.dbOuToDatePreset = (ToDatePreset)doOuToDateComboBox.SelectedIndex;
 
             if (dbOuAllContactsRadioButton.Checked)
                 options.dbOuContactsToSync = TriState.Yes;
@@ -3528,8 +3520,8 @@ namespace Brividor.VelriTra.Office
             else if (doOuDeleteNoRadioButton.Checked)
                 options.dbOuHowDelete = TriState.No;
 
-            options.ouDBFromDatePreset = (FromDatePreset)(int)ouDoFromDateComboBox.SelectedIndex;
-            options.ouDBToDatePreset = (ToDatePreset)(int)ouDoToDateComboBox.SelectedIndex;
+            options.ouDBFromDatePreset = (FromDatePreset)ouDoFromDateComboBox.SelectedIndex;
+            options.ouDBToDatePreset = (ToDatePreset)ouDoToDateComboBox.SelectedIndex;
 
             if (ouDoAllPatientsRadioButton.Checked)
                 options.ouDBContactsToSync = TriState.Yes;
