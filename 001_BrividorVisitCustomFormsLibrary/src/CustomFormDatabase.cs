@@ -339,7 +339,6 @@ namespace Brividor.VisitCustomFormsLibrary
             // Returns a copy of the row's values with DBNull turned into null, or null when the
             // row is missing and may not be created.
             object[] v = null;
-            object[] r = null;
             DataRow[] ret = dataTable.Select("VisitID = " + visitID);
 
             // A cached row is used unless a reload is asked for; Fill merges the fetched row into
@@ -379,9 +378,7 @@ namespace Brividor.VisitCustomFormsLibrary
             }
 
             if (v == null) return null;
-            r = GetSqlNullableFields(v);
-
-            return r;
+            return GetSqlNullableFields(v);
         }
 
         // Carica gli oggetti visite nel dataset in massa
@@ -404,7 +401,7 @@ namespace Brividor.VisitCustomFormsLibrary
             DataRow[] ret = dataTable.Select("VisitID = " + visitID);
             if (ret.Length > 0)
             {
-                object[] vals = (object[])new object[fields.Length];
+                object[] vals = new object[fields.Length];
 
                 for (int i = 0; i < fields.Length; i++)
                 {
