@@ -495,34 +495,7 @@ namespace Brividor.VisitCustomFormsLibrary
         /// <summary>
         /// Selezione visita
         /// </summary>
-        private SelectVisitHandler selectVisitHandlers = null;
-        public virtual event SelectVisitHandler SelectVisit
-        {
-            add
-            {
-                // Lock-free add: the combined delegate is stored only if no other thread changed
-                // the field meanwhile, otherwise it retries.
-                SelectVisitHandler current = selectVisitHandlers;
-                SelectVisitHandler preValue;
-                do
-                {
-                    preValue = current;
-                    SelectVisitHandler newValue = (SelectVisitHandler)Delegate.Combine(preValue, value);
-                    current = System.Threading.Interlocked.CompareExchange(ref selectVisitHandlers, newValue, preValue);
-                } while (current != preValue);
-            }
-            remove
-            {
-                SelectVisitHandler current = selectVisitHandlers;
-                SelectVisitHandler preValue;
-                do
-                {
-                    preValue = current;
-                    SelectVisitHandler newValue = (SelectVisitHandler)Delegate.Remove(preValue, value);
-                    current = System.Threading.Interlocked.CompareExchange(ref selectVisitHandlers, newValue, preValue);
-                } while (current != preValue);
-            }
-        }
+        public virtual event SelectVisitHandler SelectVisit = null;
 
 
         /// <summary>
@@ -706,32 +679,7 @@ namespace Brividor.VisitCustomFormsLibrary
         // usata solo dai table control per sapere l'ultima visita fatta dal paziente
         // se non li utilizzi, puoi mettere questo delegato a null
         //
-        private MainDBVisitInfoListHandler fillMainDBVisitInfoListHandlers = null;
-        public virtual event MainDBVisitInfoListHandler FillMainDBVisitInfoList
-        {
-            add
-            {
-                MainDBVisitInfoListHandler current = fillMainDBVisitInfoListHandlers;
-                MainDBVisitInfoListHandler preValue;
-                do
-                {
-                    preValue = current;
-                    MainDBVisitInfoListHandler newValue = (MainDBVisitInfoListHandler)Delegate.Combine(preValue, value);
-                    current = System.Threading.Interlocked.CompareExchange(ref fillMainDBVisitInfoListHandlers, newValue, preValue);
-                } while (current != preValue);
-            }
-            remove
-            {
-                MainDBVisitInfoListHandler current = fillMainDBVisitInfoListHandlers;
-                MainDBVisitInfoListHandler preValue;
-                do
-                {
-                    preValue = current;
-                    MainDBVisitInfoListHandler newValue = (MainDBVisitInfoListHandler)Delegate.Remove(preValue, value);
-                    current = System.Threading.Interlocked.CompareExchange(ref fillMainDBVisitInfoListHandlers, newValue, preValue);
-                } while (current != preValue);
-            }
-        }
+        public virtual event MainDBVisitInfoListHandler FillMainDBVisitInfoList = null;
         #endregion
 
 
