@@ -613,7 +613,7 @@ namespace Brividor.VisitCustomFormsLibrary {
 					var upDown = (NumericUpDown)control;
 
 					if (upDown.DecimalPlaces == 0) SetNumericUpDownField(upDown, fields[fieldIndex++]);
-					else SetNumericUpDownFieldFloat((NumericUpDown)control, fields[fieldIndex++]);
+					else SetNumericUpDownFieldFloat(upDown, fields[fieldIndex++]);
 				} else if (control is ComboBox) {
 					if (((ComboBox)control).DropDownStyle == ComboBoxStyle.DropDownList) {
 						SetComboBoxFieldIndex((ComboBox)control, fields[fieldIndex++]);
