@@ -182,8 +182,8 @@ namespace DoctorsOfficeInstaller
 					{
 						ver = textReader.GetAttribute("number");
 						dateString = textReader.GetAttribute("date");
-						System.Xml.XmlReader a = textReader.ReadSubtree();
-						while (a.Read())
+						System.Xml.XmlReader subtreeReader = textReader.ReadSubtree();
+						while (subtreeReader.Read())
 						{
 							if (textReader.NodeType == XmlNodeType.Element && textReader.Name == "ChangelogMajor") // changelog within a version element
 								majorStuff = textReader.ReadInnerXml();
