@@ -199,9 +199,7 @@ namespace DoctorsOfficeInstaller
 
 				// At least major.minor is required: "2.5.1" parses, while "2" or "N/A" throws and
 				// yields 1.0.
-				Version vers = new Version(ver);
-
-				return vers;
+				return new Version(ver);
 			}
 			catch 
 			{
