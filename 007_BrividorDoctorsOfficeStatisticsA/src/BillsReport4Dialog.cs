@@ -77,7 +77,7 @@ namespace Brividor.DoctorsOffice.StatisticsAndReports
                 MedicalCabinetDataSet.BillsRow row = (MedicalCabinetDataSet.BillsRow)drw;
                 try
                 {
-                    row.PaymentMethodString = ((MedicalCabinetDataSet.BillsRow)row).PaymentModeDataTableRow.PaymentName;
+                    row.PaymentMethodString = row.PaymentModeDataTableRow.PaymentName;
                 }
                 catch
                 {
@@ -87,7 +87,7 @@ namespace Brividor.DoctorsOffice.StatisticsAndReports
                 }
                 try
                 {
-                    row.AdvancePaymentMethodString = ((MedicalCabinetDataSet.BillsRow)row).PaymentModeDataTableRowByPaymentModeDataTable_Bills1.PaymentName;
+                    row.AdvancePaymentMethodString = row.PaymentModeDataTableRowByPaymentModeDataTable_Bills1.PaymentName;
                 }
                 catch { }
                 MedicalCabinetDataSet.BillItemsRow[] billitems = row.GetBillItemsRows();

@@ -47,7 +47,7 @@ namespace Brividor.DoctorsOffice.StatisticsAndReports
 			// Turned off so that filling the partial task-list-code tables does not raise
 			// constraint exceptions on keys or relations of the typed dataset.
 			this.MedicalCabinetDataSet.EnforceConstraints = false;
-			(BillItemsByTaskListCodeTableAdapter as Brividor.DoctorsOffice.StatisticsAndReports.MedicalCabinetDataSetTableAdapters.BillItemsByTaskListCodeTableAdapter).Dispose();
+			BillItemsByTaskListCodeTableAdapter.Dispose();
 			// The filter is passed to the constructor, so the adapter is rebuilt on each refresh.
 			// The custom adapter fits this field, so it derives from the designer adapter type.
 			BillItemsByTaskListCodeTableAdapter = new CustomBillItemsByDiscountAdapter(this.MedicalCabinetDataSet, filter, options.Billing3Settings, null, true, true);

@@ -68,7 +68,7 @@ internal class CustomBillItemsAdapter : MedicalCabinetDataSetTableAdapters.BillI
                     if (!aggregatedBillTables.Contains(bTable)) {
                         string bitTable = DatabaseHelper.GetBillItemsTableName(i);
 
-                        aggregatedBillTables.Add(DatabaseHelper.GetBillsTableName((int)i));
+                        aggregatedBillTables.Add(DatabaseHelper.GetBillsTableName(i));
                         newcommandtext += "\r\nUNION ALL\r\n";
 
                         newcommandtext += commandtextexisting.Replace("-BILLITEMSTABLENAME-", bitTable).Replace("-BILLSTABLENAME-", bTable);

@@ -31,13 +31,13 @@ namespace Brividor.DoctorsOffice.StatisticsAndReports
       this.options = StatisticsAndReportsForm.options;
       // Defaults to the current month: first day through last day, e.g. 1 to 30 April.
       this.dateTimePicker1.Value = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
-      this.dateTimePicker2.Value = this.dateTimePicker1.Value.AddMonths(1).Subtract(TimeSpan.FromDays(1.0));
+      this.dateTimePicker2.Value = this.dateTimePicker1.Value.AddMonths(1).Subtract(TimeSpan.FromDays(1));
       if (Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName != "it")
         Helpers.LocalizeReport(this.reportViewer1);
       switch (DatabaseHelper.CurrentUser.UserType)
       {
         case UserType.Secretary:
-          this.comboBox1.Items.AddRange((object[]) DatabaseHelper.Doctors);
+          this.comboBox1.Items.AddRange(DatabaseHelper.Doctors);
           break;
         case UserType.Doctor:
           // Doctors see only themselves, so the first list entry is removed before their own
@@ -46,7 +46,7 @@ namespace Brividor.DoctorsOffice.StatisticsAndReports
           this.comboBox1.Items.Add(DatabaseHelper.CurrentUser.Doctor);
           break;
         case UserType.Admin:
-          this.comboBox1.Items.AddRange((object[]) DatabaseHelper.Doctors);
+          this.comboBox1.Items.AddRange(DatabaseHelper.Doctors);
           break;
       }
       // Every branch leaves at least one item, so index 0 is valid; any other user type keeps the
@@ -61,7 +61,7 @@ namespace Brividor.DoctorsOffice.StatisticsAndReports
     {
       // The upper bound is the day after the chosen end date, left out, so tasks at any time on the
       // end date are included; e.g. end 31 March gives an upper bound of midnight on 1 April.
-      string filter = string.Format("DateAndTime >= '{0:s}' AND DateAndTime < '{1:s}'", (object) this.dateTimePicker1.Value.Date, (object) this.dateTimePicker2.Value.Date.AddDays(1.0));
+      string filter = string.Format("DateAndTime >= '{0:s}' AND DateAndTime < '{1:s}'", this.dateTimePicker1.Value.Date, this.dateTimePicker2.Value.Date.AddDays(1));
       this.TasksTableAdapter.Dispose();
       // A non-doctor selection, such as the first list entry, falls back to all doctors.
       Doctor doctor = this.comboBox1.SelectedItem as Doctor ?? Doctor.AllDoctors;
@@ -72,7 +72,7 @@ namespace Brividor.DoctorsOffice.StatisticsAndReports
       // The same date filter is applied again to the view, so only rows within the range are bound
       // to the report.
       this.MedicalCabinetDataSet.Tasks.DefaultView.RowFilter = filter;
-      this.TasksBindingSource.DataSource = (object) this.MedicalCabinetDataSet.Tasks.DefaultView;
+      this.TasksBindingSource.DataSource = this.MedicalCabinetDataSet.Tasks.DefaultView;
       string officeInfo = this.options.officeInfo;
       try
       {
@@ -82,7 +82,7 @@ namespace Brividor.DoctorsOffice.StatisticsAndReports
       catch
       {
       }
-      this.reportViewer1.LocalReport.SetParameters((IEnumerable<Microsoft.Reporting.WinForms.ReportParameter>) new Microsoft.Reporting.WinForms.ReportParameter[6]
+      this.reportViewer1.LocalReport.SetParameters(new Microsoft.Reporting.WinForms.ReportParameter[]
       {
         new Microsoft.Reporting.WinForms.ReportParameter("StartDate", this.dateTimePicker1.Value.ToString()),
         new Microsoft.Reporting.WinForms.ReportParameter("EndDate", this.dateTimePicker2.Value.ToString()),
@@ -123,10 +123,10 @@ namespace Brividor.DoctorsOffice.StatisticsAndReports
       this.groupBox1.SuspendLayout();
       this.SuspendLayout();
       this.TasksBindingSource.DataMember = "Tasks";
-      this.TasksBindingSource.DataSource = (object) this.MedicalCabinetDataSet;
+      this.TasksBindingSource.DataSource = this.MedicalCabinetDataSet;
       this.MedicalCabinetDataSet.DataSetName = "MedicalCabinetDataSet";
       this.MedicalCabinetDataSet.SchemaSerializationMode = System.Data.SchemaSerializationMode.IncludeSchema;
-      resources.ApplyResources((object) this.groupBox1, "groupBox1");
+      resources.ApplyResources(this.groupBox1, "groupBox1");
       this.groupBox1.Controls.Add(this.comboBox1);
       this.groupBox1.Controls.Add(this.checkBox1);
       this.groupBox1.Controls.Add(this.button1);
@@ -138,34 +138,34 @@ namespace Brividor.DoctorsOffice.StatisticsAndReports
       this.groupBox1.TabStop = false;
       this.comboBox1.DropDownStyle = ComboBoxStyle.DropDownList;
       this.comboBox1.FormattingEnabled = true;
-      this.comboBox1.Items.AddRange(new object[1]
+      this.comboBox1.Items.AddRange(new object[]
       {
-        (object) resources.GetString("comboBox1.Items")
+        resources.GetString("comboBox1.Items")
       });
-      resources.ApplyResources((object) this.comboBox1, "comboBox1");
+      resources.ApplyResources(this.comboBox1, "comboBox1");
       this.comboBox1.Name = "comboBox1";
       this.comboBox1.Sorted = true;
-      resources.ApplyResources((object) this.checkBox1, "checkBox1");
+      resources.ApplyResources(this.checkBox1, "checkBox1");
       this.checkBox1.Name = "checkBox1";
       this.checkBox1.UseVisualStyleBackColor = true;
-      this.button1.Image = (Image) Resources.refresh;
-      resources.ApplyResources((object) this.button1, "button1");
+      this.button1.Image = Resources.refresh;
+      resources.ApplyResources(this.button1, "button1");
       this.button1.Name = "button1";
       this.button1.UseVisualStyleBackColor = true;
       this.button1.Click += new EventHandler(this.button1_Click);
-      resources.ApplyResources((object) this.label2, "label2");
+      resources.ApplyResources(this.label2, "label2");
       this.label2.Name = "label2";
       this.dateTimePicker2.Format = DateTimePickerFormat.Short;
-      resources.ApplyResources((object) this.dateTimePicker2, "dateTimePicker2");
+      resources.ApplyResources(this.dateTimePicker2, "dateTimePicker2");
       this.dateTimePicker2.Name = "dateTimePicker2";
-      resources.ApplyResources((object) this.label1, "label1");
+      resources.ApplyResources(this.label1, "label1");
       this.label1.Name = "label1";
       this.dateTimePicker1.Format = DateTimePickerFormat.Short;
-      resources.ApplyResources((object) this.dateTimePicker1, "dateTimePicker1");
+      resources.ApplyResources(this.dateTimePicker1, "dateTimePicker1");
       this.dateTimePicker1.Name = "dateTimePicker1";
-      resources.ApplyResources((object) this.reportViewer1, "reportViewer1");
+      resources.ApplyResources(this.reportViewer1, "reportViewer1");
       reportDataSource1.Name = "MedicalCabinetDataSet_Tasks";
-      reportDataSource1.Value = (object) this.TasksBindingSource;
+      reportDataSource1.Value = this.TasksBindingSource;
       this.reportViewer1.LocalReport.DataSources.Add(reportDataSource1);
       this.reportViewer1.LocalReport.EnableExternalImages = true;
       this.reportViewer1.LocalReport.ReportEmbeddedResource = "Brividor.DoctorsOffice.StatisticsAndReports.Reports.TasksReport.rdlc";
@@ -174,7 +174,7 @@ namespace Brividor.DoctorsOffice.StatisticsAndReports
       this.reportViewer1.ShowRefreshButton = false;
       this.reportViewer1.ShowStopButton = false;
       this.TasksTableAdapter.ClearBeforeFill = true;
-      resources.ApplyResources((object) this, "$this");
+      resources.ApplyResources(this, "$this");
       this.AutoScaleMode = AutoScaleMode.Font;
       this.Controls.Add(this.reportViewer1);
       this.Controls.Add(this.groupBox1);

@@ -18,9 +18,9 @@ namespace Brividor.DoctorsOffice.StatisticsAndReports
         foreach (Doctor doctor in DatabaseHelper.Doctors)
         {
           if (doctor.DoctorIndex == this.DoctorIndex)
-            return (object) doctor;
+            return doctor;
         }
-        return (object) null;
+        return null;
       }
     }
 
