@@ -64,7 +64,7 @@ namespace Brividor.DoctorsOffice.StatisticsAndReports
 			this.reportViewer1.RefreshReport();
 		}
 
-		private void BillsReport5Dialog_Load(object sender, EventArgs e)
+		private void BudgetBillsReportDialog_Load(object sender, EventArgs e)
 		{
 
 		}
@@ -163,7 +163,7 @@ namespace Brividor.DoctorsOffice.StatisticsAndReports
 			this.Controls.Add(this.reportViewer1);
 			this.Name = "BudgetBillsReportDialog";
 			this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
-			this.Load += new System.EventHandler(this.BillsReport5Dialog_Load);
+			this.Load += new System.EventHandler(this.BudgetBillsReportDialog_Load);
 			((System.ComponentModel.ISupportInitialize)(this.BillItemsByTaskListCodeBindingSource)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.MedicalCabinetDataSet)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.BillsBindingSource)).EndInit();
