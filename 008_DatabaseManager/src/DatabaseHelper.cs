@@ -773,13 +773,12 @@ GO
         #region RDBMS specific
         internal static void OpenWindowsFirewallForSQLServerAndChat()
         {
-            string str;
             // This maps the instance name to its internal folder, for example MSSQL.1, which
             // builds the path to sqlservr.exe. If the instance is not listed, MSSQL.1 is assumed.
-            str = (string)Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Microsoft SQL Server\Instance Names\SQL", DatabaseHelper.SqlInstanceName, "MSSQL.1");
+            string instanceFolder = (string)Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Microsoft SQL Server\Instance Names\SQL", DatabaseHelper.SqlInstanceName, "MSSQL.1");
             string programFilesDir = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
             string basePath = string.Format(@"{0}\Microsoft SQL Server", programFilesDir);
-            string dbServerPath = basePath + @"\" + str + @"\MSSQL\Binn\sqlservr.exe";
+            string dbServerPath = basePath + @"\" + instanceFolder + @"\MSSQL\Binn\sqlservr.exe";
             try
             {
                 // netsh firewall is the older command set. The processes are started and not
@@ -1675,8 +1674,8 @@ SELECT TableName FROM InstalledCustomForms WHERE DoctorIndex = " + doctorIndex, 
         internal static string PerformAutoDatabaseBackup(string backupPath, bool includeMedia, bool encrypt)
         {
             string dirDocOfficeBackup = null;
-            string newestBackupDirectory = null;
-            string dirDocOfficeBackupMedia;
+            string oldestBackupDirectory = null;
+            string dirDocOfficeBackupNow;
             string errorMessage = null;
             
             DateTime now = System.DateTime.Now;
@@ -1691,7 +1690,7 @@ SELECT TableName FROM InstalledCustomForms WHERE DoctorIndex = " + doctorIndex, 
                 // Each run writes the database and settings into a new folder named from the
                 // timestamp, for example DocOffice Backup\2024-03-05_14-30-00. The cleanup below
                 // relies on this name pattern.
-                dirDocOfficeBackupMedia = Path.Combine(dirDocOfficeBackup, String.Format("{0:yyyy-MM-dd_HH-mm-ss}", now));
+                dirDocOfficeBackupNow = Path.Combine(dirDocOfficeBackup, String.Format("{0:yyyy-MM-dd_HH-mm-ss}", now));
                 // Delete last media directory
                 string mediaBackupDirectory = Path.Combine(dirDocOfficeBackup, "Media");
                 try
@@ -1706,7 +1705,7 @@ SELECT TableName FROM InstalledCustomForms WHERE DoctorIndex = " + doctorIndex, 
 
                 try
                 {
-                    if(!BackupDatabaseAndMediaFiles(dirDocOfficeBackupMedia, mediaBackupDirectory, includeMedia, encrypt, true))
+                    if(!BackupDatabaseAndMediaFiles(dirDocOfficeBackupNow, mediaBackupDirectory, includeMedia, encrypt, true))
                         errorMessage += "Error while backing up DB and Media\r\n";
                 }
                 catch (Exception ex)
@@ -1753,16 +1752,16 @@ SELECT TableName FROM InstalledCustomForms WHERE DoctorIndex = " + doctorIndex, 
                             if (earliestCreationTime > dd.CreationTime)
                             {
                                 earliestCreationTime = dd.CreationTime;
-                                newestBackupDirectory = dd.FullName;
+                                oldestBackupDirectory = dd.FullName;
                             }
                         }
-                        // newestBackupDirectory is not reset between passes. If a pass finds no
+                        // oldestBackupDirectory is not reset between passes. If a pass finds no
                         // qualifying folder older than now, the folder deleted on the previous
                         // pass would be the target again. This is only reached while numBackups is
                         // above 10.
-                        if (newestBackupDirectory != null && numBackups > 10)
+                        if (oldestBackupDirectory != null && numBackups > 10)
                         {
-                            Directory.Delete(newestBackupDirectory, true);
+                            Directory.Delete(oldestBackupDirectory, true);
                         }
                     } while (numBackups > 10); //10 is just in case, while >=2 might be fine
                 }
@@ -1959,22 +1958,22 @@ SELECT TableName FROM InstalledCustomForms WHERE DoctorIndex = " + doctorIndex, 
         internal static void EraseAllDoctorData(int doctorIndexToErase, bool eraseAppointmentsAndVisits, DateTime fromDate, DateTime toDate, bool eraseBilling, bool eraseMultimediaFiles, bool eraseSettings)
         {
             string query = null;
-            string billingQuery = null;
-            string appointmentsQuery = null;
+            string billsTableName = null;
+            string appointmentsTableName = null;
             string script = "USE MedicalCabinet\r\n";
 
             if (eraseAppointmentsAndVisits)
             {
                 query = "USE MedicalCabinet\r\nSELECT DISTINCT AppointmentsTableName FROM Users WHERE DoctorIndex = " + doctorIndexToErase;
-                appointmentsQuery = (string)PerformSQLQueryScalar(query, true);
+                appointmentsTableName = (string)PerformSQLQueryScalar(query, true);
 
                 if (fromDate == DateTime.MinValue)
                 {
-                    script += String.Format("DELETE FROM {0}\r\nGO\r\n", appointmentsQuery);
+                    script += String.Format("DELETE FROM {0}\r\nGO\r\n", appointmentsTableName);
                 }
                 else
                 {
-                    script += String.Format("DELETE FROM {0} WHERE DateAndTime > '{1:s}' AND DateAndTime < '{2:s}'\r\nGO\r\n", appointmentsQuery, fromDate, toDate);
+                    script += String.Format("DELETE FROM {0} WHERE DateAndTime > '{1:s}' AND DateAndTime < '{2:s}'\r\nGO\r\n", appointmentsTableName, fromDate, toDate);
                 }
                 List<string> customTablesList = GetDoctorCustomFormsTableNames(doctorIndexToErase);
                 foreach (string customTable in customTablesList)
@@ -1985,13 +1984,13 @@ SELECT TableName FROM InstalledCustomForms WHERE DoctorIndex = " + doctorIndex, 
             if (eraseBilling)
             {
                 query = "USE MedicalCabinet\r\nSELECT DISTINCT BillsTableName FROM Users WHERE DoctorIndex = " + doctorIndexToErase;
-                billingQuery = (string)PerformSQLQueryScalar(query, true);
+                billsTableName = (string)PerformSQLQueryScalar(query, true);
 
-                query = String.Format("USE MedicalCabinet\r\nSELECT COUNT(DISTINCT DoctorIndex) FROM Users WHERE BillsTableName = '{0}'", billingQuery);
+                query = String.Format("USE MedicalCabinet\r\nSELECT COUNT(DISTINCT DoctorIndex) FROM Users WHERE BillsTableName = '{0}'", billsTableName);
                 bool shared = (int)PerformSQLQueryScalar(query, true) > 1;
                 if (!shared)
                 {
-                    script += String.Format("DELETE FROM {0}\r\nGO\r\n", billingQuery);
+                    script += String.Format("DELETE FROM {0}\r\nGO\r\n", billsTableName);
                 }
             }
             if (eraseSettings)
