@@ -435,7 +435,7 @@ namespace DatabaseManager
                     {
                     string user = ( string ) dr ["LoginName"];
                     int doctorIndex = ( int ) dr ["DoctorIndex"];
-                    bool secretary = ( ( int ) dr ["UserType"] == 1 );
+                    bool isDoctor = ( ( int ) dr ["UserType"] == 1 );
                     // At most two logins are kept per doctor index. With three rows for index 3,
                     // only the first two read are used and the rest are skipped.
                     if ( serverDocCount.ContainsKey (doctorIndex) == true && serverDocCount [ doctorIndex ] == 2 )
@@ -443,7 +443,7 @@ namespace DatabaseManager
 
                     User u = new User ();
                     u.doctorIndex = doctorIndex;
-                    u.isSecretary = !secretary;
+                    u.isSecretary = !isDoctor;
                     u.name = user;
                     serverUsers.Add (u);
                     if ( serverDocCount.ContainsKey (doctorIndex) == false )
