@@ -69,7 +69,7 @@ namespace DatabaseManager
 
             SqlDataReader dr = cmd.ExecuteReader();
 
-            List<string> querys = new List<string>();
+            List<string> duplicateNames = new List<string>();
             while (dr.Read())
             {
                 int c = (int)dr["C"];
@@ -77,7 +77,7 @@ namespace DatabaseManager
                 if (c > 1)
                 {
                     string fullName = (string)dr["FullName"];
-                    querys.Add(fullName);
+                    duplicateNames.Add(fullName);
                 }
             }
 
@@ -95,9 +95,9 @@ namespace DatabaseManager
             List<DuplicatePatient> patients = new List<DuplicatePatient>();
             bool foundTreeOrMorePatientsWithTheSameFullName = false;
 
-            List<ListViewItem> lists = new List<ListViewItem>();
+            List<ListViewItem> items = new List<ListViewItem>();
 
-            foreach (string name in querys)
+            foreach (string name in duplicateNames)
             {
                 cmd = new SqlCommand("SELECT *, Surname + ' ' + Name AS FullName FROM Clients WHERE Surname + ' ' + Name = @FullName", cn);
                 cmd.Parameters.AddWithValue("@FullName", name);
@@ -195,7 +195,7 @@ namespace DatabaseManager
                         item.SubItems.Add(patient.FullName);
                         item.SubItems.Add(patient.birthDate.ToShortDateString());
                         // The row is added only once a second record completes the pair.
-                        lists.Add(item);
+                        items.Add(item);
 
                         couple.second = patient;
 
@@ -217,7 +217,7 @@ namespace DatabaseManager
 
             VelriTra.SplashScreen.StatusText = "Completato";
             // Items are added in one call after every query has run, rather than one at a time.
-            listView1.Items.AddRange(lists.ToArray());
+            listView1.Items.AddRange(items.ToArray());
             VelriTra.SplashScreen.CloseForm(true);
 
             cn.Close();
@@ -496,19 +496,19 @@ WHERE ClientID=@ClientID", connection);
         /// </summary>
         private void ChangeClientID(int mainID, int secondaryID, int doctorIndexBaseZero, SqlConnection connection)
         {
-            string helper = "";
-            if (doctorIndexBaseZero > 0) helper = "_" + (doctorIndexBaseZero + 1);
+            string tableSuffix = "";
+            if (doctorIndexBaseZero > 0) tableSuffix = "_" + (doctorIndexBaseZero + 1);
 
-            SqlCommand cmd = new SqlCommand(string.Format("UPDATE Appointments{0} SET ClientID = {1} WHERE ClientID = {2}", helper, mainID, secondaryID), connection);
+            SqlCommand cmd = new SqlCommand(string.Format("UPDATE Appointments{0} SET ClientID = {1} WHERE ClientID = {2}", tableSuffix, mainID, secondaryID), connection);
             cmd.ExecuteNonQuery();
             cmd.Dispose();
 
-            cmd = new SqlCommand(string.Format("UPDATE Bills{0} SET ClientID = {1} WHERE ClientID = {2}", helper, mainID, secondaryID), connection);
+            cmd = new SqlCommand(string.Format("UPDATE Bills{0} SET ClientID = {1} WHERE ClientID = {2}", tableSuffix, mainID, secondaryID), connection);
             cmd.ExecuteNonQuery();
             cmd.Dispose();
 
             // In Visits the patient reference is stored in HelperC, not ClientID.
-            cmd = new SqlCommand(string.Format("UPDATE Visits{0} SET HelperC = {1} WHERE HelperC = {2}", helper, mainID, secondaryID), connection);
+            cmd = new SqlCommand(string.Format("UPDATE Visits{0} SET HelperC = {1} WHERE HelperC = {2}", tableSuffix, mainID, secondaryID), connection);
             cmd.ExecuteNonQuery();
             cmd.Dispose();
 
