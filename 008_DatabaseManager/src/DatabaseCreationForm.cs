@@ -487,7 +487,7 @@ GO
 				switch (subvalues.Length)
 				{
 					case 0:
-						surname="Dottore"+currentDoctorIndex.ToString();
+						surname="Dottore"+currentDoctorIndex;
 						break;
 					case 1:
 						surname=subvalues[0];
@@ -556,7 +556,6 @@ INSERT INTO Doctors (DoctorIndex, Title, Surname, [Name]) VALUES({0}, '{1}', '{2
 			{
 				ListViewItem item=mediaDirectoriesListView.SelectedItems[0];
                 string currentDirectory=item.SubItems[1].Text;
-				int currentIndex=item.Index;
 				FolderBrowserDialog fbd=new FolderBrowserDialog();
 				fbd.SelectedPath=currentDirectory;
 				if (fbd.ShowDialog()==DialogResult.OK)
