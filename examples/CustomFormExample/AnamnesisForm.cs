@@ -1,4 +1,4 @@
-// A custom visit form as a form maker writes it for 001 (job C1): the members of
+// A custom visit form as a form maker writes it for 001: the members of
 // VisitCustomFormBaseControl that a derived form must override, and fields of each kind that
 // InterfaceHelpers binds, in the column order of the form's table.
 using System;

@@ -1,4 +1,4 @@
-// The host's part for a custom visit form of 001 (job C1): the suite's main program is not in this repo.
+// The host's part for a custom visit form of 001: the suite's main program is not in this repo.
 // A window with the doctor chooser, the visit list and the form; it hands the form its connections
 // (DBConnectionHandler) and keeps the form's media in a folder (the media handlers).
 // Usage: MONO_IOMAP=all xvfb-run -a mono CustomFormExample.exe [--server localhost\SQLEXPRESS] [--password sa]

@@ -22,7 +22,7 @@ namespace DoctorsOffice.Tests.CustomForms
             return form;
         }
 
-        // C1: the first use on a doctor's database creates the table, its version and its triggers on that
+        // The first use on a doctor's database creates the table, its version and its triggers on that
         // doctor's Visits, which give each new visit its row and take it away with the visit
         [Fact]
         public void CreatesTableVersionAndTriggers()
