@@ -75,7 +75,7 @@ namespace DoctorsOffice.Tests.Installer {
             Assert.Equal(TabPages.Misc, Page(wizard));
         }
 
-        // I1: the chosen language is the culture the wizard opens in, and its texts and messages are in that language.
+        // The chosen language is the culture the wizard opens in, and its texts and messages are in that language.
         [Fact]
         public void I1_TheChosenLanguageSetsTheCultureStartLanguageAndTheWizardsTexts() {
             CultureInfo ui = Thread.CurrentThread.CurrentUICulture, culture = Thread.CurrentThread.CurrentCulture;
@@ -104,7 +104,7 @@ namespace DoctorsOffice.Tests.Installer {
             }
         }
 
-        // I2: on a server in Windows-only login mode a new sa password is asked for; when the mixed mode can't be set
+        // On a server in Windows-only login mode a new sa password is asked for; when the mixed mode can't be set
         // (no sqlcmd here) that password is not taken and the wizard stays on the server page
         [Fact]
         public void I2_MixedModeThatCantBeSetKeepsTheServerPage() {
