@@ -1,4 +1,4 @@
-// Example for Brividor.ExtendedElleliaControls (job E1): a window with the date-range button.
+// Example for Brividor.ExtendedElleliaControls: a window with the date-range button.
 // Choosing an entry prints the range and title it raised. With --auto it chooses every entry by itself.
 using System;
 using System.Windows.Forms;
