@@ -1,4 +1,4 @@
-// Example for Brividor.ModuleTemplateInterface (job M1): a small module Form implementing
+// Example for Brividor.ModuleTemplateInterface: a small module Form implementing
 // IModuleTemplate, loaded and run by a short host. The module runs in its trial (no key is made).
 // With --auto the module window closes itself with OK.
 using System;
