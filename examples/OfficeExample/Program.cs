@@ -1,4 +1,4 @@
-// Example for Brividor.VelriTra's Office jobs (V2, V3, V5): the caller's part of the Outlook
+// Example for Brividor.VelriTra's Office parts: the caller's part of the Outlook
 // synchronisation (a provider over a small data set, then OutlookSyncForm: database to Outlook, again
 // after a change, then Outlook to database), exports of a grid with ExcelExporter (Excel and CSV, with
 // and without the options dialog) and an extended property through PropertiesHelper on the SQL Server
@@ -40,7 +40,7 @@ static class Program
         Console.WriteLine("Outlook store: " + Environment.GetEnvironmentVariable("OUTLOOK_STORE"));
         Console.WriteLine("Excel store: " + Environment.GetEnvironmentVariable("EXCEL_STORE"));
 
-        // V2: the data set, three patients and their appointments in the coming days
+        // The data set, three patients and their appointments in the coming days
         var provider = new ExampleDataProvider();
         DateTime day = DateTime.Now.Date.AddDays(1);
         var rossi = provider.AddContact("Rossi", "Mario", "333 1111111", new DateTime(1970, 3, 2), Gender.Male);
@@ -82,7 +82,7 @@ static class Program
             Console.WriteLine("Provider contact {0}: {1} {2}, {3}, {4}", c.ID, c.Surname, c.Name, c.MobilePhone, c.Email);
         PrintOutlook();
 
-        // V3: the grid of the patients, exported
+        // The grid of the patients, exported
         string[] columns = { "Cognome", "Nome", "Data di nascita", "Cellulare", "Sesso" };
         object[,] grid = new object[provider.Contacts.Count, columns.Length];
         for (int r = 0; r < provider.Contacts.Count; r++)
@@ -124,7 +124,7 @@ static class Program
         ExcelExporter.Export(grid, columns, excelOptions);
         PrintExcel();
 
-        // V5: an extended property of the database, written and read back
+        // An extended property of the database, written and read back
         Console.WriteLine("== 8. Extended properties on the SQL Server stand-in");
         using (var connection = new SqlConnection(connectionString))
         {

@@ -1,4 +1,4 @@
-// Example for Brividor.VelriTra (jobs V1, V4, V6, V7): splash screen with status and progress,
+// Example for Brividor.VelriTra: splash screen with status and progress,
 // the text input dialog, GZip, folder packing, serialization round trips and the common folders.
 // With --auto the dialog answers itself.
 using System;

@@ -137,7 +137,7 @@ namespace DoctorsOffice.Tests.VelriTraOffice
         static List<Outlook._AppointmentItem> Appointments() { return OutlookFolder(Outlook.OlDefaultFolders.olFolderCalendar).Items.Cast<Outlook._AppointmentItem>().ToList(); }
         static List<Outlook._ContactItem> Contacts() { return OutlookFolder(Outlook.OlDefaultFolders.olFolderContacts).Items.Cast<Outlook._ContactItem>().ToList(); }
 
-        // V2: database to Outlook, then again after a change
+        // Database to Outlook, then again after a change
         [Fact]
         public void SecondSyncProposesModificationsAndDeletesNotNewItems()
         {
@@ -156,7 +156,7 @@ namespace DoctorsOffice.Tests.VelriTraOffice
             Assert.Empty(Sync(provider, false));
         }
 
-        // V2: Outlook to database
+        // Outlook to database
         [Fact]
         public void SyncFromOutlookBringsAnOutlookContactIntoTheProvider()
         {
