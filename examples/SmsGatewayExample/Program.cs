@@ -1,4 +1,4 @@
-// The host's part for the SMS gateway plug-in (jobs G1-G5): the suite's main program is not in this repo.
+// The host's part for the SMS gateway plug-in: the suite's main program is not in this repo.
 // Usage: CLICKATELL_API_URL=http://127.0.0.1:8090/http/ mono SmsGatewayExample.exe [api_id user password]
 using System;
 using System.Linq;
@@ -26,30 +26,30 @@ static class Program {
         IProvidesBalance balance = (IProvidesBalance)gateway;
         Console.WriteLine("Balance before: " + balance.QueryBalance().response);
 
-        Console.WriteLine("G1 single send");
+        Console.WriteLine("Single send");
         gateway.SendSms("Promemoria: visita domani alle 10, è confermata.", "3331234567");
-        Console.WriteLine("G1 send with sender StudioRossi");
+        Console.WriteLine("Send with sender StudioRossi");
         gateway.Options.Credentials["from"] = "StudioRossi";
         gateway.SendSms("Il referto è pronto.", "+39 333 765 4321");
-        Console.WriteLine("G1 scheduled send in 2 hours, client id appt42");
+        Console.WriteLine("Scheduled send in 2 hours, client id appt42");
         gateway.SendSms("Ricordi l'appuntamento delle 16.", "0039 347 1112223", "appt42", DateTime.Now.AddHours(2));
 
         string[] numbers = Enumerable.Range(0, 350).Select(i => "340" + (1000000 + i)).ToArray();
-        Console.WriteLine("G2 bulk send to " + numbers.Length + " numbers");
+        Console.WriteLine("Bulk send to " + numbers.Length + " numbers");
         gateway.SendBulkSms("Lo studio resterà chiuso venerdì.", numbers);
 
-        Console.WriteLine("G3 balance after: " + balance.QueryBalance().response);
+        Console.WriteLine("Balance after: " + balance.QueryBalance().response);
         gateway.Options.Credentials["password"] = "wrong";
-        Console.WriteLine("G3 TestLoginSuccess with a wrong password: " + gateway.TestLoginSuccess());
+        Console.WriteLine("TestLoginSuccess with a wrong password: " + gateway.TestLoginSuccess());
         gateway.Options.Credentials["password"] = password;
-        Console.WriteLine("G3 TestLoginSuccess with the right password: " + gateway.TestLoginSuccess());
+        Console.WriteLine("TestLoginSuccess with the right password: " + gateway.TestLoginSuccess());
 
-        Console.WriteLine("G4 status of appt42: " + gateway.QueryMessageStatus("appt42").response);
-        Console.WriteLine("G4 cancel appt42: " + gateway.CancelScheduledMessage("appt42").response);
-        Console.WriteLine("G4 status of appt42: " + gateway.QueryMessageStatus("appt42").response);
-        Console.WriteLine("G4 balance after cancel: " + balance.QueryBalance().response);
+        Console.WriteLine("Status of appt42: " + gateway.QueryMessageStatus("appt42").response);
+        Console.WriteLine("Cancel appt42: " + gateway.CancelScheduledMessage("appt42").response);
+        Console.WriteLine("Status of appt42: " + gateway.QueryMessageStatus("appt42").response);
+        Console.WriteLine("Balance after cancel: " + balance.QueryBalance().response);
 
-        Console.WriteLine("G5 options dialog (filled in as a user would, then OK)");
+        Console.WriteLine("Options dialog (filled in as a user would, then OK)");
         Timer typist = new Timer { Interval = 300 };
         typist.Tick += (s, e) => {
             Form dialog = Application.OpenForms.OfType<OptionsDialog>().FirstOrDefault();
