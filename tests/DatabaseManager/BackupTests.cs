@@ -24,7 +24,7 @@ namespace DoctorsOffice.Tests.DatabaseManager
             return false;
         }
 
-        /// <summary>A database made by D2, where a user has saved options and doctor 1 has a media file.</summary>
+        /// <summary>A database made as the creation window makes it, where a user has saved options and doctor 1 has a media file.</summary>
         static string PrepareDatabase()
         {
             string folder = DatabaseCreationTests.CreateDatabase();
@@ -46,7 +46,7 @@ namespace DoctorsOffice.Tests.DatabaseManager
             return runs[0];
         }
 
-        // D3: -Backup <dir> writes the database, the users' settings and the media into <dir>\DocOffice Backup.
+        // -Backup <dir> writes the database, the users' settings and the media into <dir>\DocOffice Backup.
         [Fact]
         public void BackupFromTheCommandLine()
         {
@@ -62,7 +62,7 @@ namespace DoctorsOffice.Tests.DatabaseManager
             Assert.Contains("Backup completato", File.ReadAllText(Path.Combine(work, "LogFiles", "DatabaseManager", "Backup_Automatici.txt")));
         }
 
-        // D4: -ScheduledBackup takes folder and options from the saved BackupOptions (here without media).
+        // -ScheduledBackup takes folder and options from the saved BackupOptions (here without media).
         [Fact]
         public void ScheduledBackupUsesTheSavedOptions()
         {
@@ -78,7 +78,7 @@ namespace DoctorsOffice.Tests.DatabaseManager
             Assert.False(Directory.Exists(Path.Combine(opts.scheduleBackupDir, "DocOffice Backup", "Media_1")));
         }
 
-        // D3: the media of a doctor whose users saved no options are backed up too.
+        // The media of a doctor whose users saved no options are backed up too.
         [Fact]
         public void BackupKeepsTheMediaOfADoctorWithoutOptions()
         {
@@ -89,7 +89,7 @@ namespace DoctorsOffice.Tests.DatabaseManager
             Assert.Equal("trace", File.ReadAllText(Path.Combine(target, "DocOffice Backup", "Media_2", "ecg.pdf")));
         }
 
-        // D4: a backup that fails is logged as failed, as the scheduled backup logs it.
+        // A backup that fails is logged as failed, as the scheduled backup logs it.
         [Fact]
         public void AFailedBackupIsLoggedAsFailed()
         {

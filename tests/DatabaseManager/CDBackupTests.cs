@@ -12,7 +12,7 @@ namespace DoctorsOffice.Tests.DatabaseManager
     [Collection("DatabaseManager")]
     public class CDBackupTests
     {
-        // D9: the dialog burns the database backups (not the media) on the disc, showing progress and completion.
+        // The dialog burns the database backups (not the media) on the disc, showing progress and completion.
         [Fact]
         public void BurnsTheBackupsOnTheDisc()
         {
@@ -76,7 +76,7 @@ namespace DoctorsOffice.Tests.DatabaseManager
                 Application.DoEvents();
         }
 
-        // D9: backups larger than a disc go on two discs, each file once.
+        // Backups larger than a disc go on two discs, each file once.
         [Fact]
         public void BurnsTheRestOnTheNextDisc()
         {
@@ -103,7 +103,7 @@ namespace DoctorsOffice.Tests.DatabaseManager
             Assert.NotEqual(Burnt(disc1)[0], Burnt(disc2)[0]);
         }
 
-        // D9: a backup file in use is reported, and the others are burned.
+        // A backup file in use is reported, and the others are burned.
         [Fact]
         public void ReportsAFileInUseAndBurnsTheOthers()
         {

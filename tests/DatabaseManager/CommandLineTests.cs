@@ -8,7 +8,7 @@ namespace DoctorsOffice.Tests.DatabaseManager
     [Collection("DatabaseManager")]
     public class CommandLineTests
     {
-        // D5: -SetRemoteServerName rewrites the host in the clients' config and keeps port and instance.
+        // -SetRemoteServerName rewrites the host in the clients' config and keeps port and instance.
         [Fact]
         public void SetRemoteServerNameRewritesTheClientConfig()
         {
@@ -19,7 +19,7 @@ namespace DoctorsOffice.Tests.DatabaseManager
             Dm.Install();
         }
 
-        // D6: -Restart stops, then starts, the SQL Server service of the configured instance.
+        // -Restart stops, then starts, the SQL Server service of the configured instance.
         [Fact]
         public void RestartStopsThenStartsTheSqlService()
         {

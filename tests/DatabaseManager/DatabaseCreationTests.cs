@@ -27,7 +27,7 @@ namespace DoctorsOffice.Tests.DatabaseManager
             }
         }
 
-        /// <summary>D2 as the window does it: returns the database folder.</summary>
+        /// <summary>Creates the database as the window does it: returns the database folder.</summary>
         public static string CreateDatabase()
         {
             Dm.Install();
@@ -49,7 +49,7 @@ namespace DoctorsOffice.Tests.DatabaseManager
             return folder;
         }
 
-        // D2: the window creates MedicalCabinet with both doctors, their logins and users, and records the folder.
+        // The window creates MedicalCabinet with both doctors, their logins and users, and records the folder.
         [Fact]
         public void CreatesTheDatabaseWithTwoDoctors()
         {

@@ -12,7 +12,7 @@ namespace DoctorsOffice.Tests.DatabaseManager
     [Collection("DatabaseManager")]
     public class MainWindowTests
     {
-        // D1: the main window saves the scheduled-backup options that -ScheduledBackup loads.
+        // The main window saves the scheduled-backup options that -ScheduledBackup loads.
         [Fact]
         public void MainWindowSavesTheScheduledBackupOptions()
         {
@@ -40,7 +40,7 @@ namespace DoctorsOffice.Tests.DatabaseManager
             Assert.True(opts.scheduleEncrypt);
         }
 
-        // D1: "Imposta porta" on a client writes the new port into the client config 007 ships and into the registry.
+        // "Imposta porta" on a client writes the new port into the client config 007 ships and into the registry.
         [Fact]
         public void MainWindowSetsTheServerPortInTheClientConfig()
         {
@@ -71,7 +71,7 @@ namespace DoctorsOffice.Tests.DatabaseManager
             }
         }
 
-        // D1: "erase a doctor's data" runs DatabaseHelper.EraseAllDoctorData on the chosen doctor only.
+        // "erase a doctor's data" runs DatabaseHelper.EraseAllDoctorData on the chosen doctor only.
         [Fact]
         public void MainWindowErasesOneDoctorsAppointments()
         {
@@ -93,7 +93,7 @@ namespace DoctorsOffice.Tests.DatabaseManager
             Assert.Equal(1, Convert.ToInt32(DatabaseCreationTests.Scalar("SELECT COUNT(*) FROM Appointments")));
         }
 
-        // D1: "add a doctor" gives the new doctor's logins the password typed, dollar signs included.
+        // "add a doctor" gives the new doctor's logins the password typed, dollar signs included.
         [Fact]
         public void MainWindowAddsADoctorWithTheTypedPassword()
         {
@@ -128,7 +128,7 @@ namespace DoctorsOffice.Tests.DatabaseManager
             Assert.True(UsersAndDuplicatesTests.CanLogIn("Segretaria Verdi Luca", "pa$$1"));
         }
 
-        // D1: "move the database" to the folder of the database used before the last creation (which detached it): it can be written.
+        // "move the database" to the folder of the database used before the last creation (which detached it): it can be written.
         [Fact]
         public void MovedDatabaseCanBeWritten()
         {

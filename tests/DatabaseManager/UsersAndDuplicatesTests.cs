@@ -72,7 +72,7 @@ namespace DoctorsOffice.Tests.DatabaseManager
             return true;
         }
 
-        // D7: rename a login, then change its password, through the users manager.
+        // Rename a login, then change its password, through the users manager.
         [Fact]
         public void RenamesALoginAndChangesItsPassword()
         {
@@ -105,7 +105,7 @@ namespace DoctorsOffice.Tests.DatabaseManager
             }
         }
 
-        // D7: permissions and role of one user.
+        // Permissions and role of one user.
         [Fact]
         public void SetsPermissionsAndRole()
         {
@@ -132,7 +132,7 @@ namespace DoctorsOffice.Tests.DatabaseManager
                 "JOIN sys.database_principals m ON m.principal_id = rm.member_principal_id WHERE r.name = N'DoctorRole_1' AND m.name = N'Segretaria Rossi'")));
         }
 
-        // D8: two patients with the same name become one, keeping the chosen fields and the second one's appointments.
+        // Two patients with the same name become one, keeping the chosen fields and the second one's appointments.
         [Fact]
         public void MergesDuplicatePatients()
         {
@@ -166,7 +166,7 @@ namespace DoctorsOffice.Tests.DatabaseManager
             Assert.Equal(first, Convert.ToInt32(DatabaseCreationTests.Scalar("SELECT FirstContactID FROM ContactLinks")));
         }
 
-        // D7: details edited in DoctorDetailsDialog reach the Doctors row.
+        // Details edited in DoctorDetailsDialog reach the Doctors row.
         [Fact]
         public void EditsADoctorsDetails()
         {
@@ -195,7 +195,7 @@ namespace DoctorsOffice.Tests.DatabaseManager
             Assert.Equal("Pavia", Doctor2("AddressCity"));
         }
 
-        // D7: doctors exported, one renamed in the file, imported with their logins.
+        // Doctors exported, one renamed in the file, imported with their logins.
         [Fact]
         public void ExportsAndImportsTheDoctors()
         {
@@ -227,7 +227,7 @@ namespace DoctorsOffice.Tests.DatabaseManager
             Assert.False(CanLogIn("Segretaria Bianchi", "default"));
         }
 
-        // D7: doctors are exported with their logins when a user has no media folder.
+        // Doctors are exported with their logins when a user has no media folder.
         [Fact]
         public void ExportsTheDoctorsWhenAUserHasNoMediaFolder()
         {
@@ -244,7 +244,7 @@ namespace DoctorsOffice.Tests.DatabaseManager
             Assert.Contains("2,Dott.ssa,Bianchi,Anna,Segretaria Bianchi,Anna Bianchi Dott.ssa", File.ReadAllText(file));
         }
 
-        // D7: when a doctor's login can't be renamed (the doctor is signed in), the registry keeps the login that exists.
+        // When a doctor's login can't be renamed (the doctor is signed in), the registry keeps the login that exists.
         [Fact]
         public void KeepsTheLoginInTheRegistryWhenTheRenameFails()
         {
@@ -274,7 +274,7 @@ namespace DoctorsOffice.Tests.DatabaseManager
             Assert.Equal("Anna Bianchi Dott.ssa", DatabaseCreationTests.Scalar("SELECT LoginName FROM Users WHERE DoctorIndex = 2 AND UserType = 1"));
         }
 
-        // D8: merging without giving the sa password changes nothing.
+        // Merging without giving the sa password changes nothing.
         [Fact]
         public void MergeWithoutTheSaPasswordDoesNothing()
         {
