@@ -77,7 +77,7 @@ namespace DoctorsOffice.Tests.Installer {
 
         // The chosen language is the culture the wizard opens in, and its texts and messages are in that language.
         [Fact]
-        public void I1_TheChosenLanguageSetsTheCultureStartLanguageAndTheWizardsTexts() {
+        public void TheChosenLanguageSetsTheCultureStartLanguageAndTheWizardsTexts() {
             CultureInfo ui = Thread.CurrentThread.CurrentUICulture, culture = Thread.CurrentThread.CurrentCulture;
             foreach (string choice in new[] { "englishButton", "italianButton" }) {
                 string shown = null;
@@ -107,7 +107,7 @@ namespace DoctorsOffice.Tests.Installer {
         // On a server in Windows-only login mode a new sa password is asked for; when the mixed mode can't be set
         // (no sqlcmd here) that password is not taken and the wizard stays on the server page
         [Fact]
-        public void I2_MixedModeThatCantBeSetKeepsTheServerPage() {
+        public void MixedModeThatCantBeSetKeepsTheServerPage() {
             fixture.StartSqlServer();
             string mode = string.Format(@"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Microsoft SQL Server\{0}\MSSQLServer",
                 Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Microsoft SQL Server\Instance Names\SQL", Instance, null));
@@ -131,7 +131,7 @@ namespace DoctorsOffice.Tests.Installer {
         }
 
         [Fact]
-        public void I2_ServerInstallWithTwoDoctorsCopiesCreatesTheDatabaseAndWritesTheRegistry() {
+        public void ServerInstallWithTwoDoctorsCopiesCreatesTheDatabaseAndWritesTheRegistry() {
             fixture.StartSqlServer();
             string target = Path.Combine(Path.GetTempPath(), "installer-server-" + Guid.NewGuid().ToString("N"));
             string payload = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Files", "Suite", "sub");
@@ -166,7 +166,7 @@ namespace DoctorsOffice.Tests.Installer {
 
         // A client (the database is elsewhere): the survey page sends the answers and the installation log.
         [Fact]
-        public void I3_SurveyPageSendsTheAnswersAndTheInstallationLog() {
+        public void SurveyPageSendsTheAnswersAndTheInstallationLog() {
             using (new RegistryKept())
             using (InstallerForm wizard = new InstallerForm()) {
                 int before = fixture.Survey.Calls.Length;
@@ -193,7 +193,7 @@ namespace DoctorsOffice.Tests.Installer {
         }
 
         [Fact]
-        public void I4_FirstPageTellsOfANewerVersionOrThatItCantTell() {
+        public void FirstPageTellsOfANewerVersionOrThatItCantTell() {
             foreach (string proxy in new[] { null, "http://127.0.0.1:1/" })
                 fixture.ThroughProxy(proxy, () => {
                     using (InstallerForm wizard = new InstallerForm()) {
