@@ -7,7 +7,7 @@ using Xunit;
 
 namespace DoctorsOffice.Tests.SmsGateway {
 
-    // Serial with the other window tests: G5 opens the options dialog and one test moves CLICKATELL_API_URL.
+    // Serial with the other window tests: one test opens the options dialog and one test moves CLICKATELL_API_URL.
     [Collection("UI")]
     public class ClickatellGatewayTests : IClassFixture<ClickatellFixture> {
         private readonly ClickatellFixture provider;
@@ -22,7 +22,7 @@ namespace DoctorsOffice.Tests.SmsGateway {
         }
 
         [Fact]
-        public void G1_SendsSingleWithSenderAndScheduled() {
+        public void SendsSingleWithSenderAndScheduled() {
             SmsBaseGateway gateway = provider.NewGateway();
             int sent = 0;
             gateway.SmsSent += r => sent++;
@@ -40,7 +40,7 @@ namespace DoctorsOffice.Tests.SmsGateway {
         }
 
         [Fact]
-        public void G2_BulkSendGoesOutIn300sAndReachesEveryNumber() {
+        public void BulkSendGoesOutIn300sAndReachesEveryNumber() {
             SmsBaseGateway gateway = provider.NewGateway();
             int requests = 0;
             gateway.SmsSent += r => requests++;
@@ -55,7 +55,7 @@ namespace DoctorsOffice.Tests.SmsGateway {
         }
 
         [Fact]
-        public void G3_BalanceFallsPerMessageAndLoginTestFollowsTheCredentials() {
+        public void BalanceFallsPerMessageAndLoginTestFollowsTheCredentials() {
             SmsBaseGateway gateway = provider.NewGateway();
             decimal before = Credit(gateway);
             gateway.SendSms(new string('x', 300), "3331003001"); // concat=3: a two-part message
@@ -70,7 +70,7 @@ namespace DoctorsOffice.Tests.SmsGateway {
         }
 
         [Fact]
-        public void G4_ScheduledMessageIsCancelledAndItsStatusRead() {
+        public void ScheduledMessageIsCancelledAndItsStatusRead() {
             SmsBaseGateway gateway = provider.NewGateway();
             gateway.SendSms("Controllo", "3331004001", "g4", DateTime.Now.AddDays(1));
             decimal afterSend = Credit(gateway);
@@ -83,7 +83,7 @@ namespace DoctorsOffice.Tests.SmsGateway {
         }
 
         [Fact]
-        public void G5_OptionsSetInTheDialogSurviveSaveAndLoad() {
+        public void OptionsSetInTheDialogSurviveSaveAndLoad() {
             SmsBaseGateway gateway = provider.NewGateway();
             string balanceShown = null;
             Timer typist = new Timer { Interval = 200 };
