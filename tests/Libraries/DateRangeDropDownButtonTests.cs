@@ -9,7 +9,7 @@ namespace DoctorsOffice.Tests.Libraries
     [Collection("UI")]
     public class DateRangeDropDownButtonTests
     {
-        // E1: each entry raises its own inclusive range and its title
+        // Each entry raises its own inclusive range and its title
         [Fact]
         public void EachEntryRaisesItsRange()
         {
