@@ -46,7 +46,7 @@ namespace DoctorsOffice.Tests.Libraries
     [Collection("UI")]
     public class ModuleTemplateTests
     {
-        // M1: the host hands parameters in, runs the module in its trial and reads the results back
+        // The host hands parameters in, runs the module in its trial and reads the results back
         [Fact]
         public void HostRunsAModule()
         {
