@@ -25,7 +25,6 @@ namespace DoctorsOffice.Tests.Libraries
             return path;
         }
 
-        // V4
         [Fact]
         public void GZipRoundTrip()
         {
@@ -44,7 +43,6 @@ namespace DoctorsOffice.Tests.Libraries
             Assert.Equal(GZipHelper.GzipCompress(data), File.ReadAllBytes(file));
         }
 
-        // V4
         [Fact]
         public void PackFolderAndUnpackItElsewhere()
         {
@@ -78,7 +76,6 @@ namespace DoctorsOffice.Tests.Libraries
             Assert.False(File.Exists(Path.Combine(target, "..", "escaped.txt")));
         }
 
-        // V7
         [Fact]
         public void DictionaryAndColumnsStateSurviveSerialization()
         {
@@ -101,7 +98,7 @@ namespace DoctorsOffice.Tests.Libraries
             Assert.Equal(state.Widths, stateBack.Widths);
         }
 
-        // V7: the shell folders and key state come through the native stand-in
+        // The shell folders and key state come through the native stand-in
         [Fact]
         public void CommonFoldersAndKeyboardState()
         {
@@ -122,7 +119,6 @@ namespace DoctorsOffice.Tests.Libraries
             Assert.False(KeyboardHelper.IsKeyPressed(Keys.ShiftKey));
         }
 
-        // V7
         [Fact]
         public void ClockAndBrushes()
         {
@@ -150,7 +146,6 @@ namespace DoctorsOffice.Tests.Libraries
     [Collection("UI")]
     public class VelriTraWindowTests
     {
-        // V1
         [Fact]
         public void SplashShowsStatusAndCloses()
         {
@@ -177,7 +172,6 @@ namespace DoctorsOffice.Tests.Libraries
             Assert.True(splash.IsDisposed);
         }
 
-        // V6
         [Fact]
         public void TextInputDialogReturnsTheTypedText()
         {

@@ -176,7 +176,7 @@ namespace DoctorsOffice.Tests.VelriTraOffice
             Assert.Empty(Sync(provider, true));
         }
 
-        // V2: configured custom properties are compared without a word to the user, and modifications from Outlook are saved
+        // Configured custom properties are compared without a word to the user, and modifications from Outlook are saved
         [Fact]
         public void CustomPropertiesAreComparedQuietlyAndModifiedFromOutlook()
         {
@@ -204,7 +204,7 @@ namespace DoctorsOffice.Tests.VelriTraOffice
             Assert.Equal(45, provider.A[0].DurationMinutes);
         }
 
-        // V2: from Outlook, a new patient with two visits becomes one contact; patients with a first name only, renamed always
+        // From Outlook, a new patient with two visits becomes one contact; patients with a first name only, renamed always
         [Fact]
         public void SyncFromOutlookCreatesEachNewContactOnce()
         {
@@ -240,7 +240,7 @@ namespace DoctorsOffice.Tests.VelriTraOffice
             Assert.Equal(new[] { "Marta", "Paolo" }, provider.C.Where(c => c.Name == null).Select(c => c.Surname));
         }
 
-        // V2: from Outlook with neither contacts nor appointments there is nothing to do; the splash closes before saying so
+        // From Outlook with neither contacts nor appointments there is nothing to do; the splash closes before saying so
         [Fact]
         public void SyncFromOutlookWithNothingChosenClosesItsSplash()
         {
@@ -267,7 +267,7 @@ namespace DoctorsOffice.Tests.VelriTraOffice
         static readonly object[,] Grid = { { "Rossi", "Mario", null }, { "Bianchi", "Anna\r\nMaria", "347" } };
         static readonly string[] Columns = { "Cognome", "Nome", "Cellulare" };
 
-        // V3: Excel
+        // Excel
         [Fact]
         public void ExcelGetsTheCellsWithABoldHeader()
         {
@@ -282,7 +282,7 @@ namespace DoctorsOffice.Tests.VelriTraOffice
             Assert.Equal("AB", Helpers.GetExcelColumnString(28));
         }
 
-        // V3: CSV, upper case and a chosen order of columns
+        // CSV, upper case and a chosen order of columns
         [Fact]
         public void CsvHoldsTheChosenColumnsInUpperCase()
         {
@@ -305,7 +305,7 @@ namespace DoctorsOffice.Tests.VelriTraOffice
         }
     }
 
-    // V5: extended properties on the SQL Server stand-in
+    // Extended properties on the SQL Server stand-in
     public class PropertiesHelperTests : IClassFixture<DoctorsOffice.Tests.SqlServer.StandInFixture>
     {
         readonly string connectionString;
