@@ -54,7 +54,10 @@ namespace DoctorsOffice.Tests.Libraries
                 Application.DoEvents();
                 Assert.True(button.DropDown.Visible);
                 Assert.True(button.DropDown.Top >= button.PointToScreen(new System.Drawing.Point(0, button.Height)).Y - 1);
-                button.DropDown.Close();
+                // Choosing an entry closes the list as a user closes it; Close() alone leaves Mono's keyboard
+                // capture on the list, and a later key press in any window would then reach the disposed list.
+                button.DropDown.Items[0].PerformClick();
+                Assert.False(button.DropDown.Visible);
             }
         }
     }
