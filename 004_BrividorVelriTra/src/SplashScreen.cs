@@ -252,7 +252,7 @@ namespace Brividor.VelriTra
                 if (staticSplashScreen != null && !staticSplashScreen.IsDisposed)
                 {
                     staticSplashScreen.opacityModifier = 0d;
-                    ForceOpacityOnSplashThread(0d);
+                    SetOpacityOnSplashThread(0d);
                 }
             }
             staticThread = null ;
@@ -265,16 +265,6 @@ namespace Brividor.VelriTra
             try
             {
                 // Set on the splash thread, which owns the form; the caller's thread may not.
-                SplashScreen form = staticSplashScreen;
-                form.BeginInvoke(new MethodInvoker(delegate { form.Opacity = value; }));
-            }
-            catch
-            { }
-        }
-        private static void ForceOpacityOnSplashThread(double value)
-        {
-            try
-            {
                 SplashScreen form = staticSplashScreen;
                 form.BeginInvoke(new MethodInvoker(delegate { form.Opacity = value; }));
             }
